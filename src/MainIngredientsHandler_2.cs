@@ -1,0 +1,232 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Spawns ingredients from a tapped source: plate items for factory IDs 1 and 2, cookware items for
+/// IDs 3 and 4.
+/// </summary>
+public class MainIngredientsHandler_2 : MonoBehaviour
+{
+    public GameObject[] ingredientsArray;
+    public GameObject[] ingredientsPlacement;
+    public int factoryID;
+
+    public GameObject tutorialManager;
+
+    public AudioSource placementSfx;
+
+    private RaycastHit hitInfo;
+    private Ray ray;
+
+    void Start()
+    {}
+
+    void Update()
+    {
+        managePlayerTouch();
+    }
+
+    /// <summary>
+    /// Reacts only on the frame a touch or click begins, so a held press does not spawn items
+    /// again.
+    /// </summary>
+    private void managePlayerTouch()
+    {
+        if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began)
+        {
+            ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
+        }
+        else if (Input.GetMouseButtonDown(0))
+        {
+            ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        }
+        else
+        {
+            return;
+        }
+
+        if (Physics.Raycast(ray, out hitInfo))
+        {
+            GameObject objectHit = hitInfo.transform.gameObject;
+            
+            // The hit object must have the same name as this handler's object, because every
+            // source runs this check on each tap.
+            if (objectHit.tag == "ingredient" && objectHit.name == gameObject.name )
+            {
+                // CanCreate is cleared when the slot count reaches MaxCount, and
+                // Movmentchecking.check is cleared on other sources while a plate is being
+                // dragged.
+                if ( MainGameController.mainIngredientsInfo[factoryID - 1].CanCreate && gameObject.GetComponent<Movmentchecking>().check)
+                {
+                    Debug.Log("Place Main Ingredient Part1");
+                    UseItemIfAvailable();
+                }
+            }
+        }
+    }
+
+    private void placeIngredient()
+    {
+        // Read by IngredientsCookHandler_2 to pick its timer bars; this must be saved before
+        // Instantiate because the new dish reads it in Start.
+        PlayerPrefs.SetInt(SharedPreferences.ActiveDishID, factoryID);
+
+        int idMinus = factoryID - 1;
+        int checkContent = -1;
+        if (factoryID == 1 || factoryID == 2)
+        {
+            // Plates take the first inactive placement, while cookware takes the first active and
+            // empty one; if none fits, checkContent stays -1 and the indexing below throws.
+            for (int i = 0; i < ingredientsPlacement.Length; i++)
+            {
+                if (ingredientsPlacement[i].activeInHierarchy == false)
+                {
+                    checkContent = i;
+                    break;
+                }
+            }
+        }
+        else {
+            for (int i = 0; i < ingredientsPlacement.Length; i++)
+            {
+                if (ingredientsPlacement[i].activeInHierarchy == true && ingredientsPlacement[i].GetComponent<CookingWareHandler_2>().isCookingWareEmpty)
+                {
+                    checkContent = i;
+                    break;
+                }
+            }
+        }
+        // Counts the item toward its limit; the cook and plate handlers decrement it again when
+        // the item is burned, served or trashed.
+        MainGameController.mainIngredientsInfo[idMinus].CurrentCount++;
+        int tmpCurrentCount = MainGameController.mainIngredientsInfo[idMinus].CurrentCount;
+        int tmpMaxCount = MainGameController.mainIngredientsInfo[idMinus].MaxCount;
+
+        if (tmpCurrentCount >= tmpMaxCount)
+        {
+            MainGameController.mainIngredientsInfo[idMinus].CanCreate = false;
+        }
+        PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, checkContent);
+        ingredientsPlacement[checkContent].SetActive(true);
+        GameObject tmpGo = Instantiate(ingredientsArray[idMinus], new Vector3(0f, 0f, 0f), Quaternion.Euler(90, 180, 0));
+        tmpGo.transform.parent = ingredientsPlacement[checkContent].transform;
+        // The new name starts with the placement name, which leaves the dish ID at a fixed offset,
+        // so the placement names must keep their length for IngredientsCookHandler_2 to parse it.
+        string goName = tmpGo.transform.parent.name + "-" + tmpGo.name;
+        tmpGo.name = goName;
+        tmpGo.transform.localPosition = Vector3.zero;
+
+        if (factoryID == 1 || factoryID == 2)
+        {
+            Debug.Log("MainIngredientsHandler_2 || CHECK 1 ");
+            tmpGo.transform.parent.GetComponent<PlateHandler_2>().deliveryItemsContent.Add(factoryID);
+            if (factoryID == 1)
+            {
+                Debug.Log("MainIngredientsHandler_2 || CHECK 2 ");
+                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x, tmpGo.transform.localPosition.y - 0.05f, tmpGo.transform.localPosition.z + 0.1f);
+            }
+            else if(factoryID == 2){
+                Debug.Log("MainIngredientsHandler_2 || CHECK 3 ");
+                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x, tmpGo.transform.localPosition.y - 0.03f, tmpGo.transform.localPosition.z + 0.1f);
+            }
+            AudioController.Instance.PlayEffect(placementSfx);
+        }
+        else
+        {
+            Debug.Log("MainIngredientsHandler_2 || CHECK 4 ");
+            // Marks the cookware busy until a burned dish frees it again.
+            ingredientsPlacement[checkContent].GetComponent<CookingWareHandler_2>().isCookingWareEmpty = false;
+
+            if (factoryID == 4)
+            {
+                Debug.Log("MainIngredientsHandler_2 || CHECK 5 ");
+                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x, tmpGo.transform.localPosition.y+0.05f, tmpGo.transform.localPosition.z + 0.05f);
+                // The first child of an entree cookware is switched on as the dish goes in.
+                ingredientsPlacement[checkContent].transform.GetChild(0).gameObject.SetActive(true);
+            }
+            else
+            {
+                Debug.Log("MainIngredientsHandler_2 || CHECK 6 ");
+                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x + 0.0625f, tmpGo.transform.localPosition.y, tmpGo.transform.localPosition.z + 0.05f);
+            }
+        }
+
+        if (LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel)
+        {
+            if (tutorialManager.GetComponent<TutorialControllerCook>().isTutorialActive)
+            {
+                tutorialManager.GetComponent<TutorialControllerCook>().PropogateToNextStep();
+                int stepID = tutorialManager.GetComponent<TutorialControllerCook>().stepID;
+                // Steps 3 and 9 highlight a stove instead of running a basic step; steps 4 to 6
+                // are left to other handlers.
+                if (stepID < 3 || (stepID > 6 && stepID < 9))
+                {
+                    tutorialManager.GetComponent<TutorialControllerCook>().RunBasicTutorialWithStepID(stepID);
+                }
+                if (stepID == 3)
+                {
+                    Debug.Log("Here Highlighting Main Stove");
+                    tutorialManager.GetComponent<TutorialControllerCook>().HighLight1stStove();
+
+                }
+                if (stepID == 9)
+                {
+                    Debug.Log("Here Highlighting Entree Stove");
+                    tutorialManager.GetComponent<TutorialControllerCook>().HighLight2ndStove();
+
+                }
+
+            }
+        }
+    }
+
+   
+    /// <summary>
+    /// Places an item only if the shared DishCounter has at least one of the matching part; factory
+    /// IDs outside 1 to 4 do nothing.
+    /// </summary>
+    public void UseItemIfAvailable()
+    {
+        int mainIngredientPart01Count = DishCounter.GetMainDishPart01();
+        int mainIngredientPart02Count = DishCounter.GetMainDishPart02();
+
+        int entreeIngredientPart01Count = DishCounter.GetAppetizerPart01();
+        int entreeIngredientPart02Count = DishCounter.GetAppetizerPart02();
+
+        switch (factoryID)
+        {
+            case 1:
+                {
+                    if (mainIngredientPart01Count >= 1)
+                    {
+                        placeIngredient();
+                    }
+                    break;
+                }
+            case 2:
+                {
+                    if (entreeIngredientPart01Count >= 1)
+                    {
+                        placeIngredient();
+                    }
+                    break;
+                }
+            case 3:
+                {
+                    if (mainIngredientPart02Count >= 1)
+                    {
+                        placeIngredient();
+                    }
+                    break;
+                }
+            case 4:
+                {
+                    if (entreeIngredientPart02Count >= 1)
+                    {
+                        placeIngredient();
+                    }
+                    break;
+                }
+        }
+    }
+}

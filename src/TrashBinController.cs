@@ -1,0 +1,84 @@
+using UnityEngine;
+
+/// <summary>
+/// Greys out when any serving plate or ingredient is within 1 unit, white otherwise.
+/// </summary>
+public class TrashBinController : MonoBehaviour
+{
+    public AudioSource deleteSfx;
+    public bool isCloseEnoughToTrashbin;
+    private GameObject[] plates;
+    private GameObject[] ingredients;
+    private float plateDistance;
+    private float ingredientDistance;
+    void Awake()
+    {
+    }
+    void Start()
+    {
+        isCloseEnoughToTrashbin = false;
+    }
+    void Update()
+    {
+        plates = GameObject.FindGameObjectsWithTag("servingPlate");
+        ingredients = GameObject.FindGameObjectsWithTag("ingredient");
+        if (plates != null && plates.Length > 0)
+        {
+            checkDistanceToDelivery();
+        }
+        // Runs after the plate check and overwrites it whenever any ingredient exists, so
+        // ingredients take precedence.
+        if (ingredients != null)
+        {
+            checkDistanceToIngredient();
+        }
+        // Resets the tint each frame when nothing set the flag.
+        if (!isCloseEnoughToTrashbin)
+        {
+            GetComponent<Renderer>().material.color = new Color(1, 1, 1);
+        }
+    }
+    private void checkDistanceToDelivery()
+    {
+        // Each plate overwrites the flag, so only the last plate in the array decides the result.
+        for (int i = 0; i < plates.Length; i++)
+        {
+            plateDistance = Vector3.Distance(transform.position, plates[i].transform.position);
+            if (plateDistance < 1)
+            {
+                isCloseEnoughToTrashbin = true;
+                GetComponent<Renderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
+            }
+            else
+            {
+                isCloseEnoughToTrashbin = false;
+                GetComponent<Renderer>().material.color = new Color(1, 1, 1);
+            }
+        }
+    }
+    private void checkDistanceToIngredient()
+    {
+        for (int i = 0; i < ingredients.Length; i++)
+        {
+            ingredientDistance = Vector3.Distance(transform.position, ingredients[i].transform.position);
+            if (ingredientDistance < 1)
+            {
+                isCloseEnoughToTrashbin = true;
+                GetComponent<Renderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
+            }
+            else
+            {
+                isCloseEnoughToTrashbin = false;
+                GetComponent<Renderer>().material.color = new Color(1, 1, 1);
+            }
+        }
+    }
+    private void playSfx(AudioClip _sfx)
+    {
+        GetComponent<AudioSource>().clip = _sfx;
+        if (!GetComponent<AudioSource>().isPlaying)
+        {
+            GetComponent<AudioSource>().Play();
+        }
+    }
+}
