@@ -1,0 +1,68 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartTests : GameTest
+{
+    [Fact]
+    public void LoadingBarFillsThenSceneOneIsActivated()
+    {
+        Program.RegisterScenes();
+        Host.LoadScene(0);
+        Image bar = GameObject.Find("Canvas/LoadingBar").GetComponent<Image>();
+        Text percent = GameObject.Find("Canvas/Percent").GetComponent<Text>();
+
+        Host.Seconds(1f);
+        Assert.Equal(0.5f, bar.fillAmount, 2);
+        Assert.Equal("50%", percent.text);
+        Assert.Equal(0, Host.SceneIndex);
+
+        Assert.True(Host.RunUntil(() => Host.SceneIndex == 1, 100));
+        Assert.Equal("100%", percent.text);
+        Assert.Null(GameObject.Find("Canvas"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void LoadingScreenAdvancesEveryTenthOfASecondAndStopsOnTheLastSprite()
+    {
+        var sprites = new Sprite[4];
+        for (int i = 0; i < sprites.Length; i++) sprites[i] = new Sprite { name = "frame" + i };
+        var anim = new GameObject("Anim", typeof(Image));
+        anim.GetComponent<Image>().sprite = sprites[0];
+        var screen = new GameObject("LoadingScreen").AddComponent<LoadingScreen>();
+        screen.LoadingImage = sprites;
+        screen.Anim = anim;
+
+        Host.Seconds(0.15f);
+        Assert.Same(sprites[1], anim.GetComponent<Image>().sprite);
+        Host.Seconds(0.2f);
+        Assert.Same(sprites[3], anim.GetComponent<Image>().sprite);
+        Host.Seconds(3f);
+        Assert.Same(sprites[3], anim.GetComponent<Image>().sprite);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void ScreenChangerLoadsTheNamedSceneOnTheNextFrame()
+    {
+        Host.RegisterScene(3, "LevelsLayer", () => new GameObject("LevelsMap"));
+        var changer = new GameObject("Changer").AddComponent<ScreenChanger>();
+
+        changer.LoadScene("LevelsLayer");
+        Assert.Equal("", Host.SceneName);
+        Host.Step();
+        Assert.Equal("LevelsLayer", Host.SceneName);
+        Assert.NotNull(GameObject.Find("LevelsMap"));
+        Assert.Null(GameObject.Find("Changer"));
+    }
+
+    [Fact]
+    public void ScreenChangerStaysWhenTheSceneIsNotInTheBuild()
+    {
+        var changer = new GameObject("Changer").AddComponent<ScreenChanger>();
+        changer.LoadScene("Missing");
+        Host.Step();
+        Assert.NotNull(GameObject.Find("Changer"));
+    }
+}
