@@ -62,5 +62,14 @@ public class DressingIngredientsHandler : MonoBehaviour
             Destroy(dressingInstance.transform.parent.GetChild(0).gameObject);
         }
         dressingInstance.GetComponent<DressingMover>().enabled = true;
+
+        if (factoryID == 3)
+        {
+            dressingInstance.transform.localScale = new Vector3(0.2f, 0.01f, 0.125f);
+        }
+        else
+        {
+            dressingInstance.transform.localScale = new Vector3(0.075f, 0.075f, 0.125f);
+        }
     }
 }

@@ -74,7 +74,7 @@ public class IngredientMover : MonoBehaviour
                 Debug.Log("ingredientDragged: " + ingredientDragged);
                 // The cookware is marked empty as soon as dragging starts; a failed drop sets it
                 // back to false.
-                gameObject.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = true;
+                gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = true;
 
                 if (transform.parent.GetComponent<AudioSource>() != null)
                 {
@@ -117,7 +117,7 @@ public class IngredientMover : MonoBehaviour
                 MainGameController.mainIngredientsInfo[factoryID - 1].CurrentCount--;
                 MainGameController.mainIngredientsInfo[factoryID - 1].CanCreate = true;
 
-                gameObject.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = true;
+                gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = true;
 
                 AudioController.Instance.PlayEffect(trashBin.GetComponent<TrashBinController>().deleteSfx);
                 Destroy(gameObject);
@@ -164,7 +164,7 @@ public class IngredientMover : MonoBehaviour
                 if (!_clonedPlate.name.Contains("M"))
                 {
                     Debug.Log("Adding Main Ingredient");
-                    gameObject.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = true;
+                    gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = true;
 
                     GameObject _d1 = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/M"), _clonedPlate.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
 
@@ -179,7 +179,7 @@ public class IngredientMover : MonoBehaviour
                 {
                     transform.tag = initialTag;
                     transform.position = currentPosition;
-                    gameObject.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = false;
+                    gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;
                 }
             }
             else if (factoryID == 4)
@@ -188,7 +188,7 @@ public class IngredientMover : MonoBehaviour
                 if (!_clonedPlate.name.Contains("A"))
                 {
                     Debug.Log("Adding Entree Ingredient");
-                    gameObject.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = true;
+                    gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = true;
 
                     GameObject _d1 = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/A"), _clonedPlate.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
                     _d1.transform.parent = _clonedPlate.transform.parent;
@@ -202,7 +202,7 @@ public class IngredientMover : MonoBehaviour
                 {
                     transform.tag = initialTag;
                     transform.position = currentPosition;
-                    gameObject.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = false;
+                    gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;
                 }
             }
 
@@ -258,7 +258,7 @@ public class IngredientMover : MonoBehaviour
         {
             transform.tag = initialTag;
             transform.position = currentPosition;
-            gameObject.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = false;
+            gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;
         }
 
 

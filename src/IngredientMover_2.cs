@@ -159,7 +159,7 @@ public class IngredientMover_2: MonoBehaviour
                     // ingredient.
                     this.transform.parent.transform.GetChild(0).gameObject.SetActive(false);
                 }
-                AudioController.Instance.PlayEffect(trashBin.GetComponent<TrashBinController_2>().deleteSfx);
+                AudioController.Instance.PlayEffect(trashBin.GetComponent<TrashBinController>().deleteSfx);
                 Destroy(this.gameObject);
                 foreach (Movmentchecking mvt in Movmentchecking)
                 {

@@ -133,7 +133,7 @@ public class IngredientMover_4 : MonoBehaviour
 
                 transform.GetComponentInParent<CookingWareHandler_4>().isCookingWareEmpty = true;
 
-                AudioController.Instance.PlayEffect(trashBin.GetComponent<TrashBinController_4>().deleteSfx);
+                AudioController.Instance.PlayEffect(trashBin.GetComponent<TrashBinController>().deleteSfx);
                 Destroy(this.gameObject);
                 foreach (Movmentchecking mov in Movmentchecking)
                 {

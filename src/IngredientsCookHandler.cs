@@ -128,7 +128,7 @@ public class IngredientsCookHandler : MonoBehaviour
     {
         MainGameController.mainIngredientsInfo[dishID - 1].CurrentCount--;
         MainGameController.mainIngredientsInfo[dishID - 1].CanCreate = true;
-        transform.GetComponentInParent<CookingWareHandler>().isCookingWareEmpty = true;
+        transform.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = true;
         Destroy(gameObject);
     }
 

@@ -126,7 +126,7 @@ public class MainIngredientsHandler : MonoBehaviour
         else{
             for (int i = 0; i < ingredientsPlacement.Length; i++)
             {
-                if (ingredientsPlacement[i].activeInHierarchy == true && ingredientsPlacement[i].GetComponent<CookingWareHandler>().isCookingWareEmpty)
+                if (ingredientsPlacement[i].activeInHierarchy == true && ingredientsPlacement[i].GetComponent<CookingWareHandler_0>().isCookingWareEmpty)
                 {
                     placementIndex = i;
                     break;
@@ -181,7 +181,7 @@ public class MainIngredientsHandler : MonoBehaviour
             AudioController.Instance.PlayEffect(this.placementSfx);
         }
         else{
-            ingredientsPlacement[placementIndex].GetComponent<CookingWareHandler>().isCookingWareEmpty = false;
+            ingredientsPlacement[placementIndex].GetComponent<CookingWareHandler_0>().isCookingWareEmpty = false;
 
             if(factoryID == 3){
                 ingredient.transform.localPosition = new Vector3(ingredient.transform.localPosition.x+0.017f, ingredient.transform.localPosition.y + 0.061f, ingredient.transform.localPosition.z+0.15f);
@@ -200,21 +200,21 @@ public class MainIngredientsHandler : MonoBehaviour
                || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel){
                     if(tutorialManager.GetComponent<TutorialControllerCook>().isTutorialActive){
                         tutorialManager.GetComponent<TutorialControllerCook>().PropogateToNextStep();
-                        int id = tutorialManager.GetComponent<TutorialControllerCook>().stepID;
-                        Debug.LogError("->MainIng<-\t" + id);
+                        int stepID = tutorialManager.GetComponent<TutorialControllerCook>().stepID;
+                        Debug.LogError("->MainIng<-\t" + stepID);
                         // Tutorial steps below 3 and from 7 to 8 continue on their own; steps 3
                         // and 9 instead point to a stove.
-                        if(id<3 || (id>6 && id<9))
+                        if(stepID<3 || (stepID>6 && stepID<9))
                         {
-                            Debug.LogError("!!!\t" + id);
-                            tutorialManager.GetComponent<TutorialControllerCook>().RunBasicTutorialWithStepID(id);   
+                            Debug.LogError("!!!\t" + stepID);
+                            tutorialManager.GetComponent<TutorialControllerCook>().RunBasicTutorialWithStepID(stepID);   
                         }
-                        if(id==3) // to highlight StoveID = 0
+                        if(stepID==3) // to highlight StoveID = 0
                         {
                             Debug.Log("Here Highlighting Main Stove");
                             tutorialManager.GetComponent<TutorialControllerCook>().HighLight1stStove();
                         }
-                        if(id==9) // to highlight StoveID = 1
+                        if(stepID==9) // to highlight StoveID = 1
                         {
                             Debug.Log("Here Highlighting Entree Stove");
                             tutorialManager.GetComponent<TutorialControllerCook>().HighLight2ndStove();

@@ -226,7 +226,7 @@ public class PlateHandler_1 : MonoBehaviour {
 					Destroy (currentDish);
 					resetPosition ();
 					this.transform.GetComponent<CookingWareHandler_1> ().isCookingWareEmpty = true;
-					AudioController.Instance.PlayEffect (trashbin.GetComponent<TrashBinController_1> ().deleteSfx);
+					AudioController.Instance.PlayEffect (trashbin.GetComponent<TrashBinController> ().deleteSfx);
 					transform.GetComponent<IngredientsCookHandler_1> ().StopRunTimerCoRoutine ();
 					transform.GetComponent<IngredientsCookHandler_1> ().enabled = false;
 					transform.GetComponent<PlateHandler_1> ().enabled = false;
@@ -340,7 +340,7 @@ public class PlateHandler_1 : MonoBehaviour {
                                 if (stepIDNew < 9) { stepIDNew = 11; }
                                 else if (stepIDNew > 11) { stepIDNew = 3; }
                                 tutorialManager.GetComponent<TutorialControllerBake>().stepID = stepIDNew;
-                                if (tutorialManager.GetComponent<TutorialControllerBake>().tutorialType == TutorialControllerBake.TutorialType.Tut_Baking)
+                                if (tutorialManager.GetComponent<TutorialControllerBake>().tutorialType == TutorialControllerBake.TutorialType.Tut_Bake)
                                 {
                                     if (stepIDNew == 11)
                                     {
@@ -376,7 +376,7 @@ public class PlateHandler_1 : MonoBehaviour {
                                 // 3, a net change of -2. For example, 10 becomes 5 and then 8.
                                 stepIDNew -= 5;
                                 tutorialManager.GetComponent<TutorialControllerBake>().stepID = stepIDNew;
-                                if (tutorialManager.GetComponent<TutorialControllerBake>().tutorialType == TutorialControllerBake.TutorialType.Tut_Baking)
+                                if (tutorialManager.GetComponent<TutorialControllerBake>().tutorialType == TutorialControllerBake.TutorialType.Tut_Bake)
                                 {
                                     tutorialManager.GetComponent<TutorialControllerBake>().PropogateToNextStep();
                                     tutorialManager.GetComponent<TutorialControllerBake>().FinishTutorialSteps();

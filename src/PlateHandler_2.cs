@@ -160,7 +160,7 @@ public class PlateHandler_2 : MonoBehaviour
                             MainGameController.mainIngredientsInfo[1].CurrentCount -= 1;
                             MainGameController.mainIngredientsInfo[1].CanCreate = true;
                         }
-                        AudioController.Instance.PlayEffect(trashbin.GetComponent<TrashBinController_2>().deleteSfx);
+                        AudioController.Instance.PlayEffect(trashbin.GetComponent<TrashBinController>().deleteSfx);
 
                         Destroy(ingredientObject);
                         resetPosition();

@@ -222,7 +222,7 @@ public class PlateHandler_3 : MonoBehaviour
                 Destroy(child);
                 resetPosition();
                 transform.GetComponent<CookingWareHandler_3>().isCookingWareEmpty = true;
-                AudioController.Instance.PlayEffect(trashbin.GetComponent<TrashBinController_3>().deleteSfx);
+                AudioController.Instance.PlayEffect(trashbin.GetComponent<TrashBinController>().deleteSfx);
 
                 // The cook timer is stopped before its handler and this one are disabled, so no
                 // timer keeps running on a hidden plate.

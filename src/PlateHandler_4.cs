@@ -161,7 +161,7 @@ public class PlateHandler_4 : MonoBehaviour
                             MainGameController.mainIngredientsInfo[1].CurrentCount -= 1;
                             MainGameController.mainIngredientsInfo[1].CanCreate = true;
                         }
-                        AudioController.Instance.PlayEffect(trashbin.GetComponent<TrashBinController_4>().deleteSfx);
+                        AudioController.Instance.PlayEffect(trashbin.GetComponent<TrashBinController>().deleteSfx);
                         Destroy(obj);
                         resetPosition();
                         this.transform.gameObject.SetActive(false);

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Dragged dressing; on release it applies itself to the nearest cooked plate of the matching kind,
 /// advances the bake tutorial, and always destroys itself.
 /// </summary>
-public class DressingMover : MonoBehaviour
+public class DressingMover_3 : MonoBehaviour
 {
     private bool dressingDragged;
     private int dressingID;
@@ -78,7 +78,7 @@ public class DressingMover : MonoBehaviour
         if (distance > 0 && distance <= 1.5f)
         {
             Debug.LogError("*2*");
-            if (serving[servingPosition].GetComponent<PlateHandler>().isMealCooked)
+            if (serving[servingPosition].GetComponent<PlateHandler_3>().isMealCooked)
             {
                 Debug.LogError("*3*");
                 if (dressingID == 1)
@@ -101,7 +101,7 @@ public class DressingMover : MonoBehaviour
                             Debug.Log("Adding Main Dressing D1");
                             path = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/MD1";
                         }
-                        serving[servingPosition].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                        serving[servingPosition].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
                         // The dressed prefab replaces the plate's first child at the same position
                         // and under the same parent.
                         GameObject dressing = Instantiate(Resources.Load(path), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
@@ -126,7 +126,7 @@ public class DressingMover : MonoBehaviour
                             Debug.Log("Adding Main Dressing D2");
                             path = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/MD2";
                         }
-                        serving[servingPosition].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                        serving[servingPosition].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
                         GameObject dressing = Instantiate(Resources.Load(path), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
                         dressing.transform.parent = child.transform.parent;
                         Destroy(child);
@@ -139,7 +139,7 @@ public class DressingMover : MonoBehaviour
                     if (child.name.Contains("A") && !child.name.Contains("D1"))
                     {
                         Debug.Log("Adding Entree Dressing D1");
-                        serving[servingPosition].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                        serving[servingPosition].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
                         GameObject dressing = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/AD1"), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
                         dressing.transform.parent = child.transform.parent;
                         Destroy(child);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Cooking ware; names starting with 3 or containing 4 are ovens that flash a light animation while
 /// holding a meal.
 /// </summary>
-public class CookingWareHandler : MonoBehaviour
+public class CookingWareHandler_3 : MonoBehaviour
 {
     public bool isCookingWareEmpty;
     public Sprite[] lightAnimSprites;

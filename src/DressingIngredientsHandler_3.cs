@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class DressingIngredientsHandler_0: MonoBehaviour {
+public class DressingIngredientsHandler_3: MonoBehaviour {
 
   public GameObject[] ingredientsArray;
   public int factoryID;
@@ -78,7 +78,7 @@ public class DressingIngredientsHandler_0: MonoBehaviour {
       Destroy(ingredient.transform.parent.GetChild(0).gameObject);
     }
 
-    ingredient.GetComponent<DressingMover_0>().enabled = true;
+    ingredient.GetComponent<DressingMover_3>().enabled = true;
     if(factoryID == 3) {
       ingredient.transform.localScale = new Vector3(0.2f,0.01f,0.125f);
     }

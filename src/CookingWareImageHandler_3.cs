@@ -4,7 +4,7 @@ using UnityEngine;
 /// Oven visual that shows the open material while a plate is within 0.75 units and closed while
 /// baking, until the meal leaves the oven.
 /// </summary>
-public class CookingWareImageHandler : MonoBehaviour
+public class CookingWareImageHandler_3 : MonoBehaviour
 {
     public Material openOven;
     public GameObject lockedOven;
@@ -30,16 +30,16 @@ public class CookingWareImageHandler : MonoBehaviour
                 checkDistanceToDelivery();
             }
             // A plate still inside and not out of the oven counts as placed and closes the door.
-            if (placedPlate != null && !placedPlate.GetComponent<PlateHandler>().isMealOutOfOven)
+            if (placedPlate != null && !placedPlate.GetComponent<PlateHandler_3>().isMealOutOfOven)
             {
                 placedInsideOven = true;
                 GetComponent<Renderer>().material = closeOven;
             }
-            if (placedPlate != null && placedInsideOven && placedPlate.GetComponent<PlateHandler>().plateDragged)
+            if (placedPlate != null && placedInsideOven && placedPlate.GetComponent<PlateHandler_3>().plateDragged)
             {
                 GetComponent<Renderer>().material = openOven;
             }
-            if (placedPlate != null && placedInsideOven && placedPlate.GetComponent<PlateHandler>().isMealOutOfOven)
+            if (placedPlate != null && placedInsideOven && placedPlate.GetComponent<PlateHandler_3>().isMealOutOfOven)
             {
                 placedPlate = null;
                 placedInsideOven = false;
