@@ -23,8 +23,10 @@ public class ProductMover : MonoBehaviour {
   void Update () {
     if (Input.GetMouseButton(0) && canGetDragged) {
       followInputPosition();
+      changePlateColor();
     }
     if (Input.GetMouseButton(0) == false && Input.touches.Length < 1 && isFinished == false) {
+      checkCorrectPlacement();
     }
   }
 

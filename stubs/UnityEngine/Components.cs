@@ -69,6 +69,14 @@ namespace UnityEngine
             }
         }
     }
+    /// <summary>What OnCollisionEnter gets: the object hit. No physics runs: the host makes one and
+    /// dispatches it with Host.Call(component, "OnCollisionEnter", collision).</summary>
+    public class Collision
+    {
+        public Collision(GameObject other) { gameObject = other; }
+        public GameObject gameObject { get; private set; }
+        public Transform transform { get { return gameObject.transform; } }
+    }
     public struct Bounds
     {
         public Vector3 center, size;

@@ -225,6 +225,8 @@ namespace UnityEngine
             set { localPosition = parentT == null ? value : value - parentT.position; }
         }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
+        /// <summary>Rotation is left out here, so an object's up is the world's up.</summary>
+        public Vector3 up { get { return Vector3.up; } }
         public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
         public Vector3 lossyScale
