@@ -1,12 +1,16 @@
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Starts the game as the engine would: scene 0 (GameData and the loading bar) runs frame by frame
-/// until LoadingScript lets scene 1 in.
+/// Starts the game as the engine would: scene 0 (GameData, the settings and remote settings, the
+/// loading bar) runs frame by frame until LoadingScript lets scene 1 in.
 /// </summary>
 public static class Program
 {
+    /// <summary>The remote-settings server: SETTINGS_SERVER, else port 8080 of this machine.</summary>
+    static readonly string SettingsServer = Environment.GetEnvironmentVariable("SETTINGS_SERVER") ?? "http://127.0.0.1:8080/";
+
     public static void Main()
     {
         Host.Reset();
@@ -36,6 +40,12 @@ public static class Program
     static void BuildLoadingScene()
     {
         new GameObject("GameData").AddComponent<GameData>();
+        var settings = new GameObject("GameDataUniversalPlugin").AddComponent<GameDataUniversalPlugin>();
+        settings.SBR = "";
+        settings.serverUrl1 = SettingsServer + "sbr1.plist";
+        settings.serverUrl2 = SettingsServer + "sbr2.plist";
+        settings.serverUrl3 = SettingsServer + "sbr3.plist";
+        new GameObject("SBR") { tag = "SBR" }.AddComponent<DoRatting>();
         var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
         var canvas = new GameObject("Canvas");
         var bar = new GameObject("LoadingBar", typeof(Image));
