@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: coroutines, time, input, PlayerPrefs, logging, application,
-// scenes, resources and WWW, as far as the game calls them. Time and input come from Host.
+// scenes and resources, as far as the game calls them. Time and input come from Host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
