@@ -14,6 +14,7 @@ public static class Program
     public static void Main()
     {
         Host.Reset();
+        StoreViews.Register();
         RegisterScenes();
         Host.LoadScene(0);
         Text percent = GameObject.Find("Canvas/Percent").GetComponent<Text>();

@@ -33,6 +33,8 @@ namespace UnityEngine
         /// <summary>Where Debug writes; null keeps the log quiet.</summary>
         public static Action<string> Log = Console.WriteLine;
         public static readonly List<string> OpenedUrls = new List<string>();
+        /// <summary>Stand-ins of outside services clear their state here on Reset.</summary>
+        internal static event Action Resetting;
 
         /// <summary>Ends every object, scene, resource, pref and input of an earlier run.</summary>
         public static void Reset()
@@ -45,6 +47,7 @@ namespace UnityEngine
             FrameCount = 0; SceneIndex = -1; SceneName = "";
             Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Random.InitState(0);
             Application.Reset();
+            Resetting?.Invoke();
         }
 
         // ---- scenes, assets and resources ----
@@ -291,6 +294,15 @@ namespace UnityEngine
             objects.Remove(go);
         }
 
+        /// <summary>Runs action on the next frame, as a service's answer arrives.</summary>
+        internal static void NextFrame(Action action)
+        {
+            later.Add(new KeyValuePair<float, Action>(Time.time, () =>
+            {
+                try { action(); }
+                catch (Exception e) { Exceptions.Add(e); Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
+            }));
+        }
         internal static void Later(MonoBehaviour owner, float delay, Action action)
         {
             later.Add(new KeyValuePair<float, Action>(Time.time + delay, () => { if (owner) action(); }));

@@ -15,6 +15,12 @@ namespace UnityEngine.Events
     }
 }
 
+namespace UnityEngine
+{
+    /// <summary>The root of a UI: popups are parented under its object.</summary>
+    public sealed class Canvas : Behaviour { }
+}
+
 namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
