@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing and .Extension), as far as the game calls it. No
 // store is reached and nothing is paid: a purchase fails (OnPurchaseFailed) unless the host approves
-// it first (UnityPurchasing.ApprovePurchase); then ProcessPurchase gets it. Answers come on the next
-// frame, as a store's do.
+// it first (UnityPurchasing.ApprovePurchase); then ProcessPurchase gets it. Answers come after the
+// call, later in the frame, as a store's do.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -94,12 +94,12 @@ namespace UnityEngine.Purchasing
         static readonly HashSet<string> owned = new HashSet<string>();
         static UnityPurchasing() { Host.Resetting += () => { approved.Clear(); owned.Clear(); }; }
 
-        /// <summary>The store takes the products on the next frame and hands the listener its controller.</summary>
+        /// <summary>The store takes the products and, later in the frame, hands the listener its controller.</summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var store = new Store(listener);
             foreach (ProductDefinition d in builder.products) store.products.all.Add(new Product(d));
-            Host.NextFrame(() => listener.OnInitialized(store, store));
+            Host.Later(() => listener.OnInitialized(store, store));
         }
 
         /// <summary>Not in Unity IAP: the host pays for the next purchase of this product.</summary>
@@ -115,7 +115,7 @@ namespace UnityEngine.Purchasing
             {
                 bool paid = approved.Remove(product.definition.id);
                 if (paid && product.definition.type != ProductType.Consumable) owned.Add(product.definition.id);
-                Host.NextFrame(() =>
+                Host.Later(() =>
                 {
                     if (paid) listener.ProcessPurchase(new PurchaseEventArgs(product));
                     else listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
@@ -124,10 +124,10 @@ namespace UnityEngine.Purchasing
 
             public T GetExtension<T>() where T : IStoreExtension { return this is T t ? t : default(T); }
 
-            /// <summary>Hands back, on the next frame, every non-consumable paid for in this run, then true.</summary>
+            /// <summary>Hands back, later in the frame, every non-consumable paid for in this run, then true.</summary>
             public void RestoreTransactions(Action<bool> callback)
             {
-                Host.NextFrame(() =>
+                Host.Later(() =>
                 {
                     foreach (Product p in products.all.Where(p => owned.Contains(p.definition.id)))
                         listener.ProcessPurchase(new PurchaseEventArgs(p));

@@ -294,8 +294,9 @@ namespace UnityEngine
             objects.Remove(go);
         }
 
-        /// <summary>Runs action on the next frame, as a service's answer arrives.</summary>
-        internal static void NextFrame(Action action)
+        /// <summary>Runs action as a service's answer arrives, with the frame's timed calls (after
+        /// Update): in the same frame when asked from Start or Update, else in the next one.</summary>
+        internal static void Later(Action action)
         {
             later.Add(new KeyValuePair<float, Action>(Time.time, () =>
             {
