@@ -377,6 +377,7 @@ namespace UnityEngine
             {
                 var copy = (Component)Activator.CreateInstance(c.GetType());
                 copy.owner = go;
+                if (c is Behaviour b) ((Behaviour)copy).enabled = b.enabled;
                 go.components.Add(copy);
                 map[c] = copy;
             }
