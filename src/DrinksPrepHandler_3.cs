@@ -287,15 +287,13 @@ public class DrinksPrepHandler_3 : MonoBehaviour
             servedCustomer = foundCustomer;
             checkServeStatus = true;
             foundCustomer.GetComponent<CustomerController>().receiveDrinkOrder();
-            // The drop hands control back to the drink button whether or not it reached a
-            // customer.
+            // The serve hands control back to the drink button.
             DisableThisScript();
         }
         else
         {
             Debug.Log("Drink not delivered to customer");
             resetPosition();
-            DisableThisScript();
         }
         isDrinkDragged = false;
         foreach (Movmentchecking script in Movmentchecking)

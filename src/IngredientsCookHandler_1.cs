@@ -62,8 +62,8 @@ public class IngredientsCookHandler_1 : MonoBehaviour
 
     private void OnEnable()
     {
-        // Reads ActiveDishID and ActiveStoveID from PlayerPrefs. MainIngredientsHandler_1 writes
-        // both before activating a placement.
+        // Reads ActiveDishID and ActiveStoveID from PlayerPrefs. PlateHandler_1 writes both for
+        // this plate as it goes into an oven.
         InitiallizeBarImages();
 
         // The plate stays disabled until the dish is cooked, when Update enables it again.

@@ -229,8 +229,8 @@ public class IngredientsCookHandler_3 : MonoBehaviour
 
     }
     /// <summary>
-    /// Uses the stove and dish IDs that MainIngredientsHandler_3 stored just before enabling this
-    /// object; only dish 3 or 4 with stove 0 to 2 sets the references.
+    /// Uses the stove and dish IDs that PlateHandler_3 stored just before enabling this object;
+    /// only dish 3 or 4 with stove 0 to 2 sets the references.
     /// </summary>
     public void InitiallizeBarImages()
     {

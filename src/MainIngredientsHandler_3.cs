@@ -139,8 +139,8 @@ public class MainIngredientsHandler_3 : MonoBehaviour
         }
 
 
-        // Must be stored before the placement is activated, because activating runs the cook
-        // handler's OnEnable, which reads this ID.
+        // Stored before the placement is activated, so an OnEnable reading it sees this placement;
+        // the plate's cook handler is enabled later, in an oven, and gets its IDs from PlateHandler_3.
         PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, stoveIndex);
 
         ingredientsPlacement[stoveIndex].SetActive(true);

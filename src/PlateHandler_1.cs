@@ -125,8 +125,7 @@ public class PlateHandler_1 : MonoBehaviour {
 
 		}
 
-		// On a wrong order the plate is sent home and this component is enabled again, since
-		// delivery disabled it.
+		// On a wrong order the plate is sent home, still cooked, to be served again.
 		if (checkServeStatus && servedCustomer != null && servedCustomer.GetComponent<CustomerController>().wasMainOrderInCorrect) {
 			
 			checkServeStatus = false;
@@ -307,7 +306,6 @@ public class PlateHandler_1 : MonoBehaviour {
                     dishOvenSelected.transform.GetComponent<CookingWareHandler_1>().isCookingWareEmpty = true;
                     this.transform.GetComponent<IngredientsCookHandler_1>().StopRunTimerCoRoutine();
                     transform.GetComponent<IngredientsCookHandler_1>().enabled = false;
-                    transform.GetComponent<PlateHandler_1>().enabled = false;
 
                 }
                 else
@@ -443,6 +441,9 @@ public class PlateHandler_1 : MonoBehaviour {
 						ovenPosition = transform.position;
 						dishOvenSelected = dishOvens [i].gameObject;
 						dishOvens [i].transform.GetComponent<CookingWareHandler_1> ().isCookingWareEmpty = false;
+						// The timer bars are this plate's: its dish and its place (the name's last digit, 1 to 3).
+						PlayerPrefs.SetInt (SharedPreferences.ActiveDishID, dishName.Contains ("M") ? 3 : 4);
+						PlayerPrefs.SetInt (SharedPreferences.ActiveStoveID, gameObject.name [gameObject.name.Length - 1] - '1');
 						transform.GetComponent<IngredientsCookHandler_1> ().enabled = true;
 						break;
 					} 

@@ -323,8 +323,6 @@ public class PlateHandler_3 : MonoBehaviour
                     dishOvenSelected.transform.GetComponent<CookingWareHandler_3>().isCookingWareEmpty = true;
                     transform.GetComponent<IngredientsCookHandler_3>().StopRunTimerCoRoutine();
                     transform.GetComponent<IngredientsCookHandler_3>().enabled = false;
-                    // Stops drag handling for this plate until something enables it again.
-                    transform.GetComponent<PlateHandler_3>().enabled = false;
                 }
                 else
                 {
@@ -484,6 +482,9 @@ public class PlateHandler_3 : MonoBehaviour
                             ovenPosition = transform.position;
                             dishOvenSelected = dishOvens[i].gameObject;
                             dishOvens[i].transform.GetComponent<CookingWareHandler_3>().isCookingWareEmpty = false;
+                            // The timer bars are this plate's: its dish and its place (the name's last digit, 1 to 3).
+                            PlayerPrefs.SetInt(SharedPreferences.ActiveDishID, ingredientID.Contains("M") ? 3 : 4);
+                            PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, gameObject.name[gameObject.name.Length - 1] - '1');
                             // Enabling the cook handler starts cooking; it is disabled again
                             // whenever the dish leaves the oven or is binned.
                             transform.GetComponent<IngredientsCookHandler_3>().enabled = true;
