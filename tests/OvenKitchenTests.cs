@@ -43,8 +43,8 @@ public class OvenKitchenTests : GameTest
             Make("Audio", Vector3.zero, "Untagged", typeof(AudioController));
             tutorial = Make("Tutorial", Vector3.zero, "tutorialManager", typeof(TutorialControllerBake)).GetComponent<TutorialControllerBake>();
             tutorial.stoveHighlights = new[] { new GameObject("Stove1"), new GameObject("Stove2") };
-            Make("Bin", BinAt, "trashbin", typeof(MeshRenderer), typeof(AudioSource), typeof(TrashBinController))
-                .GetComponent<TrashBinController>().deleteSfx = GameObject.Find("Bin").GetComponent<AudioSource>();
+            GameObject bin = Make("Bin", BinAt, "trashbin", typeof(MeshRenderer), typeof(AudioSource), typeof(TrashBinController));
+            bin.GetComponent<TrashBinController>().deleteSfx = bin.GetComponent<AudioSource>();
             customer = Make("Customer", CustomerAt, "customer", typeof(CustomerController));
             canvas = new GameObject("Canvas");
             GameObject timers = Child(canvas, "Timers");
