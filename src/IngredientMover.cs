@@ -177,6 +177,7 @@ public class IngredientMover : MonoBehaviour
                 }
                 else
                 {
+                    mealReady = false;
                     transform.tag = initialTag;
                     transform.position = currentPosition;
                     gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;
@@ -200,6 +201,7 @@ public class IngredientMover : MonoBehaviour
                 }
                 else
                 {
+                    mealReady = false;
                     transform.tag = initialTag;
                     transform.position = currentPosition;
                     gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;

@@ -365,6 +365,7 @@ namespace UnityEngine
                 var copy = (Component)Activator.CreateInstance(c.GetType());
                 copy.owner = go;
                 go.components.Add(copy);
+                if (c is Behaviour b && !b.enabled) ((Behaviour)copy).enabled = false; // a prefab's disabled script stays off
                 map[c] = copy;
             }
             foreach (Transform child in source.transform)
