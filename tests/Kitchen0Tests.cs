@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -441,6 +442,18 @@ public class Kitchen0Tests : GameTest
         Find("st3").GetComponent<Movmentchecking>().check = false; // as another drag leaves it
         Tap(St3);
         Assert.Equal(0, Find("sm1").transform.childCount);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void StartShowsTheKitchenOfLevelOneWithItsCustomersOrders()
+    {
+        var log = new List<string>();
+        Host.Log = log.Add;
+        Program.Main();
+        Assert.Equal(new[] { "Customer customer1 orders 1M", "Customer customer2 orders 1A", "Customer customer3 orders 1M,1D" },
+            log.Where(l => l.StartsWith("Customer")));
+        Assert.NotNull(GameObject.Find("Canvas/Timers"));
         Assert.Empty(Host.Exceptions);
     }
 }

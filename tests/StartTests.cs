@@ -19,7 +19,7 @@ public class StartTests : GameTest
 
         Assert.True(Host.RunUntil(() => Host.SceneIndex == 1, 100));
         Assert.Equal("100%", percent.text);
-        Assert.Null(GameObject.Find("Canvas"));
+        Assert.Null(GameObject.Find("Canvas/Percent"));
         Assert.Empty(Host.Exceptions);
     }
 
