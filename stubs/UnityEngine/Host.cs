@@ -366,6 +366,7 @@ namespace UnityEngine
                 copy.owner = go;
                 go.components.Add(copy);
                 map[c] = copy;
+                if (c is Behaviour b && !b.enabled) ((Behaviour)copy).enabled = false; // a disabled script stays disabled
             }
             foreach (Transform child in source.transform)
             {
