@@ -46,12 +46,6 @@ public class DrinksPrepHandler_2 : MonoBehaviour
     #region UNITY_CALLBACKS
     void OnEnable()
     {
-        // This upgrade cuts preparation time by 30 percent, for example 5 seconds becomes 3.5.
-        // Start applies the cut again, so the two together can leave 2.45 seconds.
-        if(PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 3], 0) == 1)
-        {
-            prepTime *= 0.7f;
-        }
         ResetTimerValues();
     }//OnEnable()
     void Start()

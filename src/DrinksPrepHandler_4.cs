@@ -46,12 +46,6 @@ public class DrinksPrepHandler_4 : MonoBehaviour
     #endregion
     #region OnEnable OnAwake Start Update
     void OnEnable(){
-		// The drink speed upgrade cuts prepTime to 70%, e.g. 5 s becomes 3.5 s. OnEnable and Start
-		// both apply it, and each re-enable applies it again, so prepTime keeps shrinking.
-		if (PlayerPrefs.GetInt (SharedPreferences.specialUpgrades [MapController.selectedRestaurant,3], 0) == 1) {
-			prepTime *= 0.7f;	
-		}
-
         ResetTimerValues();
 	}
 

@@ -220,6 +220,7 @@ public class IngredientMover_2: MonoBehaviour
                         transform.tag = initialTag;
                         transform.position = currentPosition;
                         this.gameObject.GetComponentInParent<CookingWareHandler_2>().isCookingWareEmpty = false;
+                        mealReady = false;
                     }
                 }
                 else if (factoryID == 4)  //Antree Dish
@@ -244,6 +245,7 @@ public class IngredientMover_2: MonoBehaviour
                         transform.tag = initialTag;
                         transform.position = currentPosition;
                         this.gameObject.GetComponentInParent<CookingWareHandler_2>().isCookingWareEmpty = false;
+                        mealReady = false;
                     }
                 }
                 // The tutorial advances on any drop of an unburned dish onto a plate, including a

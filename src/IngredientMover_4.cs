@@ -201,6 +201,7 @@ public class IngredientMover_4 : MonoBehaviour
                     transform.position = currentPosition;
 
                     this.gameObject.GetComponentInParent<CookingWareHandler_4>().isCookingWareEmpty = false;
+                    mealReady = false;
                 }
             }
             else if (factoryID == 4)
@@ -227,6 +228,7 @@ public class IngredientMover_4 : MonoBehaviour
                     transform.position = currentPosition;
 
                     this.gameObject.GetComponentInParent<CookingWareHandler_4>().isCookingWareEmpty = false;
+                    mealReady = false;
                 }
 
             }

@@ -202,6 +202,7 @@ public class PlateHandler_2 : MonoBehaviour
         {
             Debug.Log("No customer");
             resetPosition();
+            gameObject.tag = initialTag;
             plateDragged = false;
             foreach (Movmentchecking ftp in Movmentchecking)
             {

@@ -192,6 +192,7 @@ public class PlateHandler_4 : MonoBehaviour
         {
             Debug.Log("No customer");
             resetPosition();
+            gameObject.tag = initialTag;
             plateDragged = false;
             foreach (var script in Movmentchecking)
             {
