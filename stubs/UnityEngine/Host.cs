@@ -380,7 +380,6 @@ namespace UnityEngine
                 if (c is Behaviour b) ((Behaviour)copy).enabled = b.enabled;
                 go.components.Add(copy);
                 map[c] = copy;
-                if (c is Behaviour b && !b.enabled) ((Behaviour)copy).enabled = false; // a disabled script stays disabled
             }
             foreach (Transform child in source.transform)
             {
