@@ -43,11 +43,6 @@ public class DrinksPrepHandler : MonoBehaviour
     // Use this for initialization
     void OnEnable()
     {
-        // The speed upgrade is applied here and again in Start, so on first enable prepTime is
-        // multiplied twice (5 s becomes 2.45 s) and again on each later enable.
-        if (PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 3], 0) == 1) // Speed Drinks
-            prepTime *= 0.7f;
-
         ResetTimerValues();
     }
 

@@ -38,13 +38,6 @@ public class DrinksPrepHandler_1 : MonoBehaviour
 
 	void OnEnable()
 	{
-		// When special upgrade 3 is owned, the prep time shrinks to 70%, e.g. 7s becomes 4.9s.
-		// OnEnable and Start both apply it, so a first enable scales it twice.
-		if(PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant,3],0) == 1)
-		{
-			prepTime = prepTime * 0.7f;
-		}
-
 		ResetTimerValues();
 	}
 

@@ -42,14 +42,6 @@ public class DrinksPrepHandler_3 : MonoBehaviour
 
     private void OnEnable()
     {
-        // apply upgrades rate etc.
-        if (PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 3], 0) == 1)
-        {
-            // OnEnable runs before Start on the first enable, so with the upgrade both apply and
-            // prepTime is scaled twice, e.g. 5 becomes 3.5 then 2.45; each later re-enable scales
-            // it again.
-            prepTime *= 0.7f;
-        }
         ResetTimerValues();
     }
 

@@ -202,6 +202,7 @@ public class PlateHandler : MonoBehaviour
         {
             Debug.Log("No customer");
             resetPosition();
+            gameObject.tag = initialTag;
             plateDragged = false;
             for (int i = 0; i < Movmentchecking.Length; i++)
             {

@@ -278,6 +278,7 @@ public class PlateHandler_3 : MonoBehaviour
                 {
                     Debug.Log("No customer");
                     resetPosition();
+                    gameObject.tag = initialTag;
                     plateDragged = false;
                     foreach (var item in Movmentchecking)
                     {

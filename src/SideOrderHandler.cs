@@ -14,9 +14,8 @@ public class SideOrderHandler : MonoBehaviour
     public float framesPerSecond;
 
     /// <summary>
-    /// Static and shared by every instance and by SideOrderCookHandler, so the speed upgrade
-    /// multiplies it again on each Start: 8 becomes 5.6 and then about 3.92 after a second Start in
-    /// one session.
+    /// Static and shared by every instance and by SideOrderCookHandler; with the speed upgrade
+    /// each Start sets it to 70% of 8 s, 5.6 s.
     /// </summary>
     public static float cookingTime = 8.0f;
     private float currentTimer;
@@ -38,7 +37,7 @@ public class SideOrderHandler : MonoBehaviour
         currentTimer = 0;
         if (PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 2], 0) == 1)
         {
-            cookingTime = cookingTime * 0.7f;
+            cookingTime = 8.0f * 0.7f;
         }
         didUserPlaceSideOrder = false;
         spriteRenderer = GetComponent(typeof(Renderer)) as SpriteRenderer;

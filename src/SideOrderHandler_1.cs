@@ -20,7 +20,7 @@ public class SideOrderHandler_1 : MonoBehaviour {
 
 	/// <summary>
 	/// This is static, so it is shared by every station and by SideOrderCookHandler_1. Each Start
-	/// with the upgrade scales the shared value again, for example 3 becomes 2.1 seconds.
+	/// with the upgrade sets it to 70% of 3 seconds, 2.1 seconds.
 	/// </summary>
 	public static float cookingTime=3f;
 
@@ -46,7 +46,7 @@ public class SideOrderHandler_1 : MonoBehaviour {
 		currentTimer = 0f;
 		if (PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 2], 0) == 1)
 		{
-			cookingTime *= 0.7f;
+			cookingTime = 3f * 0.7f;
 		}
 		didUserPlaceSideOrder = false;
          spriteRenderer = GetComponent<Renderer>() as SpriteRenderer;

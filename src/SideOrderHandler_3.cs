@@ -40,7 +40,7 @@ public class SideOrderHandler_3 : MonoBehaviour
         
         if (PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 2], 0) == 1)
         {
-            cookingTime *= 0.7f;
+            cookingTime = 6f * 0.7f;
         }
 
         didUserPlaceSideOrder = false;

@@ -20,15 +20,16 @@ public class TrashBinController : MonoBehaviour
     }
     void Update()
     {
+        isCloseEnoughToTrashbin = false;
         plates = GameObject.FindGameObjectsWithTag("servingPlate");
         ingredients = GameObject.FindGameObjectsWithTag("ingredient");
         if (plates != null && plates.Length > 0)
         {
             checkDistanceToDelivery();
         }
-        // Runs after the plate check and overwrites it whenever any ingredient exists, so
-        // ingredients take precedence.
-        if (ingredients != null)
+        // Runs only when no plate is close, so the stations (tagged "ingredient" too) far away
+        // cannot undo a close plate's tint.
+        if (ingredients != null && !isCloseEnoughToTrashbin)
         {
             checkDistanceToIngredient();
         }

@@ -446,6 +446,76 @@ public class Kitchen0Tests : GameTest
     }
 
     [Fact]
+    public void PlateDroppedWithNoCustomerGoesHomeAndStillTakesItsDish()
+    {
+        Kitchen(1);
+        c1.gameObject.SetActive(false);
+        c2.gameObject.SetActive(false);
+        Cook(St1, St3);
+        Drag(Pm1, P(0, 0)); // nobody to serve: home again, a main plate still
+        Assert.Equal(Pm1, Find("pm1").transform.position);
+        Drag(Dish("sm1").position, Pm1);
+        Assert.Equal(new[] { 1, 3 }, Plate("pm1").deliveryItemsContent);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void FastDrinksUpgradeCutsPrepTimeTo70PercentOnEveryFill()
+    {
+        PlayerPrefs.SetInt(SharedPreferences.specialUpgrades[0, 3], 1);
+        Kitchen(4);
+        for (int fill = 0; fill < 2; fill++)
+        {
+            DrinkButtons_0.Instance.OnDrinkButtonPressed();
+            Host.Seconds(3.3f);
+            Assert.True(cup.drinkTimer.gameObject.activeSelf);
+            Host.Seconds(0.3f);
+            Assert.Equal("fill5", cup.GetComponent<SpriteRenderer>().sprite.name);
+            Drag(Cup, C1);
+        }
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void FastSideOrderUpgradeCutsCookingTimeTo70PercentOnEveryLevel()
+    {
+        for (int level = 9; level <= 10; level++)
+        {
+            Host.Reset(); // the next level's kitchen: prefs are set again, the game's statics stay
+            PlayerPrefs.SetInt(SharedPreferences.specialUpgrades[0, 2], 1);
+            Kitchen(level);
+            Tap(SoSt);
+            Renderer side = Find("spot").transform.GetChild(0).GetComponent<Renderer>();
+            Host.Seconds(5.4f);
+            Assert.False(side.enabled);
+            Host.Seconds(0.4f);
+            Assert.True(side.enabled);
+        }
+        SideOrderHandler.cookingTime = 8f;
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void BinGreysWhileAPlateOrDishIsHeldOverIt()
+    {
+        Kitchen(1);
+        Cook(St1, St3);
+        Renderer bin = Find("bin").GetComponent<Renderer>();
+        foreach (Vector3 item in new[] { Pm1, Dish("sm1").position })
+        {
+            Host.TouchWorld(item);
+            Host.Step();
+            Host.TouchWorld(Bin);
+            Host.Step(2);
+            Assert.Equal(new Color(0.5f, 0.5f, 0.5f), bin.material.color);
+            Host.Release();
+            Host.Step(2);
+            Assert.Equal(Color.white, bin.material.color);
+        }
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void StartShowsTheKitchenOfLevelOneWithItsCustomersOrders()
     {
         var log = new List<string>();

@@ -381,6 +381,60 @@ public class OvenKitchenTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void CookedPlateDroppedWithNoCustomerGoesHomeAndTakesADressing()
+    {
+        Kitchen(3, 1);
+        customer.SetActive(false);
+        Tap(MBase);
+        Tap(MTop);
+        Drag(MHome, OvenAt[0]);
+        Host.Seconds(13.6f);
+        Drag(At(plateM), Away); // nobody to serve: home again, a main plate still
+        Assert.Equal(MHome, At(plateM));
+        Drag(DressingAt[0], MHome);
+        Assert.Equal("MD1", Food(plateM).tag);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Theory, InlineData(1, 4.9f), InlineData(3, 3.5f)]
+    public void FastDrinksUpgradeCutsPrepTimeTo70PercentOnEveryFill(int restaurant, float prep)
+    {
+        PlayerPrefs.SetInt(SharedPreferences.specialUpgrades[restaurant, 3], 1);
+        Kitchen(restaurant, 9);
+        Sprite full = Part(cup, "DrinksPrepHandler").animationSprites[r == 1 ? 8 : 5];
+        SpriteRenderer glass = cup.GetComponent<SpriteRenderer>();
+        for (int fill = 0; fill < 2; fill++)
+        {
+            DrinkButtons_0.Instance.OnDrinkButtonPressed();
+            Host.Seconds(prep - 0.2f);
+            Assert.NotSame(full, glass.sprite);
+            Host.Seconds(0.4f);
+            Assert.Same(full, glass.sprite);
+            Serve(cup);
+        }
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Theory, InlineData(1, 3f), InlineData(3, 6f)]
+    public void FastSideOrderUpgradeCutsCookingTimeTo70PercentOnEveryLevel(int restaurant, float cooking)
+    {
+        for (int level = 9; level <= 10; level++)
+        {
+            Host.Reset(); // the next level's kitchen: prefs are set again, the game's statics stay
+            PlayerPrefs.SetInt(SharedPreferences.specialUpgrades[restaurant, 2], 1);
+            Kitchen(restaurant, level);
+            Tap(SideAt);
+            Renderer side = spot.transform.GetChild(0).GetComponent<Renderer>();
+            Host.Seconds(cooking * 0.7f - 0.2f);
+            Assert.False(side.enabled);
+            Host.Seconds(0.4f);
+            Assert.True(side.enabled);
+        }
+        Type("SideOrderHandler").GetField("cookingTime").SetValue(null, cooking);
+        Assert.Empty(Host.Exceptions);
+    }
+
     [Theory, InlineData(1), InlineData(3)]
     public void SideOrderStationWaitsForLevelNine(int restaurant)
     {
