@@ -62,22 +62,20 @@ public class CustomerController : MonoBehaviour {
     }
 
     public void receiveDrinkOrder() {
-        if (Take('D')) {
-            Pay(8);
-            wasDrinkOrderCorrect = true;
-            NextOrderIfServed();
-        } else {
-            wasDrinkOrderInCorrect = true;
-        }
+        Receive('D', 8, ref wasDrinkOrderCorrect, ref wasDrinkOrderInCorrect);
     }
 
     public void receiveSideOrder() {
-        if (Take('S')) {
-            Pay(9);
-            wasSideOrderCorrect = true;
+        Receive('S', 9, ref wasSideOrderCorrect, ref wasSideOrderInCorrect);
+    }
+
+    void Receive(char kind, int itemID, ref bool correct, ref bool inCorrect) {
+        if (Take(kind)) {
+            Pay(itemID);
+            correct = true;
             NextOrderIfServed();
         } else {
-            wasSideOrderInCorrect = true;
+            inCorrect = true;
         }
     }
 
