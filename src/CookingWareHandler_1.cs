@@ -22,17 +22,17 @@ public class CookingWareHandler_1 : MonoBehaviour
     void Start()
     {
         isCookingWareEmpty = true;
-        // These keys are cleared on every start. The cooking sound below plays only for an oven
-        // whose key reads "true".
-        PlayerPrefs.SetString("MD1S", "false") ;
-        PlayerPrefs.SetString("MD2S", "false") ;
-        PlayerPrefs.SetString("MD3S", "false") ;
-        PlayerPrefs.SetString("A1S", "false") ;
-        PlayerPrefs.SetString("A2S", "false") ;
-        PlayerPrefs.SetString("A3S", "false") ;
 
         if (transform.name.StartsWith("3") || transform.name.Contains("4"))
         {
+            // An oven clears the sound keys at its start. The cooking sound below plays only for an
+            // oven whose key reads "true".
+            PlayerPrefs.SetString("MD1S", "false") ;
+            PlayerPrefs.SetString("MD2S", "false") ;
+            PlayerPrefs.SetString("MD3S", "false") ;
+            PlayerPrefs.SetString("A1S", "false") ;
+            PlayerPrefs.SetString("A2S", "false") ;
+            PlayerPrefs.SetString("A3S", "false") ;
 
             isOvenCookingWare = true;
             spriteRenderer = transform.GetChild(0).GetComponent<Renderer>() as SpriteRenderer;
@@ -104,13 +104,11 @@ public class CookingWareHandler_1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Each run sets startOven after 0.5 s and starts the next run, so the chain lasts until the
-    /// GameObject is deactivated or destroyed.
+    /// Sets startOven after 0.5 s, so that Update starts the next run while the oven holds a dish.
     /// </summary>
     private IEnumerator BakeMeal()
     {
         yield return new WaitForSeconds(bakeOvenRate);
         startOven = true;
-        StartCoroutine(BakeMeal());
     }
 }

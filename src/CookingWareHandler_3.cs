@@ -24,18 +24,18 @@ public class CookingWareHandler_3 : MonoBehaviour
     void Start()
     {
         isCookingWareEmpty = true;
-        // These per-oven sound flags are reset to false by every instance on Start, so the cooking
-        // sound below only plays if something sets them true later in the scene.
-        PlayerPrefs.SetString("MD1S", "false");
-        PlayerPrefs.SetString("MD2S", "false");
-        PlayerPrefs.SetString("MD3S", "false");
-        PlayerPrefs.SetString("A1S", "false");
-        PlayerPrefs.SetString("A2S", "false");
-        PlayerPrefs.SetString("A3S", "false");
         // Only ovens get the child sprite renderer; the empty-sprite reset below is guarded by
         // isOvenCookingWare for that reason.
         if (transform.name.StartsWith("3") || transform.name.Contains("4"))
         {
+            // The per-oven sound flags are reset to false by every oven on Start, so the cooking
+            // sound below only plays if something sets them true later in the scene.
+            PlayerPrefs.SetString("MD1S", "false");
+            PlayerPrefs.SetString("MD2S", "false");
+            PlayerPrefs.SetString("MD3S", "false");
+            PlayerPrefs.SetString("A1S", "false");
+            PlayerPrefs.SetString("A2S", "false");
+            PlayerPrefs.SetString("A3S", "false");
             isOvenCookingWare = true;
             spriteRenderer = transform.GetChild(0).GetComponent(typeof(Renderer)) as SpriteRenderer;
             emptyOvenSprite = spriteRenderer.sprite as Sprite;
@@ -91,13 +91,11 @@ public class CookingWareHandler_3 : MonoBehaviour
         }
     }
     /// <summary>
-    /// Re-arms the flash every 0.5 s and restarts itself, so each oven keeps one running chain for
-    /// its lifetime once it first holds a meal.
+    /// Re-arms the flash after 0.5 s; Update starts the next run while the oven holds a meal.
     /// </summary>
     IEnumerator BakeMeal()
     {
         yield return new WaitForSeconds(bakeOvenRate);
         startOven = true;
-        StartCoroutine(BakeMeal());
     }
 }

@@ -52,6 +52,22 @@ public class IngredientsCookHandler_3 : MonoBehaviour
         isDishBurned = false;
 
         tutorialManager = GameObject.FindGameObjectWithTag("tutorialManager");
+    }
+
+    private void OnEnable()
+    {
+        // Must run before RunTimer starts and before Update reads the bars, since RunCookingTimer
+        // dereferences GreenImage and GreenOutline.
+        InitiallizeBarImages();
+
+        GetComponent<PlateHandler_3>().enabled = false;
+        currentTimer = 0;
+        isDishCooked = false;
+        isDishBurned = false;
+
+        StartCoroutine(RunTimer());
+
+        Debug.Log("plate handler disabled");
         // The object name's first and last characters pick the flag key; a name matching none of
         // the pairs sets nothing.
         if(gameObject.name.StartsWith("1") && gameObject.name.EndsWith("1")){
@@ -67,26 +83,6 @@ public class IngredientsCookHandler_3 : MonoBehaviour
         }else if(gameObject.name.StartsWith("2") && gameObject.name.EndsWith("3")){
             PlayerPrefs.SetString("A3S", "true");
         }
-    }
-
-    private void OnEnable()
-    {
-        // Must run before RunTimer starts and before Update reads the bars, since RunCookingTimer
-        // dereferences GreenImage and GreenOutline.
-        InitiallizeBarImages();
-
-        GetComponent<PlateHandler_3>().enabled = false;
-        currentTimer = 0;
-        isDishCooked = false;
-        isDishBurned = false;
-        // Values are reset to 13 and 7 on every enable, so the 0.7 upgrade applied in Start is
-        // lost for any later reuse of this object.
-        cookingTime = 13;
-        burningTime = 7;
-
-        StartCoroutine(RunTimer());
-
-        Debug.Log("plate handler disabled");
     }
 
     /// <summary>

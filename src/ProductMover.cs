@@ -23,6 +23,7 @@ public class ProductMover : MonoBehaviour {
   void Update () {
     if (Input.GetMouseButton(0) && canGetDragged) {
       followInputPosition();
+      IngredientsController.itemIsInHand = true;
       changePlateColor();
     }
     if (Input.GetMouseButton(0) == false && Input.touches.Length < 1 && isFinished == false) {
@@ -62,6 +63,7 @@ public class ProductMover : MonoBehaviour {
       Destroy(gameObject);
     }
 
+    IngredientsController.itemIsInHand = false;
     isFinished = true;
   }
 

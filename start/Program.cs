@@ -52,6 +52,7 @@ public static class Program
         managers.AddComponent<InitScript>();
         managers.AddComponent<AdManager>();
         managers.AddComponent<FacebookManager>();
+        managers.AddComponent<Purchaser>();
         settings.SBR = "";
         settings.serverUrl1 = SettingsServer + "sbr1.plist";
         settings.serverUrl2 = SettingsServer + "sbr2.plist";

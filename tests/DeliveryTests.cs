@@ -14,7 +14,6 @@ public class DeliveryTests : GameTest
         plate.transform.position = new Vector3(3, 1, 0);
         MainGameController.deliveryQueueItems = 0;
         MainGameController.deliveryQueueItemsContent = new List<int>();
-        IngredientsController.itemIsInHand = true;
     }
 
     Color PlateColor { get { return plate.GetComponent<Renderer>().material.color; } }
@@ -54,6 +53,7 @@ public class DeliveryTests : GameTest
         Assert.Equal(new Vector3(3, 1, -0.1f), first.transform.position);
         Assert.Equal(Color.white, PlateColor);
         Assert.False(first.enabled);
+        Assert.False(IngredientsController.itemIsInHand);
 
         ProductMover second = Pick(4, plate.transform.position);
         Drop();
@@ -78,15 +78,6 @@ public class DeliveryTests : GameTest
         Assert.True(product == null);
         Assert.Equal(0, MainGameController.deliveryQueueItems);
         Assert.Empty(MainGameController.deliveryQueueItemsContent);
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void ThePlateIsNotTintedWhileNoItemIsInHand()
-    {
-        IngredientsController.itemIsInHand = false;
-        Pick(1, plate.transform.position);
-        Assert.Equal(Color.white, PlateColor);
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -516,14 +516,16 @@ public class OvenKitchenTests : GameTest
         Drop();
         Host.Step();
         Assert.Same(closed, door.material);
+        Tap(ABase); // the A plate's first activation leaves the baking oven's sound on
         var frames = new HashSet<Sprite>();
+        int started = sound.playCount;
         for (int i = 0; i < 8; i++)
         {
             Host.Seconds(0.5f);
             frames.Add(light.sprite);
         }
         Assert.True(frames.Count > 1 && !frames.Contains(off));
-        Assert.True(sound.playCount > 0);
+        Assert.InRange(sound.playCount - started, 6, 8); // at most twice a second
         Host.Seconds(10); // cooked: MD1S is "false" again and the sound stops coming
         Assert.Equal("false", PlayerPrefs.GetString("MD1S"));
         int plays = sound.playCount;
@@ -536,6 +538,29 @@ public class OvenKitchenTests : GameTest
         Host.Step();
         Assert.Same(closed, door.material);
         Assert.Same(off, light.sprite);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Theory, InlineData(1), InlineData(3)]
+    public void FastMainUpgradeAndOvenSoundHoldForEveryBakeOfAPlate(int restaurant)
+    {
+        PlayerPrefs.SetInt(SharedPreferences.specialUpgrades[restaurant, 0], 1);
+        Kitchen(restaurant, 1); // orders "1M", "1A", ...
+        AudioSource sound = ovens[0].GetComponent<AudioSource>();
+        for (int bake = 0; bake < 2; bake++)
+        {
+            Tap(MBase);
+            Tap(MTop);
+            Drag(MHome, OvenAt[0]);
+            int started = sound.playCount;
+            Host.Seconds(9.6f);
+            Assert.False(Cooked(plateM));
+            Assert.True(sound.playCount - started > 10);
+            Host.Seconds(0.5f);
+            Assert.True(Cooked(plateM));
+            Drag(At(plateM), MHome);
+            Serve(plateM);
+        }
         Assert.Empty(Host.Exceptions);
     }
 

@@ -24,6 +24,26 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void TheStartsStoreDeclinesUnpaidPurchases()
+    {
+        StoreViews.Register();
+        Program.RegisterScenes();
+        Host.LoadScene(0);
+        Assert.True(Host.RunUntil(() => Host.SceneIndex == 1, 200));
+        new GameObject("StaticSceneObjects");
+        var store = (GameObject)Object.Instantiate(Resources.Load("StorePopUpNew 1"));
+        store.transform.SetParent(new GameObject("Canvas").transform, false);
+        Host.Step();
+
+        store.GetComponent<CoinsStore>().BuyIAP(1);
+        store.GetComponent<CoinsStore>().BuyIAP(7);
+        Host.Step(2);
+        Assert.Equal(0, PlayerPrefs.GetInt(SharedPreferences.coinsCount));
+        Assert.NotEqual("true", PlayerPrefs.GetString(SharedPreferences.Combo_1_Purchased));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void LoadingScreenAdvancesEveryTenthOfASecondAndStopsOnTheLastSprite()
     {
         var sprites = new Sprite[4];
