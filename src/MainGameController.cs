@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -34,25 +33,6 @@ public class MainGameController : MonoBehaviour {
         }
         string[] orders = GameData.customersOrder[LevelsController.selectedLevel];
         ordersQueue = new Queue<string>(orders ?? new string[0]);
-    }
-
-    /// <summary>
-    /// A count above the plates or stoves a station can fill would leave it without a free place,
-    /// so each MaxCount is held to its station's places once the kitchen is up.
-    /// </summary>
-    void Start() {
-        foreach (MonoBehaviour station in FindObjectsOfType<MonoBehaviour>()) {
-            FieldInfo factory = station.GetType().GetField("factoryID");
-            FieldInfo places = station.GetType().GetField("ingredientsPlacement");
-            if (factory == null || places == null || !station.GetType().Name.StartsWith("MainIngredientsHandler")) {
-                continue;
-            }
-            int index = (int)factory.GetValue(station) - 1;
-            GameObject[] placements = (GameObject[])places.GetValue(station);
-            if (index >= 0 && index < mainIngredientsInfo.Length && placements != null) {
-                mainIngredientsInfo[index].MaxCount = Mathf.Min(mainIngredientsInfo[index].MaxCount, placements.Length);
-            }
-        }
     }
 
     /// <summary>

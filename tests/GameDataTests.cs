@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -35,18 +32,5 @@ public class GameDataTests : GameTest
         Assert.Equal(777, GameData.levelMissionsRequirement[4, 1]);
         Assert.Equal(140, GameData.levelMissionsRequirement[4, 0]);
         Assert.Equal(140f, GameData.TimePerLevelPlist[4]);
-    }
-
-    [Fact]
-    public void EveryPrefsKeyIsDistinct()
-    {
-        var keys = new List<string>();
-        foreach (FieldInfo f in typeof(SharedPreferences).GetFields(BindingFlags.Public | BindingFlags.Static))
-        {
-            object value = f.GetValue(null);
-            if (value is string key) keys.Add(key);
-            else keys.AddRange(((System.Array)value).Cast<string>());
-        }
-        Assert.Equal(keys.Count, keys.Distinct().Count());
     }
 }

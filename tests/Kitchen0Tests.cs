@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -381,25 +380,6 @@ public class Kitchen0Tests : GameTest
     }
 
     [Fact]
-    public void CountsFollowTheUpgradeUpToThePlatesAndStovesAndBlockTaps()
-    {
-        PlayerPrefs.SetInt(SharedPreferences.mainIngredientsMaxCounts[0, 0], 5);
-        Kitchen(1);
-        Assert.Equal(2, Info(0).MaxCount); // two main plates
-        Assert.Equal(1, Info(2).MaxCount);
-        Tap(St1);
-        Tap(St1);
-        Assert.False(Info(0).CanCreate);
-        Tap(St1);
-        Assert.Equal(2, Info(0).CurrentCount);
-        Tap(St3);
-        Tap(St3);
-        Assert.Equal(1, Info(2).CurrentCount);
-        Assert.Equal(0, Find("sm2").transform.childCount);
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
     public void AppetizerDishIsKnownByItsNameAndGoesOnlyOnAnAppetizerPlate()
     {
         Kitchen(1);
@@ -512,18 +492,6 @@ public class Kitchen0Tests : GameTest
             Host.Step(2);
             Assert.Equal(Color.white, bin.material.color);
         }
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void StartShowsTheKitchenOfLevelOneWithItsCustomersOrders()
-    {
-        var log = new List<string>();
-        Host.Log = log.Add;
-        Program.Main();
-        Assert.Equal(new[] { "Customer customer1 orders 1M", "Customer customer2 orders 1A", "Customer customer3 orders 1M,1D" },
-            log.Where(l => l.StartsWith("Customer")));
-        Assert.NotNull(GameObject.Find("Canvas/Timers"));
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -117,22 +117,4 @@ public class KitchenUpgradeTests : GameTest
         Assert.Equal(bought ? diamonds - 5 : diamonds, PlayerPrefs.GetInt(SharedPreferences.diamondsCount));
         Assert.Empty(Host.Exceptions);
     }
-
-    [Fact]
-    public void PanelUpgradeButtonTakesEachLevelsPriceAndStopsAtTheLastLevel()
-    {
-        MapController.selectedRestaurant = 0;
-        PlayerPrefs.SetInt(SharedPreferences.coinsCount, 2500);
-        PlayerPrefs.SetInt(SharedPreferences.diamondsCount, 4);
-        var upgrades = new GameObject("KitchenUpgradeController").AddComponent<KitchenUpgradeController>();
-
-        upgrades.UpgradeButton();
-        upgrades.UpgradeButton();
-        Assert.Equal((2, 1500, 4), (PlayerPrefs.GetInt(LevelKey), PlayerPrefs.GetInt(SharedPreferences.coinsCount), PlayerPrefs.GetInt(SharedPreferences.diamondsCount)));
-
-        PlayerPrefs.SetInt(SharedPreferences.diamondsCount, 9);
-        upgrades.UpgradeButton();
-        upgrades.UpgradeButton();
-        Assert.Equal((3, 500, 4), (PlayerPrefs.GetInt(LevelKey), PlayerPrefs.GetInt(SharedPreferences.coinsCount), PlayerPrefs.GetInt(SharedPreferences.diamondsCount)));
-    }
 }

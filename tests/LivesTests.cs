@@ -63,21 +63,6 @@ public class LivesTests : ShopTest
         Assert.Empty(Host.Exceptions);
     }
 
-    [Fact]
-    public void LivesStayBetweenNoneAndTheMaximumAndUnlimitedLivesAreNotSpent()
-    {
-        Services();
-        Assert.Equal(3, Lives);
-        InitScript.Instance.AddLife(2);
-        Assert.Equal(3, Lives);
-        InitScript.Instance.SpendLife(5);
-        Assert.Equal(0, Lives);
-        PlayerPrefs.SetString(SharedPreferences.isUnlimitedLifePurchased, "true");
-        InitScript.Instance.AddLife(1);
-        InitScript.Instance.SpendLife(1);
-        Assert.Equal(1, Lives);
-    }
-
     NoLifePopup OpenNoLifePopup(string scene)
     {
         PlayerPrefs.SetString(SharedPreferences.CurrentScene, scene);

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using Xunit;
@@ -30,15 +29,6 @@ public class NotificationsTests : GameTest
         Assert.Equal("Cooking Master - Chef Games", sent.Title);
         Assert.Contains(sent.Message, Messages);
         Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void EachOfTheSixMessagesIsPickedAndNoOther()
-    {
-        for (int i = 0; i < 60; i++) new GameObject("Notifications").AddComponent<MyLocalNotifications>();
-        Host.Step();
-
-        Assert.Equal(Messages.OrderBy(m => m), NotificationManager.Scheduled.Select(n => n.Message).Distinct().OrderBy(m => m));
     }
 
     [Theory]

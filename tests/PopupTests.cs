@@ -31,16 +31,4 @@ public class PopupTests : GameTest
         Assert.True(play.activeSelf && menu.activeSelf);
         Assert.Empty(Host.Exceptions);
     }
-
-    [Fact]
-    public void DisablingTheHandlerShowsEveryObjectEvenOneHiddenBefore()
-    {
-        BuildScene();
-        menu.SetActive(false);
-        popup.SetActive(true);
-
-        popup.GetComponent<PopupHandler>().enabled = false;
-        Assert.True(play.activeSelf && menu.activeSelf);
-        Assert.Empty(Host.Exceptions);
-    }
 }

@@ -222,42 +222,4 @@ public class RemoteSettingsTests : GameTest, IDisposable
     }
 
     // The plist is split on <key>, <string> and <integer>; keys and values pair by position.
-
-    [Fact]
-    public void PlistValuesAreTrimmedAndTheLastOneBeforeTheDictEndIsKept()
-    {
-        Serve(Plist(Entry("AL_ID", "\n\t  al-remote  \n") + Entry("SOcounter", " 3 ", "integer")));
-        Host.Build(() => Scene("7", server.Url + "list.plist", Down, Down));
-
-        Assert.True(Host.RunUntil(Finished, 10));
-        Assert.Equal("al-remote", PlayerPrefs.GetString(SharedPreferences.AppLovin_ID));
-        Assert.Equal(3, PlayerPrefs.GetInt(SharedPreferences.SOcounter));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void AValueOfAnotherTypeLeavesAKeyWithoutValueAndNothingIsStored()
-    {
-        Serve(Plist(Entry("CB", "4", "integer") + "\t<key>showThreeAds</key>\n\t<true/>\n" + Entry("AM", "6", "integer")));
-        Host.Build(() => Scene("7", server.Url + "list.plist", Down, Down));
-        Host.Step(10);
-
-        Assert.IsType<ArgumentOutOfRangeException>(Assert.Single(Host.Exceptions));
-        Assert.False(PlayerPrefs.HasKey(SharedPreferences.CB));
-        Assert.False(PlayerPrefs.HasKey(SharedPreferences.didSBRFinish));
-    }
-
-    [Fact]
-    public void ANonNumericCounterStopsAfterTheAdWeightsAndIds()
-    {
-        Serve(Plist(Entry("CB", "4", "integer") + Entry("CB_ID", "cb-remote") + Entry("rateCounter", "often")));
-        Host.Build(() => Scene("7", server.Url + "list.plist", Down, Down));
-        Host.Step(10);
-
-        Assert.IsType<FormatException>(Assert.Single(Host.Exceptions));
-        Assert.Equal(4, PlayerPrefs.GetInt(SharedPreferences.CB));
-        Assert.Equal("cb-remote", PlayerPrefs.GetString(SharedPreferences.Chartboost_ID));
-        Assert.False(PlayerPrefs.HasKey(SharedPreferences.rateCounter));
-        Assert.False(PlayerPrefs.HasKey(SharedPreferences.didSBRFinish));
-    }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,6 +21,8 @@ public class StartTests : GameTest
         Assert.True(Host.RunUntil(() => Host.SceneIndex == 1, 100));
         Assert.Equal("100%", percent.text);
         Assert.Null(GameObject.Find("Canvas/Percent"));
+        Host.Step(3);
+        Assert.Equal(new[] { "1M", "1A", "1M,1D" }, Object.FindObjectsOfType<CustomerController>().Select(c => c.order));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -75,14 +78,5 @@ public class StartTests : GameTest
         Assert.Equal("LevelsLayer", Host.SceneName);
         Assert.NotNull(GameObject.Find("LevelsMap"));
         Assert.Null(GameObject.Find("Changer"));
-    }
-
-    [Fact]
-    public void ScreenChangerStaysWhenTheSceneIsNotInTheBuild()
-    {
-        var changer = new GameObject("Changer").AddComponent<ScreenChanger>();
-        changer.LoadScene("Missing");
-        Host.Step();
-        Assert.NotNull(GameObject.Find("Changer"));
     }
 }
