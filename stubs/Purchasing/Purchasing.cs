@@ -14,14 +14,10 @@ namespace UnityEngine.Purchasing.Extension
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason
-    {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled,
-        PaymentDeclined, DuplicateTransaction, Unknown
-    }
+    public enum ProductType { Consumable, NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public class ProductDefinition
     {
@@ -53,7 +49,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product i, PurchaseFailureReason p);
     }

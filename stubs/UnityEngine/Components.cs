@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.GetComponent<Rigidbody>(); } }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
     }
@@ -25,7 +24,6 @@ namespace UnityEngine
     /// <summary>Orthographic and looking along +z: screen pixels map onto the x/y plane.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         public static Camera main
@@ -53,7 +51,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal virtual Bounds WorldBounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
     public class BoxCollider : Collider
@@ -107,10 +104,6 @@ namespace UnityEngine
             }
             return hit;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
-        }
         static bool Enter(Ray ray, Bounds b, out float distance)
         {
             float near = 0f, far = float.MaxValue;
@@ -140,13 +133,11 @@ namespace UnityEngine
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
         Material instance;
         public Material sharedMaterial;
         /// <summary>Unity hands each renderer its own copy of the shared material on first use.</summary>
@@ -168,50 +159,31 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
-    /// <summary>Keeps the parameters and states it is given.</summary>
-    public class Animator : Behaviour
-    {
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed = 1f;
-        public string playing;
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void Play(string stateName) { playing = stateName; }
-    }
+    /// <summary>The game only switches it on and off.</summary>
+    public class Animator : Behaviour { }
 
     public class AudioClip : Object { }
     /// <summary>Plays nothing; isPlaying follows Play and Stop (a clip that does not loop never ends here).</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
-        public float volume = 1f;
+        public bool loop;
         public bool isPlaying { get; private set; }
         public int playCount;
         public void Play() { isPlaying = true; playCount++; }
-        public void PlayOneShot(AudioClip c) { playCount++; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 }
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force }
     /// <summary>No physics runs: AddForce records each force for the host to read.</summary>
     public class Rigidbody : Component
     {
-        public Vector3 velocity;
-        public bool useGravity = true, isKinematic;
         public readonly System.Collections.Generic.List<Vector3> forces = new System.Collections.Generic.List<Vector3>();
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { forces.Add(force); }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
     }
 }

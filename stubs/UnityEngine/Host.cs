@@ -121,8 +121,6 @@ namespace UnityEngine
 
         // ---- input ----
 
-        /// <summary>Puts a finger on the screen (or moves it) from the next frame on.</summary>
-        public static void Touch(Vector2 screenPosition) { Input.Press(screenPosition); }
         /// <summary>Touches the point of the world that Camera.main shows there.</summary>
         public static void TouchWorld(Vector3 worldPosition) { Input.Press(Camera.main.WorldToScreenPoint(worldPosition)); }
         public static void Release() { Input.Lift(); }
@@ -303,10 +301,6 @@ namespace UnityEngine
                 try { action(); }
                 catch (Exception e) { Exceptions.Add(e); Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
             }));
-        }
-        internal static void Later(MonoBehaviour owner, float delay, Action action)
-        {
-            later.Add(new KeyValuePair<float, Action>(Time.time + delay, () => { if (owner) action(); }));
         }
 
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();

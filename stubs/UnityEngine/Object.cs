@@ -17,7 +17,6 @@ namespace UnityEngine
         readonly int instanceID = ++nextID;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public int GetInstanceID() { return instanceID; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -27,13 +26,11 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return instanceID; }
 
         public static void Destroy(Object obj) { Host.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target is Component c ? c.gameObject : target as GameObject;
@@ -42,14 +39,11 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Host.Clone(original, null, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Host.Clone(original, null, null, parent); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Clone(original, null, null, parent); }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
@@ -93,7 +87,6 @@ namespace UnityEngine
         {
             get { return !destroyed && activeSelf_ && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
-        public bool CompareTag(string t) { return tagName == t; }
 
         public void SetActive(bool value)
         {
@@ -158,7 +151,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
@@ -173,12 +165,9 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public bool CompareTag(string t) { return owner.CompareTag(t); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
     }
 
@@ -195,7 +184,6 @@ namespace UnityEngine
                 if (Host.IsRunning(owner)) Host.EnabledChanged(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledSelf && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -206,8 +194,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
         public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
-        public void Invoke(string methodName, float time) { Host.Later(this, time, () => Host.Call(this, methodName)); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -227,8 +213,6 @@ namespace UnityEngine
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         /// <summary>Rotation is left out here, so an object's up is the world's up.</summary>
         public Vector3 up { get { return Vector3.up; } }
-        public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
         public Vector3 lossyScale
         {
             get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
@@ -264,7 +248,5 @@ namespace UnityEngine
             }
             return t;
         }
-        public void Translate(Vector3 translation) { position = position + translation; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
     }
 }

@@ -127,10 +127,8 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get { return Host.FrameCount; } }
 
         internal static void Reset()
         {
@@ -147,10 +145,9 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
@@ -186,8 +183,6 @@ namespace UnityEngine
         internal static void EndFrame() { wasHeld = held; }
 
         public static Touch[] touches { get { return current; } }
-        public static int touchCount { get { return current.Length; } }
-        public static Touch GetTouch(int index) { return current[index]; }
         public static Vector3 mousePosition { get { return position; } }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && held && !wasHeld; }
@@ -213,42 +208,32 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Host.Log?.Invoke(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsEditor, IPhonePlayer, Android, LinuxEditor }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool isEditor { get { return false; } }
-        public static int loadedLevel { get { return Host.SceneIndex; } }
-        public static string loadedLevelName { get { return Host.SceneName; } }
 
         internal static void Reset()
         {
             platform = RuntimePlatform.Android;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         }
-        public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static AsyncOperation LoadLevelAsync(int index) { return SceneManagement.SceneManager.LoadSceneAsync(index); }
-        public static AsyncOperation LoadLevelAsync(string name) { return SceneManagement.SceneManager.LoadSceneAsync(name); }
         /// <summary>Recorded in Host.OpenedUrls: there is no browser.</summary>
         public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
-        public static void Quit() { }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -256,8 +241,6 @@ namespace UnityEngine
         internal object scene;
         public bool allowSceneActivation { get; set; } = true;
         public bool isDone { get; internal set; }
-        /// <summary>Unity stops at 0.9 while activation is held back.</summary>
-        public float progress { get { return isDone ? 1f : 0.9f; } }
     }
 
     public static class Resources
@@ -265,25 +248,14 @@ namespace UnityEngine
         /// <summary>What Host registered for the path, else a blank placeholder named after it.</summary>
         public static Object Load(string path) { return Host.Resource(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Host.Resource(path, typeof(T)); }
-        public static Object Load(string path, Type type) { return Host.Resource(path, type); }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
     public static class SceneManager
     {
         /// <summary>Loads on the next frame, as Unity does.</summary>
@@ -299,7 +271,6 @@ namespace UnityEngine.SceneManagement
             Host.RequestScene(scene);
         }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Async(sceneBuildIndex); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Async(sceneName); }
         static AsyncOperation Async(object scene)
         {
             var op = new AsyncOperation { scene = scene };
@@ -307,6 +278,5 @@ namespace UnityEngine.SceneManagement
             else Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings");
             return op;
         }
-        public static Scene GetActiveScene() { return new Scene { name = Host.SceneName, buildIndex = Host.SceneIndex }; }
     }
 }
