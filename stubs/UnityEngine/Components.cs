@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: camera, colliders and ray casts, renderers, sprites, materials,
 // animators and audio. Nothing is drawn or played: each keeps the state the game sets and reads.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
