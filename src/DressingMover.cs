@@ -64,9 +64,9 @@ public class DressingMover : MonoBehaviour
             }
             this.gameObject.GetComponent<Movmentchecking>().check = true;
         }
-        // Touches.Length < 1 is true every frame on desktop, so release is handled on the first
-        // frame the mouse is not held.
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        // Release is a mouse-up, or no touch while the mouse is not held, so a mouse drag lasts
+        // until the button is let go.
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (dressingDragged)
             {

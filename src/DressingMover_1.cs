@@ -65,7 +65,7 @@ public class DressingMover_1 : MonoBehaviour
         }
 
         // Mouse Left Button Release OR Touch Release
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (dressingDragged)
             {

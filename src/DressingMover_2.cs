@@ -67,9 +67,9 @@ public class DressingMover_2 : MonoBehaviour
                 this.gameObject.GetComponent<Movmentchecking>().check = true;
             }
         }
-        // With no touches, this also fires on mouse-only devices, so a mouse drag ends as soon as
-        // the button is released.
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        // With no touches this fires only once the mouse is not held, so a mouse drag ends as soon
+        // as the button is released.
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (dressingDragged == true)
             {

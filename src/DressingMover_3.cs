@@ -50,7 +50,7 @@ public class DressingMover_3 : MonoBehaviour
             }
             gameObject.GetComponent<Movmentchecking>().check = true;
         }
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (dressingDragged)
             {

@@ -47,9 +47,9 @@ public class DressingMover_4 : MonoBehaviour {
 			this.gameObject.GetComponent<Movmentchecking> ().check = true;
 		}
 
-		// Release is a mouse-up or no touches at all, so on desktop without touches this fires
-		// every frame the dressing is dragged.
-		if (Input.GetMouseButtonUp (0) || Input.touches.Length < 1) {
+		// Release is a mouse-up, or no touches while the mouse is not held, so on desktop the
+		// dressing follows the mouse until the button is let go.
+		if (Input.GetMouseButtonUp (0) || !Input.GetMouseButton (0) && Input.touches.Length < 1) {
 			if (dressingDragged) {
 				checkCorrectDressingPlacement ();
 			}

@@ -230,9 +230,9 @@ public class DrinksPrepHandler_1 : MonoBehaviour
 			}
 		}
 
-		// With no touches, as on desktop, this is true every frame, so a mouse drag drops as soon
-		// as the button is not held.
-		if(Input.GetMouseButtonUp(0) || Input.touches.Length<1)
+		// With no touches, as on desktop, this is true once the mouse is not held, so a mouse drag
+		// drops as soon as the button is let go.
+		if(Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length<1)
 		{
 			if(isDrinkDragged)
 			{

@@ -203,7 +203,7 @@ public class DrinksPrepHandler_2 : MonoBehaviour
                 this.gameObject.GetComponent<Movmentchecking>().check = true;
             }
         }
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (isDrinkDragged == true)
             {

@@ -235,10 +235,9 @@ public class DrinksPrepHandler_3 : MonoBehaviour
                 gameObject.GetComponent<Movmentchecking>().check = true;
             }
         }
-        // With no touches this is true every frame on desktop too, so a mouse drag ends the frame
-        // the button is not held; on devices the press frame is also the release frame when
-        // touches are empty.
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        // With no touches this is true once the mouse is not held, so a mouse drag ends the frame
+        // the button is let go.
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (isDrinkDragged)
             {

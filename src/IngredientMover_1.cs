@@ -91,7 +91,7 @@ public class IngredientMover_1 : MonoBehaviour
 			}
 		}
 
-		if(Input.GetMouseButtonUp(0) || Input.touches.Length<1)
+		if(Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length<1)
 		{
 			if(ingredientDragged)
 			{

@@ -110,7 +110,7 @@ public class IngredientMover_4 : MonoBehaviour
             this.gameObject.GetComponent<Movmentchecking>().check = true;
         }
 
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (ingredientDragged)
             {

@@ -112,9 +112,9 @@ public class PlateHandler : MonoBehaviour
             gameObject.GetComponent<Movmentchecking>().check = true;
         }
 
-        // Release is detected by mouse-up or by no touches at all; plateDragged keeps this from
-        // placing a plate that is not being dragged.
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        // Release is detected by mouse-up or by no touches with the mouse not held; plateDragged
+        // keeps this from placing a plate that is not being dragged.
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (plateDragged)
             {

@@ -180,7 +180,7 @@ public class PlateHandler_1 : MonoBehaviour {
             this.gameObject.GetComponent<Movmentchecking>().check = true;
         }
 
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1){
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1){
             if(plateDragged)
 			 placeServingPlate();
         }

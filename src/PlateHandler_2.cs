@@ -120,9 +120,9 @@ public class PlateHandler_2 : MonoBehaviour
             gameObject.GetComponent<Movmentchecking>().check = true;
         }
 
-        // The drop also fires when there are no touches at all, which is the usual case with a
-        // mouse.
-        if ((Input.GetMouseButtonUp(0) == true || Input.touches.Length < 1))
+        // The drop also fires when there are no touches and the mouse is not held, as once a
+        // finger is lifted.
+        if ((Input.GetMouseButtonUp(0) == true || !Input.GetMouseButton(0) && Input.touches.Length < 1))
         {
             if (plateDragged == true)
                 placeServingPlate();

@@ -116,9 +116,9 @@ public class PlateHandler_4 : MonoBehaviour
 
         }
 
-        // Having no touches counts as a release as well, so on desktop a held mouse without any
-        // touch also ends the drag on its first frame.
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        // Having no touches while the mouse is not held counts as a release as well, so on
+        // desktop the drag lasts while the mouse is held.
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (plateDragged)
             {

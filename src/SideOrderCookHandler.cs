@@ -110,9 +110,9 @@ public class SideOrderCookHandler : MonoBehaviour
             }
             gameObject.GetComponent<Movmentchecking>().check = true;
         }
-        // With no touches on a mouse device this is true every frame, so release handling relies
-        // on isSideOrderDragged to run once.
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        // With no touches on a mouse device this is true every frame the mouse is not held, so
+        // release handling relies on isSideOrderDragged to run once.
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             if (isSideOrderDragged)
             {

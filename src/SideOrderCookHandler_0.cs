@@ -122,7 +122,7 @@ public class SideOrderCookHandler_0 : MonoBehaviour
         }
 
         // Mouse Left Button Release OR Touch Release
-        if (Input.GetMouseButtonUp(0) || Input.touches.Length < 1)
+        if (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0) && Input.touches.Length < 1)
         {
             // With no touches this condition holds every frame, even with a mouse.
             // isSideOrderDragged limits it to one placement check per drag.

@@ -116,7 +116,7 @@ public class SideOrderCookHandler_1 : MonoBehaviour {
             this.gameObject.GetComponent<Movmentchecking>().check = true;
         }
 
-        if (Input.GetMouseButtonUp(0)|| Input.touches.Length < 1){
+        if (Input.GetMouseButtonUp(0)|| !Input.GetMouseButton(0) && Input.touches.Length < 1){
             if(isSideOrderDragged)
 			checkCorrectOrderPlacement();
         }

@@ -11,6 +11,7 @@ public abstract class GameTest : IDisposable
     {
         Host.Reset();
         Host.Log = null;
+        Host.TouchScreen = true;
     }
 
     public void Dispose()

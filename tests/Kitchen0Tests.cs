@@ -494,4 +494,16 @@ public class Kitchen0Tests : GameTest
         }
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void DishesPlatesDressingsDrinksAndSideOrdersAreDraggedWithAMouseToo()
+    {
+        foreach (System.Action play in new System.Action[] { MainDishCooksAndReachesTheCustomerWhoWantsIt, DressingsMakeMD1MD2MD1D2AndAD1,
+            DrinkFillsIsServedAndRefillsThroughItsButton, SideOrderCooksFromLevelNineAndIsServed })
+        {
+            Host.Reset();
+            Host.TouchScreen = false;
+            play();
+        }
+    }
 }

@@ -381,6 +381,18 @@ public class OvenKitchenTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Theory, InlineData(1), InlineData(3)]
+    public void PlatesDressingsDrinksAndSideOrdersAreDraggedWithAMouseToo(int restaurant)
+    {
+        foreach (Action<int> play in new Action<int>[] { PlateBakedInAnOvenIsServedPaidAndSentHome, DressingsOnCookedPlatesMakeTheDressedProducts,
+            DrinkFillsIsServedAndRefillsAfterTheButton, SideOrderCooksAndIsServedFromLevelNine })
+        {
+            Host.Reset();
+            Host.TouchScreen = false;
+            play(restaurant);
+        }
+    }
+
     [Fact]
     public void CookedPlateDroppedWithNoCustomerGoesHomeAndTakesADressing()
     {

@@ -268,6 +268,18 @@ public class StoveKitchenTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Theory, InlineData(2, 4), InlineData(4, 6)]
+    public void DishesPlatesDressingsAndDrinksAreDraggedWithAMouseToo(int restaurant, int full)
+    {
+        foreach (Action play in new Action[] { () => MainDishIsCookedPlatedAndServed(restaurant),
+            () => DressingsChangeTheDishOnThePlate(restaurant), () => DrinkFillsIsServedAndRefills(restaurant, full) })
+        {
+            Host.Reset();
+            Host.TouchScreen = false;
+            play();
+        }
+    }
+
     [Theory, InlineData(2), InlineData(4)]
     public void FastDrinksUpgradeCutsPrepTimeTo70PercentOnEveryFill(int restaurant)
     {

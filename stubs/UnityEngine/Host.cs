@@ -121,7 +121,10 @@ namespace UnityEngine
 
         // ---- input ----
 
-        /// <summary>Touches the point of the world that Camera.main shows there.</summary>
+        /// <summary>False for a device with a mouse and no touch screen: a press holds the mouse button
+        /// and Input.touches stays empty.</summary>
+        public static bool TouchScreen = true;
+        /// <summary>Touches (or presses the mouse on) the point of the world that Camera.main shows there.</summary>
         public static void TouchWorld(Vector3 worldPosition) { Input.Press(Camera.main.WorldToScreenPoint(worldPosition)); }
         public static void Release() { Input.Lift(); }
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }

@@ -176,7 +176,7 @@ namespace UnityEngine
             held = pressed;
             lastPosition = position;
             if (held) position = pressPosition;
-            if (!held) { current = new Touch[0]; return; }
+            if (!held || !Host.TouchScreen) { current = new Touch[0]; return; }
             TouchPhase phase = !wasHeld ? TouchPhase.Began : position == lastPosition ? TouchPhase.Stationary : TouchPhase.Moved;
             current = new[] { new Touch { position = position, deltaPosition = wasHeld ? position - lastPosition : Vector2.zero, phase = phase, tapCount = 1 } };
         }
