@@ -28,9 +28,8 @@ public class MainIngredientsHandler_1 : MonoBehaviour {
 	}
 
 	void managePlayerTouch(){
-		// Touch acts while the finger moves, and mouse input only on the press frame. Every other
-		// frame returns early.
-		if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Moved) {
+		// Touch and mouse input act only on the press frame. Every other frame returns early.
+		if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began) {
 			ray = Camera.main.ScreenPointToRay (Input.touches [0].position);
 		} else if (Input.GetMouseButtonDown (0)) {
 			ray = Camera.main.ScreenPointToRay (Input.mousePosition);

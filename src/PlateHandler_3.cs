@@ -127,9 +127,9 @@ public class PlateHandler_3 : MonoBehaviour
 
     void managePlayerTouch()
     {
-        // Picking starts only on a moving touch or on the frame the mouse goes down; other frames
-        // use a default ray.
-        if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Moved)
+        // Picking starts only on the frame the touch or the mouse goes down; other frames use a
+        // default ray.
+        if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began)
         {
             ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
         }

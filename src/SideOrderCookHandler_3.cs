@@ -79,7 +79,7 @@ public class SideOrderCookHandler_3 : MonoBehaviour
 
     void checkPlayerTouch()
     {
-        if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Moved)
+        if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began)
         {
             ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
         }

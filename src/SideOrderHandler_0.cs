@@ -39,7 +39,7 @@ public class SideOrderHandler_0 : MonoBehaviour
         // The special upgrade cuts the time by 30%: 8 s × 0.7 = 5.6 s.
         if(PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 2], 0) == 1)
         {
-            cookingTime = cookingTime * 0.7f;
+            cookingTime = 8f * 0.7f;
         }
         didUserPlaceSideOrder = false;
         spriteRenderer = GetComponent<Renderer>() as SpriteRenderer;

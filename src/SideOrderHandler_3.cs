@@ -76,7 +76,7 @@ public class SideOrderHandler_3 : MonoBehaviour
 
     void managePlayerTouch()
     {
-        if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Moved)
+        if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began)
         {
             ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
         }
@@ -87,7 +87,7 @@ public class SideOrderHandler_3 : MonoBehaviour
 
         else
         {
-            // No new press or moving touch this frame, so nothing is picked.
+            // No new press this frame, so nothing is picked.
             return;
         }
 

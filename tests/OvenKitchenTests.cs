@@ -393,6 +393,20 @@ public class OvenKitchenTests : GameTest
         }
     }
 
+    [Theory, InlineData(1), InlineData(3)]
+    public void AFingerSlidingAcrossTheStationsPlacesNothing(int restaurant)
+    {
+        Kitchen(restaurant, 9);
+        Drag(new Vector3(-8, -4), SideAt);
+        Assert.False(plateM.activeSelf || plateA.activeSelf);
+        Assert.Equal(0, spot.transform.childCount);
+        Tap(MBase);
+        Tap(SideAt);
+        Assert.True(plateM.activeSelf);
+        Assert.Equal(1, spot.transform.childCount);
+        Assert.Empty(Host.Exceptions);
+    }
+
     [Fact]
     public void CookedPlateDroppedWithNoCustomerGoesHomeAndTakesADressing()
     {
