@@ -266,7 +266,7 @@ public class IngredientsCookHandler_1 : MonoBehaviour
     /// </summary>
     public void StopRunTimerCoRoutine()
     {
-        StopCoroutine(RunTimer());
+        StopAllCoroutines();
         currentTimer = 0;
         if(RedImage != null)
         {

@@ -134,6 +134,12 @@ public class MainIngredientsHandler : MonoBehaviour
             }
         }
 
+        // With no free slot nothing is placed or counted.
+        if (placementIndex == -1)
+        {
+            return;
+        }
+
         // The saved stove index is the position in ingredientsPlacement, 0 to 2, which is the
         // index the timer bar names are built from.
         PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, placementIndex);
@@ -151,8 +157,6 @@ public class MainIngredientsHandler : MonoBehaviour
 
         Debug.LogError("PLACEMENT ID: " + placementIndex);
 
-        // If no slot is free, placementIndex stays -1 and indexing the array throws here, after
-        // the count above has already gone up.
         ingredientsPlacement[placementIndex].SetActive(true);
         GameObject ingredient = Instantiate(ingredientsArray[arrayIndex], new Vector3(0, 0, 0),Quaternion.Euler(90,180, 0));
         ingredient.transform.parent = ingredientsPlacement[placementIndex].transform;

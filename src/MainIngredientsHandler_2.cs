@@ -76,7 +76,7 @@ public class MainIngredientsHandler_2 : MonoBehaviour
         if (factoryID == 1 || factoryID == 2)
         {
             // Plates take the first inactive placement, while cookware takes the first active and
-            // empty one; if none fits, checkContent stays -1 and the indexing below throws.
+            // empty one; if none fits, checkContent stays -1 and nothing is placed.
             for (int i = 0; i < ingredientsPlacement.Length; i++)
             {
                 if (ingredientsPlacement[i].activeInHierarchy == false)
@@ -95,6 +95,10 @@ public class MainIngredientsHandler_2 : MonoBehaviour
                     break;
                 }
             }
+        }
+        if (checkContent == -1)
+        {
+            return;
         }
         // Counts the item toward its limit; the cook and plate handlers decrement it again when
         // the item is burned, served or trashed.

@@ -82,6 +82,11 @@ public class MainIngredientsHandler_4 : MonoBehaviour
             }
         }
 
+        if (selectedlIngredientPlacementIndex == -1)
+        {
+            return;
+        }
+
         //spawn main ingredient
         MainGameController.mainIngredientsInfo[selectedIngredientIndex].CurrentCount += 1;
         var x = MainGameController.mainIngredientsInfo[selectedIngredientIndex].CurrentCount;

@@ -426,6 +426,18 @@ public class Kitchen0Tests : GameTest
     }
 
     [Fact]
+    public void AStationWithNoFreePlaceCountsNothing()
+    {
+        PlayerPrefs.SetInt(SharedPreferences.mainIngredientsMaxCounts[0, 1], 2);
+        Kitchen(1);
+        Tap(St2);
+        Tap(St2); // the only appetizer plate is taken
+        Assert.Equal(1, Info(1).CurrentCount);
+        Assert.True(Info(1).CanCreate);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void PlateDroppedWithNoCustomerGoesHomeAndStillTakesItsDish()
     {
         Kitchen(1);

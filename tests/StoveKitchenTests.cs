@@ -314,6 +314,18 @@ public class StoveKitchenTests : GameTest
     }
 
     [Theory, InlineData(2), InlineData(4)]
+    public void AStationWithNoFreePlaceCountsNothing(int restaurant)
+    {
+        PlayerPrefs.SetInt(SharedPreferences.mainIngredientsMaxCounts[restaurant, 1], 2);
+        Scene(restaurant, 1);
+        Tap(src[2]);
+        Tap(src[2]); // the only appetizer plate is taken
+        Assert.Equal(1, Count(2).CurrentCount);
+        Assert.True(Count(2).CanCreate);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Theory, InlineData(2), InlineData(4)]
     public void EachPlateTakesOneDishOfItsKind(int restaurant)
     {
         Scene(restaurant, 1);
