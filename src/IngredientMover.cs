@@ -210,7 +210,7 @@ public class IngredientMover : MonoBehaviour
 
             // Tutorial stepping runs only on level 0 or the dressing-unlock level, and only after
             // the item was placed on a plate.
-            if (LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel)
+            if (mealReady && (LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel))
             {
                 if (tutorialManager.GetComponent<TutorialControllerCook>().isTutorialActive)
                 {

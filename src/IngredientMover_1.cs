@@ -103,8 +103,7 @@ public class IngredientMover_1 : MonoBehaviour
 	void checkCorrectIngredientPlacement()
 	{
 		float _Distance = Vector3.Distance(trashBin.transform.position, transform.position);
-		// A zero distance is excluded. After Destroy the object stays alive until the end of the
-		// frame, so the plate check below still runs.
+		// A zero distance is excluded.
 		if(_Distance > 0 && _Distance <= 1)
 		{
 			// factoryID is 1-based while mainIngredientsInfo is 0-based.
@@ -116,6 +115,7 @@ public class IngredientMover_1 : MonoBehaviour
 			{
 				move.check = true;
 			}
+			return;
 		}
 
 		// float4 starts at 100 as a sentinel. It keeps the nearest plate within 1 unit, and

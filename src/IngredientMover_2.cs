@@ -248,9 +248,9 @@ public class IngredientMover_2: MonoBehaviour
                         mealReady = false;
                     }
                 }
-                // The tutorial advances on any drop of an unburned dish onto a plate, including a
+                // The tutorial advances on a drop of an unburned dish onto a plate, but not on a
                 // drop that was turned back because the plate already had that dish.
-                if ((LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel))
+                if (mealReady && (LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel))
                 {
                     //Check for tutorial
                     if (tutorialManager.GetComponent<TutorialControllerCook>().isTutorialActive)

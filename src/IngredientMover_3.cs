@@ -122,6 +122,7 @@ public class IngredientMover_3 : MonoBehaviour
             {
                 script.check = true;
             }
+            return;
         }
 
         //check distance from plates: find closest plate with minimum distance

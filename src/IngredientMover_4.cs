@@ -234,8 +234,8 @@ public class IngredientMover_4 : MonoBehaviour
             }
 
         // Tutorial progress runs only on level 0 or the dressing-unlock level, inside a successful
-        // plate drop, even if the food went back.
-        if(LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel)
+        // plate drop, unless the food went back.
+        if(mealReady && (LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel))
         {
             if (tutorialManager.GetComponent<TutorialControllerCook>().isTutorialActive && tutorialManager.GetComponent<TutorialControllerCook>().tutorialType == TutorialControllerCook.TutorialType.TRADITIONAL)
                 {

@@ -360,6 +360,19 @@ public class Kitchen0Tests : GameTest
     }
 
     [Fact]
+    public void BasicTutorialStaysOnItsStepWhenAPlateRefusesADish()
+    {
+        PlayerPrefs.SetInt(SharedPreferences.mainIngredientsMaxCounts[0, 2], 2);
+        Kitchen(0);
+        Cook(St1, St3, St3);
+        Drag(Dish("sm1").position, Pm1);
+        int step = tutorial.stepID;
+        Drag(Dish("sm2").position, Pm1); // the plate has its main dish already
+        Assert.Equal(step, tutorial.stepID);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void DressingTutorialEndsWithTheSecondDressing()
     {
         Kitchen(GameData.unlockMainDishDressing1AtLevel);

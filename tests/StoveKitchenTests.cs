@@ -358,6 +358,19 @@ public class StoveKitchenTests : GameTest
         Assert.Empty(Host.Exceptions);
     }
 
+    [Theory, InlineData(2), InlineData(4)]
+    public void TutorialStaysOnItsStepWhenAPlateRefusesADish(int restaurant)
+    {
+        Scene(restaurant, 0);
+        Plate(3);
+        Tap(src[3]);
+        Host.Seconds(7.1f);
+        int step = tutorial.stepID;
+        Drag(Dish(3), plate[1].transform.position); // the plate has its main dish already
+        Assert.Equal(step, tutorial.stepID);
+        Assert.Empty(Host.Exceptions);
+    }
+
     [Theory, InlineData(2, 0, "2,3,7,8,9,10"), InlineData(4, 0, "2,3,7,8,9,10"),
      InlineData(2, 2, "2,3,3,7,8,9,9"), InlineData(4, 2, "2,3,3,7,8,9,9")]
     public void TutorialFollowsThePlayerToItsEnd(int restaurant, int level, string expected)
