@@ -64,8 +64,8 @@ public class CookingWareImageHandler_1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Each plate overwrites the material in turn, so the last plate in the array decides it.
-    /// placedPlate keeps the last plate found within 0.75 units.
+    /// The first plate found within 0.75 units opens the oven and is kept in placedPlate; with
+    /// none, the oven closes.
     /// </summary>
     void checkDistanceToDelivery()
     {
@@ -76,6 +76,7 @@ public class CookingWareImageHandler_1 : MonoBehaviour
             {
                 placedPlate = plates[plateIndex];
                 GetComponent<Renderer>().material = openOven;
+                break;
             }
             else
             {

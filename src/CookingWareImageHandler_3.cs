@@ -49,8 +49,7 @@ public class CookingWareImageHandler_3 : MonoBehaviour
     }
     private void checkDistanceToDelivery()
     {
-        // The last plate checked sets the material, so a far plate later in the array can close it
-        // over a near one.
+        // The first plate within reach opens the oven; with none, it closes.
         for (int i = 0; i < plates.Length; i++)
         {
             plateDistance = Vector3.Distance(transform.position, plates[i].transform.position);
@@ -58,6 +57,7 @@ public class CookingWareImageHandler_3 : MonoBehaviour
             {
                 placedPlate = plates[i];
                 GetComponent<Renderer>().material = openOven;
+                break;
             }
             else
             {

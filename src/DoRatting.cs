@@ -65,13 +65,12 @@ public class DoRatting : MonoBehaviour {
 				StartCoroutine(startRatting(GameDataUniversalPlugin.Instance.serverUrl2));
 			} else if (optionCounter == 3) {
 				StartCoroutine (startRatting (GameDataUniversalPlugin.Instance.serverUrl3));
-			}
-			// Reached on every failed request, including the first and second, so defaults are
-			// written and this error is logged even while a retry to the next server is still in
-			// flight. A later success overwrites the defaults through getAdsInformation.
-			Debug.LogError ("All SBR URLs are WRONG");
+			} else {
+				// Reached only once the third server has failed too.
+				Debug.LogError ("All SBR URLs are WRONG");
 
-			setDefaultValuesIfWrongURL ();
+				setDefaultValuesIfWrongURL ();
+			}
 		}
 
 	}

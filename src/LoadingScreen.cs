@@ -30,11 +30,11 @@ public class LoadingScreen : MonoBehaviour
         }
         if (index > 18)
         {
-            StopCoroutine(ShowLoadingIamges());
+            yield break;
         }
         StopCoroutine(ShowLoadingIamges());
-        // Each pass starts the next one, so once index passes the sprite count the image stays on
-        // the last frame.
+        // Each pass starts the next one until index passes 18; past the sprite count the image
+        // stays on the last frame.
         StartCoroutine(ShowLoadingIamges());
     }
 
