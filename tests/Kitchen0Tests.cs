@@ -530,5 +530,10 @@ public class Kitchen0Tests : GameTest
             Host.TouchScreen = false;
             play();
         }
+        Host.TouchWorld(Dr1);
+        Host.Step();
+        Host.TouchWorld((Dr1 + Pm1) / 2);
+        Host.Step(2);
+        Assert.Equal(1, Find("dr1").transform.childCount); // the dressing is still held on its way
     }
 }

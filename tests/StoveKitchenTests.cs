@@ -278,6 +278,10 @@ public class StoveKitchenTests : GameTest
             Host.TouchScreen = false;
             play();
         }
+        Touch(dress[1].transform.position);
+        Host.TouchWorld((dress[1].transform.position + plate[1].transform.position) / 2);
+        Host.Step(2);
+        Assert.Equal(1, dress[1].transform.childCount); // the dressing is still held on its way
     }
 
     [Theory, InlineData(2), InlineData(4)]
