@@ -14,6 +14,17 @@ public abstract class GameTest : IDisposable
         Host.TouchScreen = true;
     }
 
+    /// <summary>Plays each again from an empty engine, on a device with a mouse and no touch screen.</summary>
+    protected static void PlayWithAMouse(params Action[] plays)
+    {
+        foreach (Action play in plays)
+        {
+            Host.Reset();
+            Host.TouchScreen = false;
+            play();
+        }
+    }
+
     public void Dispose()
     {
         Host.Log = Console.WriteLine;

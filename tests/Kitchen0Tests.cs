@@ -523,13 +523,8 @@ public class Kitchen0Tests : GameTest
     [Fact]
     public void DishesPlatesDressingsDrinksAndSideOrdersAreDraggedWithAMouseToo()
     {
-        foreach (System.Action play in new System.Action[] { MainDishCooksAndReachesTheCustomerWhoWantsIt, DressingsMakeMD1MD2MD1D2AndAD1,
-            DrinkFillsIsServedAndRefillsThroughItsButton, SideOrderCooksFromLevelNineAndIsServed })
-        {
-            Host.Reset();
-            Host.TouchScreen = false;
-            play();
-        }
+        PlayWithAMouse(MainDishCooksAndReachesTheCustomerWhoWantsIt, DressingsMakeMD1MD2MD1D2AndAD1,
+            DrinkFillsIsServedAndRefillsThroughItsButton, SideOrderCooksFromLevelNineAndIsServed);
         Host.TouchWorld(Dr1);
         Host.Step();
         Host.TouchWorld((Dr1 + Pm1) / 2);

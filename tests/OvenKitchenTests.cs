@@ -384,13 +384,8 @@ public class OvenKitchenTests : GameTest
     [Theory, InlineData(1), InlineData(3)]
     public void PlatesDressingsDrinksAndSideOrdersAreDraggedWithAMouseToo(int restaurant)
     {
-        foreach (Action<int> play in new Action<int>[] { PlateBakedInAnOvenIsServedPaidAndSentHome, DressingsOnCookedPlatesMakeTheDressedProducts,
-            DrinkFillsIsServedAndRefillsAfterTheButton, SideOrderCooksAndIsServedFromLevelNine })
-        {
-            Host.Reset();
-            Host.TouchScreen = false;
-            play(restaurant);
-        }
+        PlayWithAMouse(() => PlateBakedInAnOvenIsServedPaidAndSentHome(restaurant), () => DressingsOnCookedPlatesMakeTheDressedProducts(restaurant),
+            () => DrinkFillsIsServedAndRefillsAfterTheButton(restaurant), () => SideOrderCooksAndIsServedFromLevelNine(restaurant));
     }
 
     [Theory, InlineData(1), InlineData(3)]

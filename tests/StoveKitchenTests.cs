@@ -271,13 +271,8 @@ public class StoveKitchenTests : GameTest
     [Theory, InlineData(2, 4), InlineData(4, 6)]
     public void DishesPlatesDressingsAndDrinksAreDraggedWithAMouseToo(int restaurant, int full)
     {
-        foreach (Action play in new Action[] { () => MainDishIsCookedPlatedAndServed(restaurant),
-            () => DressingsChangeTheDishOnThePlate(restaurant), () => DrinkFillsIsServedAndRefills(restaurant, full) })
-        {
-            Host.Reset();
-            Host.TouchScreen = false;
-            play();
-        }
+        PlayWithAMouse(() => MainDishIsCookedPlatedAndServed(restaurant),
+            () => DressingsChangeTheDishOnThePlate(restaurant), () => DrinkFillsIsServedAndRefills(restaurant, full));
         Touch(dress[1].transform.position);
         Host.TouchWorld((dress[1].transform.position + plate[1].transform.position) / 2);
         Host.Step(2);
