@@ -41,7 +41,7 @@ public class TrashBinController : MonoBehaviour
     }
     private void checkDistanceToDelivery()
     {
-        // Each plate overwrites the flag, so only the last plate in the array decides the result.
+        // The first plate within 1 unit ends the search, so a plate further on cannot undo it.
         for (int i = 0; i < plates.Length; i++)
         {
             plateDistance = Vector3.Distance(transform.position, plates[i].transform.position);
@@ -49,6 +49,7 @@ public class TrashBinController : MonoBehaviour
             {
                 isCloseEnoughToTrashbin = true;
                 GetComponent<Renderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
+                break;
             }
             else
             {
@@ -66,6 +67,7 @@ public class TrashBinController : MonoBehaviour
             {
                 isCloseEnoughToTrashbin = true;
                 GetComponent<Renderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
+                break;
             }
             else
             {

@@ -505,6 +505,8 @@ public class Kitchen0Tests : GameTest
     {
         Kitchen(1);
         Cook(St1, St3);
+        Make("far plate", P(-9, -4), "servingPlate", false); // listed after the held plate or dish
+        Make("far station", P(-9, -4), "ingredient", false);
         Renderer bin = Find("bin").GetComponent<Renderer>();
         foreach (Vector3 item in new[] { Pm1, Dish("sm1").position })
         {
