@@ -3,7 +3,7 @@ using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J16: the notification classes schedule theirs when they start.</summary>
+/// <summary>The notification classes schedule theirs when they start.</summary>
 public class NotificationsTests : GameTest
 {
     static readonly string[] Messages =

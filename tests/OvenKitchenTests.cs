@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Restaurants 1 and 3 bake their plates in ovens (J5-J11 for r1 and r3).</summary>
+/// <summary>Restaurants 1 and 3 bake their plates in ovens.</summary>
 public class OvenKitchenTests : GameTest
 {
     static readonly Vector3 MBase = new Vector3(-7, -4), MTop = new Vector3(-5.5f, -4), ABase = new Vector3(-4, -4),

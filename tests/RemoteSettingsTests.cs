@@ -8,7 +8,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4: DoRatting fetches the SBR list from server 1, 2 or 3, then the chosen plist.</summary>
+/// <summary>DoRatting fetches the SBR list from server 1, 2 or 3, then the chosen plist.</summary>
 public class RemoteSettingsTests : GameTest, IDisposable
 {
     /// <summary>Serves the given files on 127.0.0.1 at a free port; everything else is 404.</summary>
