@@ -6,7 +6,7 @@ public class AWPopup : MonoBehaviour
   void Start()
   {
     // We will disable the arrows for the delivery boys, so they don't overlap the popup.
-    ObjectsToDisable = GameObject.Find("StaticSceneObjects").transform.gameObject;
+    ObjectsToDisable = GameObject.Find("StaticSceneObjects");
     // Requires an active StaticSceneObjects object in the scene.
     ObjectsToDisable.SetActive(false);
   }

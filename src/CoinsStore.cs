@@ -20,7 +20,7 @@ public class CoinsStore : MonoBehaviour {
   void Start ()
   {
     // We will disable the arrows for the delivery boys, so they don't overlap the popup.
-    ObjectsToDisable = GameObject.Find("StaticSceneObjects").transform.gameObject;
+    ObjectsToDisable = GameObject.Find("StaticSceneObjects");
     // Requires an active StaticSceneObjects object; HideStore shows it again.
     ObjectsToDisable.SetActive(false);
   }

@@ -38,7 +38,7 @@ public class CookingWareHandler_3 : MonoBehaviour
             PlayerPrefs.SetString("A3S", "false");
             isOvenCookingWare = true;
             spriteRenderer = transform.GetChild(0).GetComponent(typeof(Renderer)) as SpriteRenderer;
-            emptyOvenSprite = spriteRenderer.sprite as Sprite;
+            emptyOvenSprite = spriteRenderer.sprite;
             startOven = true;
         }
         else

@@ -210,8 +210,7 @@ public class DoRatting : MonoBehaviour {
 
 		int videoAdCounter;
 		if (dictionary.ContainsKey ("videoAdCounter")) {
-			string videoAdCounterString = dictionary ["videoAdCounter"];
-			videoAdCounter = int.Parse (videoAdCounterString);
+			videoAdCounter = int.Parse (dictionary ["videoAdCounter"]);
 			Debug.Log ("videoAdCounter is in PLIST.");
 		} else {
 			videoAdCounter = 5;
@@ -453,12 +452,9 @@ public class DoRatting : MonoBehaviour {
 		PlayerPrefs.SetString (SharedPreferences.canShowCustomPopup, "NO");
 
 
-		int cb = 2;
-		int al = 1;
-		int am = 3;
-		PlayerPrefs.SetInt (SharedPreferences.CB, cb);
-		PlayerPrefs.SetInt (SharedPreferences.AL, al);
-		PlayerPrefs.SetInt (SharedPreferences.AM, am);
+		PlayerPrefs.SetInt (SharedPreferences.CB, 2);
+		PlayerPrefs.SetInt (SharedPreferences.AL, 1);
+		PlayerPrefs.SetInt (SharedPreferences.AM, 3);
 
 		Debug.LogError ("Default VideoAdCount is: \t" + PlayerPrefs.GetInt (SharedPreferences.videoAdCounter));
 		Debug.LogError ("Default RateCOunter is: \t" + PlayerPrefs.GetInt (SharedPreferences.rateCounter));

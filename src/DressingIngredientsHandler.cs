@@ -52,7 +52,7 @@ public class DressingIngredientsHandler : MonoBehaviour
         }
         Vector3 dressingPosition = transform.position;
         int index = factoryID - 1;
-        GameObject dressingInstance = Instantiate(ingredientsArray[index], dressingPosition, Quaternion.Euler(90, 180, 0)) as GameObject;
+        GameObject dressingInstance = Instantiate(ingredientsArray[index], dressingPosition, Quaternion.Euler(90, 180, 0));
         dressingInstance.transform.parent = transform;
         // DressingMover parses the digits of this name as its dressing ID.
         dressingInstance.name = factoryID.ToString();

@@ -56,7 +56,7 @@ public class DressingIngredientsHandler_1 : MonoBehaviour
         Vector3 temp_position = transform.position;
         // factoryID is 1-based: factoryID 1 uses ingredientsArray[0].
         int arrayID = factoryID - 1;
-        GameObject tempDressing = Instantiate(ingredientsArray[arrayID], temp_position, Quaternion.Euler(90f, 180f, 0f)) as GameObject;
+        GameObject tempDressing = Instantiate(ingredientsArray[arrayID], temp_position, Quaternion.Euler(90f, 180f, 0f));
         tempDressing.transform.parent = transform;
         // DressingMover_1 parses the digits of this name to get its dressingID.
         tempDressing.name = factoryID.ToString();

@@ -81,7 +81,7 @@ public class DressingIngredientsHandler_2 : MonoBehaviour
         // factoryID is 1-based while ingredientsArray is 0-based, so factoryID 1 uses element 0; a
         // factoryID of 0 or above the array length throws.
         int id = factoryID - 1;
-        GameObject tempObj = Instantiate(ingredientsArray[id], dressPosition, Quaternion.Euler(90, 180, 0)) as GameObject;
+        GameObject tempObj = Instantiate(ingredientsArray[id], dressPosition, Quaternion.Euler(90, 180, 0));
         tempObj.transform.parent = this.transform;
         // The spawned dressing's name is the factory ID as digits, which DressingMover_2 parses
         // back into its dressing ID.

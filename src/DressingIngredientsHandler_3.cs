@@ -22,7 +22,7 @@ public class DressingIngredientsHandler_3: MonoBehaviour {
 
     // Only a fresh tap or click starts a raycast; held touches are ignored.
     if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began) {
-      ray = Camera.main.ScreenPointToRay((Vector3)(Input.touches[0].position));
+      ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
     } else if (Input.GetMouseButtonDown(0)) {
       ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 

@@ -84,7 +84,7 @@ public class DressingMover_1 : MonoBehaviour
         for (int servingIndex = 0; servingIndex < serving.Length; servingIndex++)
         {
             float newFoundDistance = Vector3.Distance(serving[servingIndex].transform.position, transform.position);
-            if (tempDistance >= newFoundDistance && Vector3.Distance(serving[servingIndex].transform.position, transform.position) <= 1f)
+            if (tempDistance >= newFoundDistance && newFoundDistance <= 1f)
             {
                 placedServingDish = servingIndex;
                 tempDistance = newFoundDistance;
@@ -206,6 +206,6 @@ public class DressingMover_1 : MonoBehaviour
         // The z from ScreenToWorldPoint is discarded, so the dressing is dragged at a fixed depth
         // of -0.5.
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 }

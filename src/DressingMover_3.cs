@@ -186,6 +186,6 @@ public class DressingMover_3 : MonoBehaviour
     {
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 }

@@ -279,7 +279,7 @@ public class DrinksPrepHandler_2 : MonoBehaviour
     {
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0f, 0f, 0f);
+        transform.position = _Pos;
     }//followInputPosition()
 
     #endregion

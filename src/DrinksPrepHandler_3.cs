@@ -304,7 +304,7 @@ public class DrinksPrepHandler_3 : MonoBehaviour
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Fixed z keeps the dragged cup in front of the scene.
         _Pos = new Vector3(_Pos.x, _Pos.y, -.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 
     #region Drink Timer

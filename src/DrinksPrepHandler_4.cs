@@ -322,7 +322,7 @@ public class DrinksPrepHandler_4 : MonoBehaviour
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		_Pos = new Vector3 (_Pos.x, _Pos.y, -0.5f);
 		// z is pinned at -0.5 so the drink renders in front while dragged.
-		transform.position = (_Pos + new Vector3(0,0,0f));
+		transform.position = _Pos;
 	}
 
     #region Drink Timer Methods

@@ -213,6 +213,6 @@ public class IngredientMover_1 : MonoBehaviour
 		_Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		// The fixed z of -0.5 keeps the dragged item drawn in front of the scene.
 		_Pos = new Vector3 (_Pos.x , _Pos.y , -0.5f);
-		transform.position = _Pos + new Vector3(0f, 0f, 0f);
+		transform.position = _Pos;
 	}
 }

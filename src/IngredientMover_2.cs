@@ -82,7 +82,7 @@ public class IngredientMover_2: MonoBehaviour
     {
         // The drag lock array is rebuilt each frame because ingredients are created and destroyed
         // during play.
-        Movmentchecking = FindObjectsOfType<Movmentchecking>() as Movmentchecking[];
+        Movmentchecking = FindObjectsOfType<Movmentchecking>();
         if (Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Began)
         {
             ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
@@ -305,7 +305,7 @@ public class IngredientMover_2: MonoBehaviour
     {
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0f, 0f, 0f);
+        transform.position = _Pos;
     }//followInputPosition()
     #endregion
 }//Class

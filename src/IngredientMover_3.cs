@@ -34,7 +34,7 @@ public class IngredientMover_3 : MonoBehaviour
         // Drops the first four characters and reads the factory number before any "(", so
         // "xxx_3(Clone)" gives 3; a name in another form makes int.Parse throw.
         string name = transform.name.Substring(4); //name = ***_[FACTORY_ID]
-        string[] info = name.Split("("[0]);
+        string[] info = name.Split('(');
         factoryID = int.Parse(info[0]);
         ingredientDragged = false;
         mealReady = false;
@@ -217,7 +217,7 @@ public class IngredientMover_3 : MonoBehaviour
     {
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _Pos = new Vector3(_Pos.x, _Pos.y, -.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 
 }

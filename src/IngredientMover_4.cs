@@ -275,6 +275,6 @@ public class IngredientMover_4 : MonoBehaviour
     {
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = (_Pos + new Vector3(0, 0, 0f));
+        transform.position = _Pos;
     }
 }

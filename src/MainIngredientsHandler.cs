@@ -162,8 +162,7 @@ public class MainIngredientsHandler : MonoBehaviour
         ingredient.transform.parent = ingredientsPlacement[placementIndex].transform;
         // The plate's name becomes a prefix of the ingredient's name, and PlateHandler later
         // checks that name for letters such as "M", "A" and "D".
-        string id = ingredient.transform.parent.name + "-" + ingredient.name;
-        ingredient.name = id;
+        ingredient.name = ingredient.transform.parent.name + "-" + ingredient.name;
         ingredient.transform.localPosition = Vector3.zero;
 
         if(factoryID == 1 || factoryID ==2){

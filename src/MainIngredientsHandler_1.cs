@@ -120,8 +120,7 @@ public class MainIngredientsHandler_1 : MonoBehaviour {
 		var plateIngredientGo = Instantiate (ingredientsArray [ingredientIndex], new Vector3 (0, 0, 0), Quaternion.Euler (90, 180, 0));
 		plateIngredientGo.transform.parent = ingredientsPlacement[fillingsPlaceIndex].transform;
 
-		var plateIngredientGOName = plateIngredientGo.transform.parent.name + "-" + plateIngredientGo.name;
-		plateIngredientGo.name = plateIngredientGOName;
+		plateIngredientGo.name = plateIngredientGo.transform.parent.name + "-" + plateIngredientGo.name;
 
 		plateIngredientGo.transform.localPosition = Vector3.zero;
 		plateIngredientGo.transform.parent.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);

@@ -116,8 +116,7 @@ public class MainIngredientsHandler_2 : MonoBehaviour
         tmpGo.transform.parent = ingredientsPlacement[checkContent].transform;
         // The new name starts with the placement name, which leaves the dish ID at a fixed offset,
         // so the placement names must keep their length for IngredientsCookHandler_2 to parse it.
-        string goName = tmpGo.transform.parent.name + "-" + tmpGo.name;
-        tmpGo.name = goName;
+        tmpGo.name = tmpGo.transform.parent.name + "-" + tmpGo.name;
         tmpGo.transform.localPosition = Vector3.zero;
 
         if (factoryID == 1 || factoryID == 2)

@@ -150,14 +150,11 @@ public class MainIngredientsHandler_3 : MonoBehaviour
             // Cookware comes with a first child that is swapped for the new ingredient.
             Destroy(ingredientsPlacement[stoveIndex].transform.GetChild(0).gameObject);
         }
-        GameObject ingredientsClone = Instantiate(ingredientsArray[factoryIndex], new Vector3(0f, 0f, 0f), Quaternion.Euler(90, 180, 0)) as GameObject;
+        GameObject ingredientsClone = Instantiate(ingredientsArray[factoryIndex], new Vector3(0f, 0f, 0f), Quaternion.Euler(90, 180, 0));
         ingredientsClone.transform.parent = ingredientsPlacement[stoveIndex].transform;
-        string name = ingredientsClone.transform.parent.name + "-" + ingredientsClone.name;
-
-        ingredientsClone.name = name;
+        ingredientsClone.name = ingredientsClone.transform.parent.name + "-" + ingredientsClone.name;
         ingredientsClone.transform.localPosition = Vector3.zero;
-        GameObject parentstove = ingredientsClone.transform.parent.gameObject;
-         parentstove.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
+        ingredientsClone.transform.parent.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
 
         if (factoryID == 1 || factoryID == 3)
         {

@@ -105,8 +105,7 @@ public class MainIngredientsHandler_4 : MonoBehaviour
         mainIngredientGameObject.transform.parent = ingredientsPlacement[selectedlIngredientPlacementIndex].transform;
         // The plate or stove name is put in front, so the child name holds the letters the plate
         // logic later checks for, and each copy gets a distinct name.
-        string ID = mainIngredientGameObject.transform.parent.name + "-" + mainIngredientGameObject.name;
-        mainIngredientGameObject.name = ID;
+        mainIngredientGameObject.name = mainIngredientGameObject.transform.parent.name + "-" + mainIngredientGameObject.name;
         mainIngredientGameObject.transform.localPosition = Vector3.zero;
 
 

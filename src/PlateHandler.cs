@@ -260,6 +260,6 @@ public class PlateHandler : MonoBehaviour
         // Each frame the plate is fixed at z = -0.5 so it stays in front of the scene while it is
         // dragged.
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 }

@@ -472,7 +472,7 @@ public class PlateHandler_1 : MonoBehaviour {
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // z is fixed at -0.5, whatever the depth of the screen point.
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0f, 0f, 0f);
+        transform.position = _Pos;
 
     }
 

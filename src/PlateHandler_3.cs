@@ -521,7 +521,7 @@ public class PlateHandler_3 : MonoBehaviour
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Depth is pinned to -0.5 whatever the pointer maps to.
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0f, 0f, 0f);
+        transform.position = _Pos;
     }
 
     private Vector3 _Pos;

@@ -262,6 +262,6 @@ public class PlateHandler_4 : MonoBehaviour
         // z is fixed at -0.5 so the dragged plate stays in front of the scene while it follows the
         // pointer.
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 }

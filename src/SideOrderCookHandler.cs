@@ -168,7 +168,7 @@ public class SideOrderCookHandler : MonoBehaviour
     }
     private void resetPosition()
     {
-        transform.position = new Vector3(initialPosition.x, initialPosition.y, initialPosition.z);
+        transform.position = initialPosition;
     }
     private void followInputPosition()
     {
@@ -176,6 +176,6 @@ public class SideOrderCookHandler : MonoBehaviour
         // default; z is forced to -0.5 to keep the item in front.
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 }

@@ -201,6 +201,6 @@ public class SideOrderCookHandler_0 : MonoBehaviour
         // The z from ScreenToWorldPoint is discarded, so the dish is dragged at a fixed depth of
         // -0.5.
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0, 0, 0);
+        transform.position = _Pos;
     }
 }

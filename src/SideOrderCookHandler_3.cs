@@ -178,6 +178,6 @@ public class SideOrderCookHandler_3 : MonoBehaviour
     {
         _Pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         _Pos = new Vector3(_Pos.x, _Pos.y, -0.5f);
-        transform.position = _Pos + new Vector3(0f, 0f, 0f);
+        transform.position = _Pos;
     }
 }

@@ -41,7 +41,7 @@ public class SideOrderHandler : MonoBehaviour
         }
         didUserPlaceSideOrder = false;
         spriteRenderer = GetComponent(typeof(Renderer)) as SpriteRenderer;
-        originalSprite = spriteRenderer.sprite as Sprite;
+        originalSprite = spriteRenderer.sprite;
         anim = GetComponent(typeof(Animator)) as Animator;
         anim.enabled = false;
         tutorialManager = GameObject.FindGameObjectWithTag("tutorialManager");
@@ -117,7 +117,7 @@ public class SideOrderHandler : MonoBehaviour
             MainGameController.sideOrderInfo[sideOrderID].CanCreate = false;
         }
         // Hidden until SideOrderCookHandler finds its own timer has reached cookingTime.
-        GameObject sideOrderInstance = Instantiate(sideOrderPrefab, new Vector3(0, 0, 0), Quaternion.Euler(90, 180, 0)) as GameObject;
+        GameObject sideOrderInstance = Instantiate(sideOrderPrefab, new Vector3(0, 0, 0), Quaternion.Euler(90, 180, 0));
         sideOrderInstance.transform.parent = sideOrderPlacements[sideOrderPlacementID].transform;
         sideOrderInstance.GetComponentInParent<SideOrderPlacementHandler>().isSideOrderSpotEmpty = false;
         sideOrderInstance.transform.localPosition = Vector3.zero;

@@ -134,7 +134,7 @@ public class SideOrderHandler_0 : MonoBehaviour
 		}
 
         // Created hidden. SideOrderCookHandler_0 enables the renderer once cooked.
-        GameObject tempSide = Instantiate(sideOrderPrefab, new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0f)) as GameObject;
+        GameObject tempSide = Instantiate(sideOrderPrefab, new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0f));
         tempSide.transform.parent = sideOrderPlacements[sideOrderArrayID].transform;
         tempSide.GetComponentInParent<SideOrderPlacementHandler_0>().isSideOrderSpotEmpty = false;
         tempSide.transform.localPosition = Vector3.zero;

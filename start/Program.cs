@@ -58,7 +58,7 @@ public static class Program
         settings.serverUrl2 = SettingsServer + "sbr2.plist";
         settings.serverUrl3 = SettingsServer + "sbr3.plist";
         new GameObject("SBR") { tag = "SBR" }.AddComponent<DoRatting>();
-        var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+        new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
         var canvas = new GameObject("Canvas");
         var bar = new GameObject("LoadingBar", typeof(Image));
         bar.transform.SetParent(canvas.transform);

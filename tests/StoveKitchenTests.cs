@@ -100,7 +100,7 @@ public class StoveKitchenTests : GameTest
             prep.drinkTimer = timers.Find("Drink").GetComponent<Image>();
             prep.outline = timers.Find("Drink/Outline").gameObject;
             prep.enabled = false;
-            new GameObject("DrinkButton").AddComponent<DrinkButtons_0>().drinkPrepScript = (Behaviour)prep;
+            new GameObject("DrinkButton").AddComponent<DrinkButtons_0>().drinkPrepScript = prep;
         });
     }
 

@@ -146,7 +146,7 @@ namespace UnityEngine
             {
                 if (instance == null)
                 {
-                    instance = sharedMaterial == null ? new Material() : (Material)Object.Instantiate(sharedMaterial);
+                    instance = sharedMaterial == null ? new Material() : Object.Instantiate(sharedMaterial);
                     sharedMaterial = instance;
                 }
                 return instance;
