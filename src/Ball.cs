@@ -28,24 +28,24 @@ public class Ball : MonoBehaviour {
 	
 	}
 
-    void OnCollisionEnter(Collision obj)
+    void OnCollisionEnter(Collision collision)
     {
         forceX = 0;
         forceY = 0;
         forceZ = 0;
         // Each wall pushes the ball back away from itself; any other tag leaves the force at zero.
-        if(obj.transform.tag == "leftWall")
+        if(collision.transform.tag == "leftWall")
         {
             forceX = 1;
         }
-        else if (obj.transform.tag == "rightWall"){
+        else if (collision.transform.tag == "rightWall"){
             forceX = -1;
         }
-        else if (obj.transform.tag == "downWall")
+        else if (collision.transform.tag == "downWall")
         {
             forceY = 1.5f;
         }
-        else if (obj.transform.tag == "upWall")
+        else if (collision.transform.tag == "upWall")
         {
             forceY = -1.5f;
         }

@@ -12,7 +12,7 @@ public class IngredientMover : MonoBehaviour
     private string dishTag;
     private string initialTag;
     private GameObject[] plates;
-    private Vector3 currentPosition;
+    private Vector3 initialPosition;
     private GameObject trashBin;
     private GameObject tutorialManager;
     public Movmentchecking[] Movmentchecking;
@@ -38,7 +38,7 @@ public class IngredientMover : MonoBehaviour
         mealReady = false;
         dishTag = transform.tag;
         initialTag = dishTag;
-        currentPosition = transform.position;
+        initialPosition = transform.position;
         if (dishTag == "ingredient-main")
         {
             plates = GameObject.FindGameObjectsWithTag("servingPlate-main");
@@ -179,7 +179,7 @@ public class IngredientMover : MonoBehaviour
                 {
                     mealReady = false;
                     transform.tag = initialTag;
-                    transform.position = currentPosition;
+                    transform.position = initialPosition;
                     gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;
                 }
             }
@@ -203,7 +203,7 @@ public class IngredientMover : MonoBehaviour
                 {
                     mealReady = false;
                     transform.tag = initialTag;
-                    transform.position = currentPosition;
+                    transform.position = initialPosition;
                     gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;
                 }
             }
@@ -259,7 +259,7 @@ public class IngredientMover : MonoBehaviour
         else
         {
             transform.tag = initialTag;
-            transform.position = currentPosition;
+            transform.position = initialPosition;
             gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = false;
         }
 

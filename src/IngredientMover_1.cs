@@ -8,7 +8,7 @@ public class IngredientMover_1 : MonoBehaviour
 	private string dishTag;
 	private string initialTag;
 	private GameObject[] plates;
-	private Vector3 currentPosition;
+	private Vector3 initialPosition;
 	private GameObject trashBin;
 	private Ray emptyRay = new Ray();
 
@@ -29,7 +29,7 @@ public class IngredientMover_1 : MonoBehaviour
 		mealReady = false;
 		dishTag = transform.tag;
 		initialTag = dishTag;
-		currentPosition = transform.position;
+		initialPosition = transform.position;
 
 		// Any other tag leaves plates null, and a drop then fails in the plate loop.
 		if(dishTag == "ingredient-main")
@@ -165,7 +165,7 @@ public class IngredientMover_1 : MonoBehaviour
 				else
 				{
 					transform.tag = initialTag;
-					transform.position = currentPosition;
+					transform.position = initialPosition;
 				}
 			}
 			else if(factoryID == 4)
@@ -189,14 +189,14 @@ public class IngredientMover_1 : MonoBehaviour
 				else
 				{
 					transform.tag = initialTag;
-					transform.position = currentPosition;
+					transform.position = initialPosition;
 				}
 			}
 		}
 		else
 		{
 			transform.tag = initialTag;
-			transform.position = currentPosition;
+			transform.position = initialPosition;
 		}
 
 		ingredientDragged = false;

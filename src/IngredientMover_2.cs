@@ -17,7 +17,7 @@ public class IngredientMover_2: MonoBehaviour
     private string dishTag;                         //Tag of the dish
     private string initialTag;                      //To Hold Initial Tag
     private GameObject[] plates;                    //To Hold Serving Plates Object
-    private Vector3 currentPosition;                //To hold Current Position
+    private Vector3 initialPosition;                //To hold Initial Position
     private GameObject trashBin;                    //To hold TrashBin Object
     private GameObject tutorialManager;             //To Hold Tutorial Manager
     public Movmentchecking[] Movmentchecking;       //To Hold MovementChecking script along with check flag
@@ -56,7 +56,7 @@ public class IngredientMover_2: MonoBehaviour
         changeMaterial = false;
         dishTag = transform.tag;
         initialTag = dishTag;
-        currentPosition = transform.position;
+        initialPosition = transform.position;
         originalMealMaterial = GetComponent<Renderer>().material;
         originalScale = this.transform.localScale;
         // Only ingredient 4 sets a movement material and scale; for other IDs they stay unset.
@@ -218,7 +218,7 @@ public class IngredientMover_2: MonoBehaviour
                     else
                     {
                         transform.tag = initialTag;
-                        transform.position = currentPosition;
+                        transform.position = initialPosition;
                         this.gameObject.GetComponentInParent<CookingWareHandler_2>().isCookingWareEmpty = false;
                         mealReady = false;
                     }
@@ -243,7 +243,7 @@ public class IngredientMover_2: MonoBehaviour
                     else
                     {
                         transform.tag = initialTag;
-                        transform.position = currentPosition;
+                        transform.position = initialPosition;
                         this.gameObject.GetComponentInParent<CookingWareHandler_2>().isCookingWareEmpty = false;
                         mealReady = false;
                     }
@@ -280,14 +280,14 @@ public class IngredientMover_2: MonoBehaviour
             else
             {
                 transform.tag = initialTag;
-                transform.position = currentPosition;
+                transform.position = initialPosition;
                 this.gameObject.GetComponentInParent<CookingWareHandler_2>().isCookingWareEmpty = false;
             }
         }
         else
         {
             transform.tag = initialTag;
-            transform.position = currentPosition;
+            transform.position = initialPosition;
             this.gameObject.GetComponentInParent<CookingWareHandler_2>().isCookingWareEmpty = false;
         }
         ingredientDragged = false;

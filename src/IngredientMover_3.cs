@@ -14,7 +14,7 @@ public class IngredientMover_3 : MonoBehaviour
     private string dishTag;
     private string initialTag;
     private GameObject[] plates;
-    private Vector3 currentPosition;
+    private Vector3 initialPosition;
     private GameObject trashBin;
     public Movmentchecking[] Movmentchecking;
 
@@ -40,7 +40,7 @@ public class IngredientMover_3 : MonoBehaviour
         mealReady = false;
         dishTag = transform.tag;
         initialTag = dishTag;
-        currentPosition = transform.position;
+        initialPosition = transform.position;
 
         // get all plates on restaurant map screen
         if (dishTag == "ingredient-main")
@@ -170,7 +170,7 @@ public class IngredientMover_3 : MonoBehaviour
                 {
                     //Discard ingredient for full plate
                     transform.tag = initialTag;
-                    transform.position = currentPosition;
+                    transform.position = initialPosition;
                 }
             }
             else if (factoryID == 4)
@@ -195,7 +195,7 @@ public class IngredientMover_3 : MonoBehaviour
                 {
                     //Discard ingredient for full plate
                     transform.tag = initialTag;
-                    transform.position = currentPosition;
+                    transform.position = initialPosition;
                 }
             }
         }
@@ -203,7 +203,7 @@ public class IngredientMover_3 : MonoBehaviour
         {
             // go back to current position
             transform.tag = initialTag;
-            transform.position = currentPosition;
+            transform.position = initialPosition;
         }
         ingredientDragged = false;
         foreach (Movmentchecking script in Movmentchecking)

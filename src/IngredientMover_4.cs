@@ -12,7 +12,7 @@ public class IngredientMover_4 : MonoBehaviour
 
     GameObject[] plates;
 
-    Vector3 currentPosition;
+    Vector3 initialPosition;
 
     GameObject trashBin;
     GameObject tutorialManager;
@@ -42,7 +42,7 @@ public class IngredientMover_4 : MonoBehaviour
 
         dishTag = transform.tag;
         initialTag = dishTag;
-        currentPosition = transform.position;
+        initialPosition = transform.position;
 
         if (dishTag == "ingredient-main")
         {
@@ -198,7 +198,7 @@ public class IngredientMover_4 : MonoBehaviour
                 else
                 {
                     transform.tag = initialTag;
-                    transform.position = currentPosition;
+                    transform.position = initialPosition;
 
                     this.gameObject.GetComponentInParent<CookingWareHandler_4>().isCookingWareEmpty = false;
                     mealReady = false;
@@ -225,7 +225,7 @@ public class IngredientMover_4 : MonoBehaviour
                 else
                 {
                     transform.tag = initialTag;
-                    transform.position = currentPosition;
+                    transform.position = initialPosition;
 
                     this.gameObject.GetComponentInParent<CookingWareHandler_4>().isCookingWareEmpty = false;
                     mealReady = false;
@@ -258,7 +258,7 @@ public class IngredientMover_4 : MonoBehaviour
         else
         {
             transform.tag = initialTag;
-            transform.position = currentPosition;
+            transform.position = initialPosition;
 
             this.gameObject.GetComponentInParent<CookingWareHandler_4>().isCookingWareEmpty = false;
         }

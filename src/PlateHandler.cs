@@ -10,7 +10,7 @@ public class PlateHandler : MonoBehaviour
     private bool checkServeStatus, plateDragged;
     public  List<int> deliveryItemsContent = new List<int>();
     private string initialTag;
-    private Vector3 currentPosition;
+    private Vector3 initialPosition;
     private GameObject servedCustomer;
     private GameObject trashbin;
     private GameObject tutorialManager;
@@ -26,7 +26,7 @@ public class PlateHandler : MonoBehaviour
         checkServeStatus = false;
         initialTag = gameObject.tag;
         plateDragged = false;
-        currentPosition = transform.position;
+        initialPosition = transform.position;
         trashbin = GameObject.FindGameObjectWithTag("trashbin");
         tutorialManager = GameObject.FindGameObjectWithTag("tutorialManager");
     }
@@ -228,13 +228,11 @@ public class PlateHandler : MonoBehaviour
         {
             Debug.Log("Delivered to customer");
             gameObject.tag = initialTag;
-            List<int> deliveryIDs = new List<int>();
-            // The customer receives this plate's own list, not a copy, so a later Clear also
-            // empties what the customer holds.
-            deliveryIDs = deliveryItemsContent;
             servedCustomer = deliveredToCustomerObject;
             checkServeStatus = true;
-            deliveredToCustomerObject.GetComponent<CustomerController>().receiveOrder(deliveryIDs);  
+            // The customer receives this plate's own list, not a copy, so a later Clear also
+            // empties what the customer holds.
+            deliveredToCustomerObject.GetComponent<CustomerController>().receiveOrder(deliveryItemsContent);  
         }
         else
         {
@@ -251,7 +249,7 @@ public class PlateHandler : MonoBehaviour
 
     private void resetPosition()
     {
-        transform.position = currentPosition;
+        transform.position = initialPosition;
     }
 
     private void followInputPosition()

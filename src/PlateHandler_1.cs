@@ -25,7 +25,7 @@ public class PlateHandler_1 : MonoBehaviour {
 
 	private string initialTag;
 
-	private Vector3 currentPosition;
+	private Vector3 initialPosition;
 
 	private Vector3 ovenPosition;
 
@@ -64,7 +64,7 @@ public class PlateHandler_1 : MonoBehaviour {
         plateDragged = false;
         // The home position that resetPosition returns to. Drop distances are also measured from
         // it.
-        currentPosition = transform.position;
+        initialPosition = transform.position;
 		trashbin = GameObject.FindGameObjectWithTag ("trashbin");
 		tutorialManager = GameObject.FindGameObjectWithTag ("tutorialManager");
 		scaleReferenceVector = this.transform.localScale;
@@ -157,7 +157,7 @@ public class PlateHandler_1 : MonoBehaviour {
         if (Physics.Raycast(ray, out hitInfo)) {
             GameObject objectHit = hitInfo.transform.gameObject;
             // Several plates share the tag, so the name must match this object too. The check uses
-            // Contains, so the "servingPlate" tag set on line 145 still matches later.
+            // Contains, so the "servingPlate" tag set below still matches later.
             if (objectHit.tag.Contains("servingPlate") && objectHit.name == this.gameObject.name)
             {
                 this.gameObject.tag = "servingPlate";
@@ -276,13 +276,13 @@ public class PlateHandler_1 : MonoBehaviour {
 			if (this.transform.GetComponent<IngredientsCookHandler_1>().isDishBurned == false) {
 				
 				bool isCustomerClose=false;
-				GameObject closestCustomer = null;
+				GameObject targetCustomer = null;
 				
 				// If several customers are close enough, the last one in the array receives the
 				// dish.
 				for(int i=0; i<customers.Length; i++){
 					if (customers[i].GetComponent<CustomerController>().isCloseEnoughToDelivery) {
-						closestCustomer = customers[i];
+						targetCustomer = customers[i];
 						isCustomerClose = true;
 					}			
 				}
@@ -294,13 +294,10 @@ public class PlateHandler_1 : MonoBehaviour {
                     this.gameObject.tag = initialTag;
                     AudioController.Instance.StopEffect(dishOvenSelected.GetComponent<AudioSource>());
 
-                    // This assignment replaces the new list with the field's reference, so
-                    // receiveOrder gets deliveryItemsContent itself, not a copy.
-                    List<int> dummyList = new List<int>();
-                    dummyList = deliveryItemsContent;
-                    servedCustomer = closestCustomer;
+                    servedCustomer = targetCustomer;
                     checkServeStatus = true;
-                    closestCustomer.GetComponent<CustomerController>().receiveOrder(dummyList);
+                    // receiveOrder gets deliveryItemsContent itself, not a copy.
+                    targetCustomer.GetComponent<CustomerController>().receiveOrder(deliveryItemsContent);
 
                     isMealOutOfOven = true;
                     dishOvenSelected.transform.GetComponent<CookingWareHandler_1>().isCookingWareEmpty = true;
@@ -314,7 +311,7 @@ public class PlateHandler_1 : MonoBehaviour {
                     this.gameObject.tag = initialTag;
 
 
-                    float distToOrignalPosition = Vector3.Distance(transform.position, currentPosition);
+                    float distToOrignalPosition = Vector3.Distance(transform.position, initialPosition);
 
                     // A drop within 1 unit of home takes the meal out of the oven and marks that
                     // oven empty.
@@ -395,7 +392,7 @@ public class PlateHandler_1 : MonoBehaviour {
 			{
 				this.gameObject.tag = initialTag;
 
-				float distToOrignalPosition=Vector3.Distance(transform.position, currentPosition);
+				float distToOrignalPosition=Vector3.Distance(transform.position, initialPosition);
 				float distToOvenPosition=Vector3.Distance(transform.position, ovenPosition);
 				// For a burned dish, a drop near home empties the oven. If the dish is already
 				// out, it goes to whichever of home or oven is nearer, with ties going home.
@@ -464,7 +461,7 @@ public class PlateHandler_1 : MonoBehaviour {
     }
 
     private void resetPosition(){
-		transform.position = currentPosition;	
+		transform.position = initialPosition;	
 	}
 
     private void followInputPosition()

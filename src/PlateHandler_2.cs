@@ -13,7 +13,7 @@ public class PlateHandler_2 : MonoBehaviour
     bool checkServeStatus;
     bool plateDragged;
     string initialTag;
-    Vector3 currentPosition;
+    Vector3 initialPosition;
     GameObject servedCustomer;
     private RaycastHit hitInfo;
     private Ray ray;
@@ -29,7 +29,7 @@ public class PlateHandler_2 : MonoBehaviour
         checkServeStatus = false;
         initialTag = gameObject.tag;
         plateDragged = false;
-        currentPosition = transform.position;
+        initialPosition = transform.position;
         trashbin = GameObject.FindGameObjectWithTag("trashbin");
         tutorialManager = GameObject.FindGameObjectWithTag("tutorialManager");
     }
@@ -113,9 +113,9 @@ public class PlateHandler_2 : MonoBehaviour
         if (Input.GetMouseButton(0) == true && plateDragged == true && gameObject.GetComponent<Movmentchecking>().check)
         {
             followInputPosition();
-            foreach(Movmentchecking ftp in Movmentchecking)
+            foreach(Movmentchecking script in Movmentchecking)
             {
-                ftp.check = false;
+                script.check = false;
             }
             gameObject.GetComponent<Movmentchecking>().check = true;
         }
@@ -134,10 +134,10 @@ public class PlateHandler_2 : MonoBehaviour
         GameObject[] customerArr = GameObject.FindGameObjectsWithTag("customer");
         if (!tutorialManager.GetComponent<TutorialControllerCook>().isTutorialActive)
         {
-            float trashBinTemp = Vector3.Distance(trashbin.transform.position, gameObject.transform.position);
+            float distanceToTrashbin = Vector3.Distance(trashbin.transform.position, gameObject.transform.position);
             // A drop within 1 unit of the bin counts as a discard; a distance of exactly 0 does
             // not.
-            if (trashBinTemp > 0 && trashBinTemp <= 1f)
+            if (distanceToTrashbin > 0 && distanceToTrashbin <= 1f)
             {
                 //throw in trash bin
                 GameObject ingredientObject = transform.GetChild(0).gameObject;
@@ -168,9 +168,9 @@ public class PlateHandler_2 : MonoBehaviour
                         transform.gameObject.SetActive(false);
                         gameObject.tag = initialTag;
                         plateDragged = false;
-                        foreach (Movmentchecking ftp in Movmentchecking)
+                        foreach (Movmentchecking script in Movmentchecking)
                         {
-                            ftp.check = true;
+                            script.check = true;
                         }
                         Debug.Log("Product thrown in bin.");
                     }
@@ -179,9 +179,9 @@ public class PlateHandler_2 : MonoBehaviour
                         resetPosition();
                         gameObject.tag = initialTag;
                         plateDragged = false;
-                        foreach (Movmentchecking ftp in Movmentchecking)
+                        foreach (Movmentchecking script in Movmentchecking)
                         {
-                            ftp.check = true;
+                            script.check = true;
                         }
                     }
                 }
@@ -190,9 +190,9 @@ public class PlateHandler_2 : MonoBehaviour
                     resetPosition();
                     gameObject.tag = initialTag;
                     plateDragged = false;
-                    foreach (Movmentchecking ftp in Movmentchecking)
+                    foreach (Movmentchecking script in Movmentchecking)
                     {
-                        ftp.check = true;
+                        script.check = true;
                     }
                 }
                 return;
@@ -204,21 +204,21 @@ public class PlateHandler_2 : MonoBehaviour
             resetPosition();
             gameObject.tag = initialTag;
             plateDragged = false;
-            foreach (Movmentchecking ftp in Movmentchecking)
+            foreach (Movmentchecking script in Movmentchecking)
             {
-                ftp.check = true;
+                script.check = true;
             }
             return;
         }
 
         bool delivered = false;
-        GameObject nearestCustomer = null;
+        GameObject targetCustomer = null;
         // When several customers are close enough, the last one in the array is served.
         for (int i = 0; i < customerArr.Length; i++)
         {
             if (customerArr[i].GetComponent<CustomerController>().isCloseEnoughToDelivery == true)
             {
-                nearestCustomer = customerArr[i];
+                targetCustomer = customerArr[i];
                 delivered = true;
             }
         }
@@ -227,13 +227,11 @@ public class PlateHandler_2 : MonoBehaviour
         {
             Debug.Log("Delivered to customer");
             gameObject.tag = initialTag;
-            List<int> tmpContent = new List<int>();
+            servedCustomer = targetCustomer;
+            checkServeStatus = true;
             // This hands over the same list, not a copy, so the customer sees it cleared when the
             // serve succeeds.
-            tmpContent = deliveryItemsContent;
-            servedCustomer = nearestCustomer;
-            checkServeStatus = true;
-            nearestCustomer.GetComponent<CustomerController>().receiveOrder(tmpContent);
+            targetCustomer.GetComponent<CustomerController>().receiveOrder(deliveryItemsContent);
         }
         else
         {
@@ -243,15 +241,15 @@ public class PlateHandler_2 : MonoBehaviour
         }
 
         plateDragged = false;
-        foreach (Movmentchecking ftp in Movmentchecking)
+        foreach (Movmentchecking script in Movmentchecking)
         {
-            ftp.check = true;
+            script.check = true;
         }
     }
 
     private void resetPosition()
     {
-        transform.position = currentPosition;
+        transform.position = initialPosition;
     }
 
     private void followInputPosition()

@@ -9,7 +9,7 @@ public class PlateHandler_3 : MonoBehaviour
     public bool isMealCooked;
     public bool plateDragged;
     /// <summary>
-    /// True while the dish sits in an oven slot; on a drop away from home it decides between
+    /// False while the dish sits in an oven slot; on a drop away from home it decides between
     /// snapping back to ovenPosition and returning home.
     /// </summary>
     public bool isMealOutOfOven;
@@ -187,7 +187,7 @@ public class PlateHandler_3 : MonoBehaviour
 
     void placeServingPlate()
     {
-        GameObject[] customer = GameObject.FindGameObjectsWithTag("customer");
+        GameObject[] customers = GameObject.FindGameObjectsWithTag("customer");
         // Bin drop counts only for distance in (0, 1]; exactly 0 is excluded.
         float distanceObjectTrashBin = Vector3.Distance(trashbin.transform.position, transform.position);
 
@@ -274,7 +274,7 @@ public class PlateHandler_3 : MonoBehaviour
                 // Outside the tutorial, having no customer ends the drop here. During the tutorial
                 // it falls through, the search finds nobody, and the oven and step logic below
                 // runs.
-                if (customer.Length < 1)
+                if (customers.Length < 1)
                 {
                     Debug.Log("No customer");
                     resetPosition();
@@ -291,14 +291,14 @@ public class PlateHandler_3 : MonoBehaviour
                 }
 
                 bool isServedCheck = false;
-                GameObject servedCustomer = null;
+                GameObject targetCustomer = null;
                 // With several customers close enough, the last one in the array wins.
-                for (int i = 0; i < customer.Length; i++)
+                for (int i = 0; i < customers.Length; i++)
                 {
 
-                    if (customer[i].GetComponent<CustomerController>().isCloseEnoughToDelivery)
+                    if (customers[i].GetComponent<CustomerController>().isCloseEnoughToDelivery)
                     {
-                        servedCustomer = customer[i];
+                        targetCustomer = customers[i];
                         isServedCheck = true;
                     }
                 }
@@ -309,14 +309,9 @@ public class PlateHandler_3 : MonoBehaviour
 
                     gameObject.tag = initialTag;
 
-                    List<int> mainItemsContent = new List<int>();
-                    // mainItemsContent ends up referring to deliveryItemsContent itself; the
-                    // freshly created list is dropped.
-                    mainItemsContent = deliveryItemsContent;
-
-                    this.servedCustomer = servedCustomer;
+                    servedCustomer = targetCustomer;
                     checkServeStatus = true;
-                    servedCustomer.GetComponent<CustomerController>().receiveOrder(mainItemsContent);
+                    targetCustomer.GetComponent<CustomerController>().receiveOrder(deliveryItemsContent);
 
                     isMealOutOfOven = true;
 
@@ -332,9 +327,9 @@ public class PlateHandler_3 : MonoBehaviour
 
                     // A drop within 1 unit of home counts as taking the dish out: the oven is
                     // freed, its sound stopped and the cook timer halted.
-                    float distanceObjectOven = Vector3.Distance(transform.position, currentPosition);
+                    float distanceToHome = Vector3.Distance(transform.position, currentPosition);
 
-                    if (distanceObjectOven <= 1f)
+                    if (distanceToHome <= 1f)
                     {
                         isMealOutOfOven = true;
                         dishOvenSelected.transform.GetComponent<CookingWareHandler_3>().isCookingWareEmpty = true;
@@ -426,9 +421,9 @@ public class PlateHandler_3 : MonoBehaviour
             {
                 gameObject.tag = initialTag;
                 // Burned dish: it can only go home, which frees the oven, or back to its oven.
-                float distanceObjectOven = Vector3.Distance(transform.position, currentPosition);
-                float distanceOven = Vector3.Distance(transform.position, ovenPosition);
-                if (distanceObjectOven <= 1f)
+                float distanceToHome = Vector3.Distance(transform.position, currentPosition);
+                float distanceToOven = Vector3.Distance(transform.position, ovenPosition);
+                if (distanceToHome <= 1f)
                 {
                     isMealOutOfOven = true;
                     dishOvenSelected.transform.GetComponent<CookingWareHandler_3>().isCookingWareEmpty = true;
@@ -438,7 +433,7 @@ public class PlateHandler_3 : MonoBehaviour
                     resetPosition();
                 }
 
-                else if (isMealOutOfOven && distanceObjectOven <= distanceOven)
+                else if (isMealOutOfOven && distanceToHome <= distanceToOven)
                 {
                     resetPosition();
                 }
@@ -452,7 +447,7 @@ public class PlateHandler_3 : MonoBehaviour
         else
         {
             float distanceDishOven;
-            bool isTriggerIn = false;
+            bool isOvenClose = false;
             // The first active, empty oven within 1 unit takes the plate; break stops it from
             // claiming a second one.
             for (int i = 0; i < dishOvens.Length; i++)
@@ -466,7 +461,7 @@ public class PlateHandler_3 : MonoBehaviour
                         {
                             GameObject child = transform.GetChild(0).gameObject;
                             string ingredientID = child.name;
-                            isTriggerIn = true;
+                            isOvenClose = true;
                             if (ingredientID.Contains("M"))
                             {
                                 // Seating offset by dish type. With the oven at (2, 3, 0), an "M"
@@ -495,7 +490,7 @@ public class PlateHandler_3 : MonoBehaviour
                 }
             }
 
-            if (!isTriggerIn)
+            if (!isOvenClose)
             {
                 resetPosition();
             }

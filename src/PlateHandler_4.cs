@@ -10,7 +10,7 @@ public class PlateHandler_4 : MonoBehaviour
     private bool checkServeStatus;
     private bool plateDragged;
     private string initialTag;
-    private Vector3 currentPosition;
+    private Vector3 initialPosition;
     private GameObject servedCustomer;
     private GameObject trashbin;
     private GameObject tutorialManager;
@@ -29,7 +29,7 @@ public class PlateHandler_4 : MonoBehaviour
         initialTag = this.gameObject.tag;
 
         plateDragged = false;
-        currentPosition = transform.position;
+        initialPosition = transform.position;
         trashbin = GameObject.FindGameObjectWithTag("trashbin");
         tutorialManager = GameObject.FindGameObjectWithTag("tutorialManager");
     }
@@ -52,20 +52,20 @@ public class PlateHandler_4 : MonoBehaviour
 
             // A served plate is expected to hold its dish as child 0; the letters in that child's
             // name tell which ingredient count to lower.
-            GameObject obj = this.transform.GetChild(0).gameObject;
-            string yourTag = obj.name;
-            Debug.Log("ingredientID: " + yourTag);
-            if (yourTag.Contains("M"))
+            GameObject ingredient = this.transform.GetChild(0).gameObject;
+            string ingredientID = ingredient.name;
+            Debug.Log("ingredientID: " + ingredientID);
+            if (ingredientID.Contains("M"))
             {
                 MainGameController.mainIngredientsInfo[0].CurrentCount -= 1;
                 MainGameController.mainIngredientsInfo[0].CanCreate = true;
             }
-            else if (yourTag.Contains("A"))
+            else if (ingredientID.Contains("A"))
             {
                 MainGameController.mainIngredientsInfo[1].CurrentCount -= 1;
                 MainGameController.mainIngredientsInfo[1].CanCreate = true;
             }
-            Destroy(obj);
+            Destroy(ingredient);
             servedCustomer = null;
             resetPosition();
            
@@ -95,8 +95,8 @@ public class PlateHandler_4 : MonoBehaviour
 
         if (Physics.Raycast(ray, out hitInfo))
         {
-            GameObject gameObject = hitInfo.transform.gameObject;
-            if (gameObject.tag.Contains("servingPlate") && gameObject.name == this.gameObject.name)
+            GameObject objectHit = hitInfo.transform.gameObject;
+            if (objectHit.tag.Contains("servingPlate") && objectHit.name == gameObject.name)
             {
                 this.gameObject.tag = "servingPlate";
                 plateDragged = true;
@@ -141,17 +141,17 @@ public class PlateHandler_4 : MonoBehaviour
             // during the tutorial the bin is never checked.
             if (distance > 0 && distance <= 1f)
             {
-                GameObject obj = this.transform.GetChild(0).gameObject;
-                string yourTag = obj.name;
-                Debug.Log("ingredientID: " + yourTag);
+                GameObject ingredient = this.transform.GetChild(0).gameObject;
+                string ingredientID = ingredient.name;
+                Debug.Log("ingredientID: " + ingredientID);
                 // Only children whose name holds "D" and either "M" or "A" are thrown away; any
                 // other drop near the bin just sends the plate back.
-                if (yourTag.Contains("D"))
+                if (ingredientID.Contains("D"))
                 {
-                    if (yourTag.Contains("M") || yourTag.Contains("A"))
+                    if (ingredientID.Contains("M") || ingredientID.Contains("A"))
                     {
                         deliveryItemsContent.Clear();
-                        if (yourTag.Contains("M"))
+                        if (ingredientID.Contains("M"))
                         {
                             MainGameController.mainIngredientsInfo[0].CurrentCount -= 1;
                             MainGameController.mainIngredientsInfo[0].CanCreate = true;
@@ -162,7 +162,7 @@ public class PlateHandler_4 : MonoBehaviour
                             MainGameController.mainIngredientsInfo[1].CanCreate = true;
                         }
                         AudioController.Instance.PlayEffect(trashbin.GetComponent<TrashBinController>().deleteSfx);
-                        Destroy(obj);
+                        Destroy(ingredient);
                         resetPosition();
                         this.transform.gameObject.SetActive(false);
                         this.gameObject.tag = initialTag;
@@ -220,17 +220,13 @@ public class PlateHandler_4 : MonoBehaviour
 
             this.gameObject.tag = initialTag;
 
-            //sent-receive food items
-            List<int> foodItems = new List<int>();
-            // The customer receives the plate's own list, not a copy; it is cleared once the order
-            // is judged correct.
-            foodItems = deliveryItemsContent;
-
             servedCustomer = currentCustomer;
             // The result is read on later frames in Update, once the customer sets its correct or
             // incorrect flag.
             checkServeStatus = true;
-            currentCustomer.GetComponent<CustomerController>().receiveOrder(foodItems);
+            //sent-receive food items: the plate's own list, not a copy; it is cleared once the order
+            // is judged correct.
+            currentCustomer.GetComponent<CustomerController>().receiveOrder(deliveryItemsContent);
         }
         else
         {
@@ -253,7 +249,7 @@ public class PlateHandler_4 : MonoBehaviour
 
     private void resetPosition()
     {
-        transform.position = currentPosition;
+        transform.position = initialPosition;
     }
 
     void followInputPosition()
