@@ -31,9 +31,9 @@ public class IngredientMover : MonoBehaviour
     {
         // The factory ID is read from the name after its first four characters up to any "(" that
         // Unity adds to clones, e.g. "Item3(Clone)" gives 3.
-        string _temp = transform.name.Substring(4);
-        string[] _stringArray = _temp.Split('(');
-        factoryID = int.Parse(_stringArray[0]);
+        string _nameWithoutPrefix = transform.name.Substring(4);
+        string[] _nameParts = _nameWithoutPrefix.Split('(');
+        factoryID = int.Parse(_nameParts[0]);
         ingredientDragged = false;
         mealReady = false;
         dishTag = transform.tag;
@@ -131,8 +131,8 @@ public class IngredientMover : MonoBehaviour
             }
         }
 
-        float _closerDistance = 100f;
-        int _platesIndex = -1;
+        float _closestDistance = 100f;
+        int _closestPlateIndex = -1;
         // Plates are re-fetched on each drop so plates created after Init are included.
         if (dishTag == "ingredient-main")
         {
@@ -145,34 +145,34 @@ public class IngredientMover : MonoBehaviour
         for (int i = 0; i < plates.Length; i++)
         {
             float _distance = Vector3.Distance(plates[i].transform.position, transform.position);
-            if (_closerDistance >= _distance && _distance <= 1)
+            if (_closestDistance >= _distance && _distance <= 1)
             {
-                _platesIndex = i;
-                _closerDistance = _distance;
+                _closestPlateIndex = i;
+                _closestDistance = _distance;
             }
         }
         // Burned dishes can never be plated; they go back to the cookware.
-        if (_closerDistance > 0 && _closerDistance <= 1 && !transform.GetComponent<IngredientsCookHandler>().isDishBurned)
+        if (_closestDistance > 0 && _closestDistance <= 1 && !transform.GetComponent<IngredientsCookHandler>().isDishBurned)
         {
             mealReady = true;
             Debug.Log("mealReady: " + mealReady);
             if (factoryID == 3)
             {
-                GameObject _clonedPlate = plates[_platesIndex].transform.GetChild(0).gameObject;
+                GameObject _existingItem = plates[_closestPlateIndex].transform.GetChild(0).gameObject;
                 // A plate whose child name already contains "M" has a main dish, so the drop is
                 // refused and the item returns.
-                if (!_clonedPlate.name.Contains("M"))
+                if (!_existingItem.name.Contains("M"))
                 {
                     Debug.Log("Adding Main Ingredient");
                     gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = true;
 
-                    GameObject _d1 = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/M"), _clonedPlate.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                    GameObject _newDish = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/M"), _existingItem.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
 
-                    _d1.transform.parent = _clonedPlate.transform.parent;
-                    _d1.transform.parent.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                    _newDish.transform.parent = _existingItem.transform.parent;
+                    _newDish.transform.parent.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
                     MainGameController.mainIngredientsInfo[2].CurrentCount--;
                     MainGameController.mainIngredientsInfo[2].CanCreate = true;
-                    Destroy(_clonedPlate);
+                    Destroy(_existingItem);
                     Destroy(gameObject);
                 }
                 else
@@ -185,18 +185,18 @@ public class IngredientMover : MonoBehaviour
             }
             else if (factoryID == 4)
             {
-                GameObject _clonedPlate = plates[_platesIndex].transform.GetChild(0).gameObject;
-                if (!_clonedPlate.name.Contains("A"))
+                GameObject _existingItem = plates[_closestPlateIndex].transform.GetChild(0).gameObject;
+                if (!_existingItem.name.Contains("A"))
                 {
                     Debug.Log("Adding Entree Ingredient");
                     gameObject.GetComponentInParent<CookingWareHandler_0>().isCookingWareEmpty = true;
 
-                    GameObject _d1 = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/A"), _clonedPlate.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
-                    _d1.transform.parent = _clonedPlate.transform.parent;
-                    _d1.transform.parent.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                    GameObject _newDish = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/A"), _existingItem.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                    _newDish.transform.parent = _existingItem.transform.parent;
+                    _newDish.transform.parent.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
                     MainGameController.mainIngredientsInfo[3].CurrentCount--;
                     MainGameController.mainIngredientsInfo[3].CanCreate = true;
-                    Destroy(_clonedPlate);
+                    Destroy(_existingItem);
                     Destroy(gameObject);
                 }
                 else

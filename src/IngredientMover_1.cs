@@ -22,9 +22,9 @@ public class IngredientMover_1 : MonoBehaviour
 	void Init()
 	{
 		//Run on start
-		string _IngredientID = transform.name.Substring(4);
-		string[] _Ids = _IngredientID.Split('(');
-		factoryID = int.Parse(_Ids[0]);
+		string _nameWithoutPrefix = transform.name.Substring(4);
+		string[] _nameParts = _nameWithoutPrefix.Split('(');
+		factoryID = int.Parse(_nameParts[0]);
 		ingredientDragged = false;
 		mealReady = false;
 		dishTag = transform.tag;
@@ -118,23 +118,23 @@ public class IngredientMover_1 : MonoBehaviour
 			return;
 		}
 
-		// float4 starts at 100 as a sentinel. It keeps the nearest plate within 1 unit, and
-		// groundID4 stays -1 when none is close enough.
-		float float4 = 100f;
-		int groundID4 = -1;
+		// _closestDistance starts at 100 as a sentinel. It keeps the nearest plate within 1 unit, and
+		// _closestPlateIndex stays -1 when none is close enough.
+		float _closestDistance = 100f;
+		int _closestPlateIndex = -1;
 		for (int i = 0; i < plates.Length; i++)
 		{
-			float _Distance2 = Vector3.Distance(plates[i].transform.position, transform.position);
-			if(float4 >= _Distance2 && _Distance2 <= 1f)
+			float _plateDistance = Vector3.Distance(plates[i].transform.position, transform.position);
+			if(_closestDistance >= _plateDistance && _plateDistance <= 1f)
 			{
-				groundID4 = i;
-				float4 = _Distance2;
+				_closestPlateIndex = i;
+				_closestDistance = _plateDistance;
 			}
 		}
 
 		// A plate is accepted only when it is within 1 unit and not at exactly 0 distance, and the
 		// dish is not burned.
-		if(float4 > 0 && float4 <= 1 && !transform.GetComponent<IngredientsCookHandler_1>().isDishBurned)
+		if(_closestDistance > 0 && _closestDistance <= 1 && !transform.GetComponent<IngredientsCookHandler_1>().isDishBurned)
 		{
 			mealReady = true;
 			Debug.Log("mealReady: " + mealReady);
@@ -143,19 +143,19 @@ public class IngredientMover_1 : MonoBehaviour
 			// dropped, tag unchanged.
 			if(factoryID == 3)
 			{
-				GameObject existingItem = plates[groundID4].transform.GetChild(0).gameObject;
+				GameObject existingItem = plates[_closestPlateIndex].transform.GetChild(0).gameObject;
 				// The plate's first child is swapped for the combined product, unless the name
 				// shows this ingredient was already added.
 				if(!existingItem.name.Contains("M"))
 				{
 					Debug.Log("Adding Main Ingredient");
 					gameObject.GetComponentInParent<CookingWareHandler_1>().isCookingWareEmpty = true;
-					GameObject _Item = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/M"), existingItem.transform.position, Quaternion.Euler(new Vector3(90,180,0))) as GameObject;
-					_Item.transform.parent = existingItem.transform.parent;
+					GameObject _newDish = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/M"), existingItem.transform.position, Quaternion.Euler(new Vector3(90,180,0))) as GameObject;
+					_newDish.transform.parent = existingItem.transform.parent;
 					// The scale and rotation match the plate's product prefab layout.
-					_Item.transform.localScale = new Vector3(0.13f, 0.004124201f, 0.13f);
+					_newDish.transform.localScale = new Vector3(0.13f, 0.004124201f, 0.13f);
 
-					plates[groundID4].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
+					plates[_closestPlateIndex].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
 					MainGameController.mainIngredientsInfo[2].CurrentCount -= 1;
 					MainGameController.mainIngredientsInfo[2].CanCreate = true;
 
@@ -170,16 +170,16 @@ public class IngredientMover_1 : MonoBehaviour
 			}
 			else if(factoryID == 4)
 			{
-				GameObject existingItem = plates[groundID4].transform.GetChild(0).gameObject;
+				GameObject existingItem = plates[_closestPlateIndex].transform.GetChild(0).gameObject;
 				if(!existingItem.name.Contains("A"))
 				{
 					Debug.Log("Adding Entree Ingredient");
 					gameObject.GetComponentInParent<CookingWareHandler_1>().isCookingWareEmpty = true;
-					GameObject _Item = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/A"), existingItem.transform.position, Quaternion.Euler(new Vector3(90,180,0))) as GameObject;
-					_Item.transform.parent = existingItem.transform.parent;
-					_Item.transform.localScale = new Vector3(0.13f, 0.004124201f, 0.13f);
+					GameObject _newDish = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/A"), existingItem.transform.position, Quaternion.Euler(new Vector3(90,180,0))) as GameObject;
+					_newDish.transform.parent = existingItem.transform.parent;
+					_newDish.transform.localScale = new Vector3(0.13f, 0.004124201f, 0.13f);
 
-					plates[groundID4].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
+					plates[_closestPlateIndex].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
 					MainGameController.mainIngredientsInfo[3].CurrentCount -= 1;
 					MainGameController.mainIngredientsInfo[3].CanCreate = true;
 

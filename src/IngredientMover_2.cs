@@ -48,9 +48,9 @@ public class IngredientMover_2: MonoBehaviour
         // The name must have 4 leading characters followed by the number, such as a prefab clone
         // name; the text after a "(" is dropped, so a number of 3 followed by "(Clone)" parses to
         // 3.
-        string _sub = this.transform.name.Substring(4);
-        string[] _sub2 = _sub.Split('(');
-        factoryID = int.Parse(_sub2[0]);
+        string _nameWithoutPrefix = this.transform.name.Substring(4);
+        string[] _nameParts = _nameWithoutPrefix.Split('(');
+        factoryID = int.Parse(_nameParts[0]);
         ingredientDragged = false;
         mealReady = false;
         changeMaterial = false;

@@ -33,9 +33,9 @@ public class IngredientMover_3 : MonoBehaviour
     {
         // Drops the first four characters and reads the factory number before any "(", so
         // "xxx_3(Clone)" gives 3; a name in another form makes int.Parse throw.
-        string name = transform.name.Substring(4); //name = ***_[FACTORY_ID]
-        string[] info = name.Split('(');
-        factoryID = int.Parse(info[0]);
+        string nameWithoutPrefix = transform.name.Substring(4); //nameWithoutPrefix = ***_[FACTORY_ID]
+        string[] nameParts = nameWithoutPrefix.Split('(');
+        factoryID = int.Parse(nameParts[0]);
         ingredientDragged = false;
         mealReady = false;
         dishTag = transform.tag;
@@ -129,14 +129,14 @@ public class IngredientMover_3 : MonoBehaviour
 
         float distForPlate = 100;
         // -1 marks no plate in reach; distForPlate stays at 100 and fails the range check below.
-        int platePosition = -1;
+        int closestPlateIndex = -1;
         for (int i = 0; i < plates.Length; i++)
         {
             float currentDistance = Vector3.Distance(plates[i].transform.position, transform.position);
             // Only plates within one unit qualify; on a tie the later plate wins.
             if (distForPlate >= currentDistance && currentDistance <= 1)
             {
-                platePosition = i;
+                closestPlateIndex = i;
                 distForPlate = currentDistance;
             }
         }
@@ -149,7 +149,7 @@ public class IngredientMover_3 : MonoBehaviour
             Debug.Log("mealReady: " + mealReady);
             if (factoryID == 3)
             {
-                GameObject platesMain = plates[platePosition].transform.GetChild(0).gameObject;
+                GameObject platesMain = plates[closestPlateIndex].transform.GetChild(0).gameObject;
                 // The plate's first child names the dish built so far; an "M" in it means the main
                 // is already there.
                 if (!platesMain.name.Contains("M"))
@@ -168,14 +168,14 @@ public class IngredientMover_3 : MonoBehaviour
                 }
                 else
                 {
-                    //Discard ingredient for full plate
+                    //Send the ingredient back from a full plate
                     transform.tag = initialTag;
                     transform.position = initialPosition;
                 }
             }
             else if (factoryID == 4)
             {
-                GameObject platesEntree = plates[platePosition].transform.GetChild(0).gameObject;
+                GameObject platesEntree = plates[closestPlateIndex].transform.GetChild(0).gameObject;
                 // An "A" in the first child's name means the entree is already on the plate.
                 if (!platesEntree.name.Contains("A"))
                 {
@@ -193,7 +193,7 @@ public class IngredientMover_3 : MonoBehaviour
                 }
                 else
                 {
-                    //Discard ingredient for full plate
+                    //Send the ingredient back from a full plate
                     transform.tag = initialTag;
                     transform.position = initialPosition;
                 }

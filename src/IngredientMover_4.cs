@@ -34,8 +34,8 @@ public class IngredientMover_4 : MonoBehaviour
     {
         // Assumes a 4-character prefix before the number and an optional "(…)" suffix from
         // cloning, e.g. "xxxx3(Clone)" gives factoryID 3; other formats throw in int.Parse.
-        string name = transform.name.Substring(4);
-        string[] splitName = name.Split('(');
+        string nameWithoutPrefix = transform.name.Substring(4);
+        string[] splitName = nameWithoutPrefix.Split('(');
         factoryID = int.Parse(splitName[0]);
         ingredientDragged = false;
         mealReady = false;

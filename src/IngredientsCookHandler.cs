@@ -33,8 +33,8 @@ public class IngredientsCookHandler : MonoBehaviour
         InitiallizeBarImages();
         // The object name carries the dish ID after a four-character prefix; any "(Clone)" suffix
         // is cut off at the first '(' before parsing, so "xxxx3(Clone)" gives 3.
-        string n = this.transform.name.Substring(4);
-        string[] NameParts = n.Split('(');
+        string nameWithoutPrefix = this.transform.name.Substring(4);
+        string[] NameParts = nameWithoutPrefix.Split('(');
         // int.Parse throws if the text before '(' is not a whole number, which stops Start before
         // the renderer, animator and tutorial lookups run.
         dishID = int.Parse(NameParts[0]);
@@ -137,14 +137,14 @@ public class IngredientsCookHandler : MonoBehaviour
     /// the SetActive calls below throw.
     /// </summary>
     public void InitiallizeBarImages(){
-        int StovieID = PlayerPrefs.GetInt(SharedPreferences.ActiveStoveID, 0);
-        int DishID = PlayerPrefs.GetInt(SharedPreferences.ActiveDishID, 0);
-        Debug.LogError("STOVE ID: " + StovieID);
-        Debug.LogError("DISH ID: " + DishID);
+        int stoveID = PlayerPrefs.GetInt(SharedPreferences.ActiveStoveID, 0);
+        int activeDishID = PlayerPrefs.GetInt(SharedPreferences.ActiveDishID, 0);
+        Debug.LogError("STOVE ID: " + stoveID);
+        Debug.LogError("DISH ID: " + activeDishID);
 
-        switch(DishID)
+        switch(activeDishID)
         {
-            case 3: if(StovieID==0){
+            case 3: if(stoveID==0){
                         // The bar names follow the pattern Green/Red + dishID + "_" + (stove index
                         // + 1).
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_1").GetComponent<Image>();  
@@ -152,13 +152,13 @@ public class IngredientsCookHandler : MonoBehaviour
                         GreenOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_1").gameObject.transform.Find("Outline").gameObject;
                         RedOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_1").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if(StovieID==1){
+                    else if(stoveID==1){
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_2").GetComponent<Image>();  
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_2").GetComponent<Image>();
                         GreenOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_2").gameObject.transform.Find("Outline").gameObject;
                         RedOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_2").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if(StovieID==2){
+                    else if(stoveID==2){
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_3").GetComponent<Image>();  
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_3").GetComponent<Image>();              
                         GreenOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_3").gameObject.transform.Find("Outline").gameObject;
@@ -166,19 +166,19 @@ public class IngredientsCookHandler : MonoBehaviour
                     }
                     break;
 
-            case 4: if(StovieID==0){
+            case 4: if(stoveID==0){
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_1").GetComponent<Image>();  
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_1").GetComponent<Image>();
                         GreenOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_1").gameObject.transform.Find("Outline").gameObject;
                         RedOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_1").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if(StovieID==1){
+                    else if(stoveID==1){
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_2").GetComponent<Image>();  
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_2").GetComponent<Image>();
                         GreenOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_2").gameObject.transform.Find("Outline").gameObject;
                         RedOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_2").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if(StovieID==2){
+                    else if(stoveID==2){
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_3").GetComponent<Image>();  
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_3").GetComponent<Image>();              
                         GreenOutline= GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_3").gameObject.transform.Find("Outline").gameObject;

@@ -183,30 +183,30 @@ public class IngredientsCookHandler_1 : MonoBehaviour
             string cookingAreaObjectName = cookingAreaGameobject.name;
             // The position is cached before Destroy so the replacement can be placed at the same
             // spot.
-            var cavtransform = cookingAreaGameobject.transform.position;
+            var cookingAreaPosition = cookingAreaGameobject.transform.position;
 
             Destroy(cookingAreaGameobject);
-            GameObject burntIngredient;
+            GameObject cookedIngredient;
 
 
             if (cookingAreaObjectName.Contains("M"))
             {
-                burntIngredient = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant
+                cookedIngredient = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant
                                         + "/Ingredients/3_C"),
                                             new Vector3(0, 0, 0),
                                             Quaternion.Euler(90, 180, 0)) as GameObject;
             }
             else
             {
-                burntIngredient = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant
+                cookedIngredient = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant
                                         + "/Ingredients/4_C"),
                                             new Vector3(0, 0, 0),
                                             Quaternion.Euler(90, 180, 0)) as GameObject;
             }
             // Keeps the "M" or "A" name so later Contains checks still identify the dish type.
-            burntIngredient.name = cookingAreaObjectName;
-            burntIngredient.transform.parent = this.transform;
-            burntIngredient.transform.position = cavtransform;
+            cookedIngredient.name = cookingAreaObjectName;
+            cookedIngredient.transform.parent = this.transform;
+            cookedIngredient.transform.position = cookingAreaPosition;
         
             if (LevelsController.selectedLevel == 0 || LevelsController.selectedLevel == GameData.unlockMainDishDressing1AtLevel)
             {

@@ -33,8 +33,8 @@ public class IngredientsCookHandler_2 : MonoBehaviour
         // The object name is expected to start with four characters before the numeric dish ID,
         // optionally followed by "(" as Unity adds to clones; int.Parse throws if that prefix or
         // number is missing.
-        string name = transform.name.Substring(4);
-        string[] splitName = name.Split('(');
+        string nameWithoutPrefix = transform.name.Substring(4);
+        string[] splitName = nameWithoutPrefix.Split('(');
         dishID = int.Parse(splitName[0]);
 
         // Only dish IDs 3 and 4 can get the upgrade; with the default 7 seconds the reduced cook
@@ -133,9 +133,9 @@ public class IngredientsCookHandler_2 : MonoBehaviour
     //TIMERS
     public void InitiallizeBarImages()
     {
-        int Id = PlayerPrefs.GetInt(SharedPreferences.ActiveStoveID, 0);
+        int stoveId = PlayerPrefs.GetInt(SharedPreferences.ActiveStoveID, 0);
         int DishId = PlayerPrefs.GetInt(SharedPreferences.ActiveDishID, 0);
-        Debug.LogError("STOVE ID: " + Id);
+        Debug.LogError("STOVE ID: " + stoveId);
         Debug.LogError("DISH ID: " + DishId);
 
         // Stove IDs 0 to 2 map to suffixes _1 to _3; any other dish or stove ID leaves the images
@@ -144,21 +144,21 @@ public class IngredientsCookHandler_2 : MonoBehaviour
         {
             case 3:
                 {
-                    if (Id == 0)
+                    if (stoveId == 0)
                     {
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_1").GetComponent<Image>();
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_1").GetComponent<Image>();
                         GreenOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_1").gameObject.transform.Find("Outline").gameObject;
                         RedOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_1").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if (Id == 1)
+                    else if (stoveId == 1)
                     {
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_2").GetComponent<Image>();
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_2").GetComponent<Image>();
                         GreenOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_2").gameObject.transform.Find("Outline").gameObject;
                         RedOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_2").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if (Id == 2)
+                    else if (stoveId == 2)
                     {
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green3_3").GetComponent<Image>();
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red3_3").GetComponent<Image>();
@@ -169,21 +169,21 @@ public class IngredientsCookHandler_2 : MonoBehaviour
                 }
             case 4:
                 {
-                    if (Id == 0)
+                    if (stoveId == 0)
                     {
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_1").GetComponent<Image>();
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_1").GetComponent<Image>();
                         GreenOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_1").gameObject.transform.Find("Outline").gameObject;
                         RedOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_1").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if (Id == 1)
+                    else if (stoveId == 1)
                     {
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_2").GetComponent<Image>();
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_2").GetComponent<Image>();
                         GreenOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_2").gameObject.transform.Find("Outline").gameObject;
                         RedOutline = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_2").gameObject.transform.Find("Outline").gameObject;
                     }
-                    else if (Id == 2)
+                    else if (stoveId == 2)
                     {
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Green4_3").GetComponent<Image>();
                         RedImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").gameObject.transform.Find("Red4_3").GetComponent<Image>();

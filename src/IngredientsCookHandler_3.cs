@@ -34,15 +34,15 @@ public class IngredientsCookHandler_3 : MonoBehaviour
     void Start()
     {
         GameObject child = transform.GetChild(0).gameObject;
-        string tempName = child.name;
+        string childName = child.name;
 
         // Checks the child's name for "M" or "A" to pick which special upgrade slot applies; with
         // the upgrade set, 13 seconds becomes 9.1.
-        if (tempName.Contains("M") && PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 0], 0) == 1)
+        if (childName.Contains("M") && PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 0], 0) == 1)
         {
             cookingTime *= 0.7f;
         }
-        else if (tempName.Contains("A") && PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 1], 0) == 1)
+        else if (childName.Contains("A") && PlayerPrefs.GetInt(SharedPreferences.specialUpgrades[MapController.selectedRestaurant, 1], 0) == 1)
         {
             cookingTime *= 0.7f;
         }
@@ -144,14 +144,14 @@ public class IngredientsCookHandler_3 : MonoBehaviour
 
             /////////////////////// CHANGE THE SAUCE TO COOKED SAUCE /////////////////////// 
             GameObject oldChild = transform.GetChild(0).gameObject;
-            string name = oldChild.name;
+            string oldChildName = oldChild.name;
             Vector3 savePos = oldChild.transform.position;
             // Destroy is deferred to the end of the frame, so the old child still exists while the
             // new one is made from the saved name and position.
             Destroy(oldChild);
             GameObject newChild;
             // A child named with "M" becomes prefab 3_C, any other becomes 4_C.
-            if (name.Contains("M"))
+            if (oldChildName.Contains("M"))
             {
                 newChild = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/3_C"), new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0f)) as GameObject;
             }
@@ -159,7 +159,7 @@ public class IngredientsCookHandler_3 : MonoBehaviour
             {
                 newChild = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/4_C"), new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0f)) as GameObject;
             }
-            newChild.name = name;
+            newChild.name = oldChildName;
             newChild.transform.parent = transform;
             newChild.transform.position = savePos;
             /////////////////////// CHANGE THE SAUCE TO COOKED SAUCE /////////////////////// 

@@ -39,8 +39,8 @@ public class IngredientsCookHandler_4 : MonoBehaviour
         // an optional "(" suffix; for example "Dish3(Clone)" gives "3(Clone)", then "3". A name
         // that does not fit this pattern makes int.Parse throw.
         string dishName = transform.name.Substring(4);
-        string[] dishNames = dishName.Split('(');
-        dishID = int.Parse(dishNames[0]);
+        string[] nameParts = dishName.Split('(');
+        dishID = int.Parse(nameParts[0]);
 
         // Only dish 3 and dish 4 have a speed upgrade; each multiplies cookingTime by 0.7, so the
         // default 7 seconds becomes 4.9. This runs once per instance in Start, so the reduction
@@ -143,13 +143,13 @@ public class IngredientsCookHandler_4 : MonoBehaviour
     /// </summary>
     public void InitiallizeBarImages()
     {
-        int id = PlayerPrefs.GetInt(SharedPreferences.ActiveStoveID, 0);
+        int stoveId = PlayerPrefs.GetInt(SharedPreferences.ActiveStoveID, 0);
         int dishId = PlayerPrefs.GetInt(SharedPreferences.ActiveDishID, 0);
 
         switch (dishId)
         {
-            case 3:                                                                 //Entree 01
-                switch (id)
+            case 3:                                                                 //Main dish
+                switch (stoveId)
                 {
                     case 0:
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").transform.Find("Green3_1").GetComponent<Image>();
@@ -178,9 +178,9 @@ public class IngredientsCookHandler_4 : MonoBehaviour
                         break;
                 }
                 break;
-            //Entree 02
+            //Entree
             case 4:
-                switch (id)
+                switch (stoveId)
                 {
                     case 0:
                         GreenImage = GameObject.Find("Canvas").gameObject.transform.Find("Timers").transform.Find("Green4_1").GetComponent<Image>();
