@@ -80,27 +80,27 @@ public class DressingIngredientsHandler_2 : MonoBehaviour
         Vector3 dressPosition = this.transform.position;
         // factoryID is 1-based while ingredientsArray is 0-based, so factoryID 1 uses element 0; a
         // factoryID of 0 or above the array length throws.
-        int id = factoryID - 1;
-        GameObject tempObj = Instantiate(ingredientsArray[id], dressPosition, Quaternion.Euler(90, 180, 0));
-        tempObj.transform.parent = this.transform;
+        int index = factoryID - 1;
+        GameObject dressing = Instantiate(ingredientsArray[index], dressPosition, Quaternion.Euler(90, 180, 0));
+        dressing.transform.parent = this.transform;
         // The spawned dressing's name is the factory ID as digits, which DressingMover_2 parses
         // back into its dressing ID.
-        tempObj.name = factoryID.ToString();
+        dressing.name = factoryID.ToString();
         // A dispenser holds at most one dressing: the older child at index 0 is destroyed when a
         // new one is spawned.
-        if(tempObj.transform.parent.childCount > 1)
+        if(dressing.transform.parent.childCount > 1)
         {
-            Destroy(tempObj.transform.parent.GetChild(0).gameObject);
+            Destroy(dressing.transform.parent.GetChild(0).gameObject);
         }
-        tempObj.GetComponent<DressingMover_2>().enabled = true;
+        dressing.GetComponent<DressingMover_2>().enabled = true;
 
         if (factoryID == 3)
         {
-            tempObj.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+            dressing.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         }
         else
         {
-            tempObj.transform.localScale = new Vector3(0.075f, 0.075f, 0.125f);
+            dressing.transform.localScale = new Vector3(0.075f, 0.075f, 0.125f);
         }
     }//placeDressing()
     #endregion

@@ -53,7 +53,7 @@ public class DressingIngredientsHandler_3: MonoBehaviour {
     }
   }
 
-  // This is where we place the dressing on top of it's matching Ingredient:
+  // Spawns a draggable dressing at this dispenser:
   void placeDressing ()
   {
 
@@ -65,8 +65,8 @@ public class DressingIngredientsHandler_3: MonoBehaviour {
 
     Vector3 ingredientPos = gameObject.transform.position;
     // factoryID must be 1 to ingredientsArray.Length; e.g. factoryID 3 picks element 2.
-    int Matcher = factoryID - 1;
-    GameObject ingredient = Instantiate(ingredientsArray[Matcher], ingredientPos, Quaternion.Euler(90, 180, 0));
+    int index = factoryID - 1;
+    GameObject ingredient = Instantiate(ingredientsArray[index], ingredientPos, Quaternion.Euler(90, 180, 0));
     ingredient.transform.parent = gameObject.transform;
     ingredient.name = factoryID.ToString();
 

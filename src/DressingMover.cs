@@ -78,31 +78,31 @@ public class DressingMover : MonoBehaviour
     void checkCorrectDressingPlacement()
     {
         // Plates farther than one unit are ignored; ties go to the later plate because of >=.
-        float _closestMilestoneDistance = 100f;
-        int _serveID = -1;
+        float _closestDistance = 100f;
+        int _closestPlateIndex = -1;
         for (int i = 0; i < serving.Length; i++)
         {
             float _distance = Vector3.Distance(serving[i].transform.position, transform.position);
-            if (_closestMilestoneDistance >= _distance && _distance <= 1)
+            if (_closestDistance >= _distance && _distance <= 1)
             {
-                _serveID = i;
-                _closestMilestoneDistance = _distance;
+                _closestPlateIndex = i;
+                _closestDistance = _distance;
             }
         }
 
         // A distance of exactly 0 counts as a miss, as does having no plate within one unit.
-        if (_closestMilestoneDistance > 0 && _closestMilestoneDistance <= 1)
+        if (_closestDistance > 0 && _closestDistance <= 1)
         {
             if (dressingID == 1)
             {
-                GameObject _serv = serving[_serveID].transform.GetChild(0).gameObject;
+                GameObject _dish = serving[_closestPlateIndex].transform.GetChild(0).gameObject;
                 string _path = string.Empty;
                 // The plate child name tells what is already on it: "M" means a main dish is
                 // there, "D1"/"D2" which dressings it already has. Adding the second dressing
                 // picks the combined MD1D2 prefab.
-                if (_serv.name.Contains("M") && !_serv.name.Contains("D1"))
+                if (_dish.name.Contains("M") && !_dish.name.Contains("D1"))
                 {
-                    if (_serv.name.Contains("D2"))
+                    if (_dish.name.Contains("D2"))
                     {
                         Debug.Log("Adding Main Dressing D1 and D2");
                         _path = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1D2";
@@ -114,22 +114,22 @@ public class DressingMover : MonoBehaviour
                     }
                     // The item is recorded before the old child is replaced so the plate's
                     // delivery list matches what is shown.
-                    serving[_serveID].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
-                    GameObject _d1 = Instantiate(Resources.Load(_path), _serv.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
-                    _d1.transform.parent = _serv.transform.parent;
-                    _d1.transform.localScale = new Vector3(0.07f, 0.004124201f, 0.08f);
+                    serving[_closestPlateIndex].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                    GameObject _newDish = Instantiate(Resources.Load(_path), _dish.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                    _newDish.transform.parent = _dish.transform.parent;
+                    _newDish.transform.localScale = new Vector3(0.07f, 0.004124201f, 0.08f);
                     // Destroy is deferred to end of frame, so the new prefab and the old child
                     // briefly coexist under the same parent.
-                    Destroy(_serv);
+                    Destroy(_dish);
                 }
             }
             else if (dressingID == 2)
             {
-                GameObject _serv = serving[_serveID].transform.GetChild(0).gameObject;
+                GameObject _dish = serving[_closestPlateIndex].transform.GetChild(0).gameObject;
                 string _path = string.Empty;
-                if (_serv.name.Contains("M") && !_serv.name.Contains("D2"))
+                if (_dish.name.Contains("M") && !_dish.name.Contains("D2"))
                 {
-                    if (_serv.name.Contains("D1"))
+                    if (_dish.name.Contains("D1"))
                     {
                         Debug.Log("Adding Main Dressing D1 and D2");
                         _path = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1D2";
@@ -139,24 +139,24 @@ public class DressingMover : MonoBehaviour
                         Debug.Log("Adding Main Dressing D2");
                         _path = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD2";
                     }
-                    serving[_serveID].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
-                    GameObject _d2 = Instantiate(Resources.Load(_path), _serv.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
-                    _d2.transform.parent = _serv.transform.parent;
-                    _d2.transform.localScale = new Vector3(0.07f, 0.004124201f, 0.08f);
-                    Destroy(_serv);
+                    serving[_closestPlateIndex].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                    GameObject _newDish = Instantiate(Resources.Load(_path), _dish.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                    _newDish.transform.parent = _dish.transform.parent;
+                    _newDish.transform.localScale = new Vector3(0.07f, 0.004124201f, 0.08f);
+                    Destroy(_dish);
                 }
             }
             else
             {
-                GameObject _serv = serving[_serveID].transform.GetChild(0).gameObject;
-                if (_serv.name.Contains("A") && !_serv.name.Contains("D1"))
+                GameObject _dish = serving[_closestPlateIndex].transform.GetChild(0).gameObject;
+                if (_dish.name.Contains("A") && !_dish.name.Contains("D1"))
                 {
                     Debug.Log("Adding Entree Dressing D1");
-                    serving[_serveID].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
-                    GameObject _d1 = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/AD1"), _serv.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
-                    _d1.transform.parent = _serv.transform.parent;
-                    _d1.transform.localScale = new Vector3(0.08f, 0.004124201f, 0.08f);
-                    Destroy(_serv);
+                    serving[_closestPlateIndex].transform.GetComponent<PlateHandler>().deliveryItemsContent.Add(factoryID);
+                    GameObject _newDish = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/AD1"), _dish.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                    _newDish.transform.parent = _dish.transform.parent;
+                    _newDish.transform.localScale = new Vector3(0.08f, 0.004124201f, 0.08f);
+                    Destroy(_dish);
                 }
             }
 

@@ -77,29 +77,29 @@ public class DressingMover_1 : MonoBehaviour
     private void checkCorrectDressingPlacement()
     {
         // for placing Dressing to correct order
-        float tempDistance = 100.0f;
+        float closestDistance = 100.0f;
         // Only plates within 1 unit count, and the nearest wins. On equal distance the later index
         // wins.
-        int placedServingDish = -1;
+        int closestPlateIndex = -1;
         for (int servingIndex = 0; servingIndex < serving.Length; servingIndex++)
         {
             float newFoundDistance = Vector3.Distance(serving[servingIndex].transform.position, transform.position);
-            if (tempDistance >= newFoundDistance && newFoundDistance <= 1f)
+            if (closestDistance >= newFoundDistance && newFoundDistance <= 1f)
             {
-                placedServingDish = servingIndex;
-                tempDistance = newFoundDistance;
+                closestPlateIndex = servingIndex;
+                closestDistance = newFoundDistance;
             }
         }
         
         // With no plate in range tempDistance stays 100, so the test fails before serving[-1] is
         // read. A distance of exactly 0 is rejected as well.
-        if (tempDistance > 0.0f && tempDistance <= 1.0f && serving[placedServingDish].GetComponent<PlateHandler_1>().isMealCooked)
+        if (closestDistance > 0.0f && closestDistance <= 1.0f && serving[closestPlateIndex].GetComponent<PlateHandler_1>().isMealCooked)
         {
             if (dressingID == 1)
             {
                 // Only the plate's first child is treated as the food. Its name must contain "M"
                 // and not yet "D1".
-                GameObject tempFood = serving[(placedServingDish)].transform.GetChild(0).gameObject;
+                GameObject tempFood = serving[(closestPlateIndex)].transform.GetChild(0).gameObject;
                 string resourceToLoad = string.Empty;
                 // Added Dressing
                 if (tempFood.name.Contains("M") && !tempFood.name.Contains("D1"))
@@ -118,7 +118,7 @@ public class DressingMover_1 : MonoBehaviour
                         resourceToLoad = "Prefabs/Restaurant-" + MapController.selectedRestaurant.ToString() + "/Ingredients/MD1";
                     }
                     // The dressing is recorded on the plate before the food model is swapped.
-                    serving[(placedServingDish)].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
+                    serving[(closestPlateIndex)].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
                     GameObject newFood = Instantiate(Resources.Load(resourceToLoad), tempFood.transform.position, Quaternion.Euler(90f, 180f, 0f)) as GameObject;
                     newFood.transform.parent = tempFood.transform.parent;
                     // The new food takes the old one's parent, so it stays on the same plate.
@@ -127,7 +127,7 @@ public class DressingMover_1 : MonoBehaviour
             }
             else if (dressingID == 2)
             {
-                GameObject tempFood = serving[(placedServingDish)].transform.GetChild(0).gameObject;
+                GameObject tempFood = serving[(closestPlateIndex)].transform.GetChild(0).gameObject;
                 string resourceToLoad = string.Empty;
                 // Added Dressing
                 if (tempFood.name.Contains("M") && !tempFood.name.Contains("D2"))
@@ -142,7 +142,7 @@ public class DressingMover_1 : MonoBehaviour
                         Debug.Log("Adding Main Dressing D2");
                         resourceToLoad = "Prefabs/Restaurant-" + MapController.selectedRestaurant.ToString() + "/Ingredients/MD2";
                     }
-                    serving[(placedServingDish)].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
+                    serving[(closestPlateIndex)].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
                     GameObject newFood = Instantiate(Resources.Load(resourceToLoad), tempFood.transform.position, Quaternion.Euler(90f, 180f, 0f)) as GameObject;
                     newFood.transform.parent = tempFood.transform.parent;
                     Destroy(tempFood);
@@ -150,12 +150,12 @@ public class DressingMover_1 : MonoBehaviour
             }
             else
             {
-                GameObject tempFood = serving[(placedServingDish)].transform.GetChild(0).gameObject;
+                GameObject tempFood = serving[(closestPlateIndex)].transform.GetChild(0).gameObject;
                 // Entree plates take a single dressing and only once.
                 if (tempFood.name.Contains("A") && !tempFood.name.Contains("D1"))
                 {
                     Debug.Log("Adding Entree Dressing D1");
-                    serving[(placedServingDish)].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
+                    serving[(closestPlateIndex)].transform.GetComponent<PlateHandler_1>().deliveryItemsContent.Add(factoryID);
                     GameObject newFood = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant.ToString() + "/Ingredients/AD1"), tempFood.transform.position, Quaternion.Euler(90f, 180f, 0f)) as GameObject;
                     newFood.transform.parent = tempFood.transform.parent;
                     Destroy(tempFood);
@@ -189,7 +189,7 @@ public class DressingMover_1 : MonoBehaviour
         // lock opens and this copy is destroyed.
         transform.parent.GetComponent<Renderer>().enabled = true;
         dressingDragged = false;
-        // dave once check of gameObject movment
+        // Release every movement lock
         foreach (var movment in Movmentchecking)
         {
             movment.check = true;

@@ -8,7 +8,7 @@ public class DressingMover_2 : MonoBehaviour
     #region PRIVATE_VARS
     private bool dressingDragged;               //Flag if dressing is being dragged
     private int dressingID;                     //ID of the Dressing
-    private int factoryID;                      //ID of the Dish from which this ingredient trigge from
+    private int factoryID;                      //Item ID recorded on the plate (dressingID + 4)
     private GameObject[] serving;               //To Hold Servings Objects
     private GameObject tutorialManager;         //To Hold Tutorial Manager
     public Movmentchecking[] Movmentchecking;   //To Hold MovementChecking script along with check flag
@@ -85,28 +85,28 @@ public class DressingMover_2 : MonoBehaviour
     private void checkCorrectDressingPlacement()
     {
         // The start value of 100 only acts as a sentinel; a plate qualifies only within 1 unit.
-        float closestServing = 100;
+        float closestDistance = 100;
         int closestServingID = -1;
         for (int i = 0; i < serving.Length; i++)
         {
             float currDist = Vector3.Distance(serving[i].transform.position, this.transform.position);
-            if (closestServing >= currDist && currDist <= 1)
+            if (closestDistance >= currDist && currDist <= 1)
             {
                 closestServingID = i;
-                closestServing = currDist;
+                closestDistance = currDist;
 
             }
         }
 
         // A distance of exactly 0 is treated as no plate found.
-        if (closestServing > 0 && closestServing <= 1)
+        if (closestDistance > 0 && closestDistance <= 1)
         {
             if (dressingID == 1) //Main Dressing 1
             {
                 // The plate's first child is taken to be the current dish; its name encodes its
                 // contents, for example MD1 holds the main dish with dressing 1.
                 GameObject cookElement = serving[closestServingID].transform.GetChild(0).gameObject;
-                string temp = string.Empty;
+                string prefabPath = string.Empty;
                 if (cookElement.name.Contains("M"))              //Check if Main Dish is present
                 {
                     // A dressing already on the dish is not added twice, and nothing is added to a
@@ -116,15 +116,15 @@ public class DressingMover_2 : MonoBehaviour
                         if (cookElement.name.Contains("D2"))
                         {
                             Debug.Log("Adding Main Dressing D1 and D2");
-                            temp = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1D2";
+                            prefabPath = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1D2";
                         }
                         else
                         {
                             Debug.Log("Adding Main Dressing D1");
-                            temp = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1";
+                            prefabPath = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1";
                         }
                         serving[closestServingID].transform.GetComponent<PlateHandler_2>().deliveryItemsContent.Add(factoryID);
-                        GameObject newDish = Instantiate(Resources.Load(temp), cookElement.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                        GameObject newDish = Instantiate(Resources.Load(prefabPath), cookElement.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
                         newDish.transform.parent = cookElement.transform.parent;
                         Destroy(cookElement);
                     }
@@ -133,7 +133,7 @@ public class DressingMover_2 : MonoBehaviour
             else if (dressingID == 2)  //Main Dressing 2
             {
                 GameObject cookElement = serving[closestServingID].transform.GetChild(0).gameObject;
-                string temp = string.Empty;
+                string prefabPath = string.Empty;
                 if (cookElement.name.Contains("M"))              //Check if Main Dish is present
                 {
                     if (!cookElement.name.Contains("D2"))
@@ -143,15 +143,15 @@ public class DressingMover_2 : MonoBehaviour
                         if (cookElement.name.Contains("D1"))
                         {
                             Debug.Log("Adding Main Dressing D1 and D2");
-                            temp = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1D2";
+                            prefabPath = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD1D2";
                         }
                         else
                         {
                             Debug.Log("Adding Main Dressing D2");
-                            temp = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD2";
+                            prefabPath = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Products/MD2";
                         }
                         serving[closestServingID].transform.GetComponent<PlateHandler_2>().deliveryItemsContent.Add(factoryID);
-                        GameObject newDish = Instantiate(Resources.Load(temp), cookElement.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                        GameObject newDish = Instantiate(Resources.Load(prefabPath), cookElement.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
                         newDish.transform.parent = cookElement.transform.parent;
                         Destroy(cookElement);
                     }

@@ -23,7 +23,7 @@ public class DressingMover_3 : MonoBehaviour
         dressingDragged = true;
         char[] digits = "0123456789".ToCharArray();
         // Reads the dispenser's factoryID from the name; IDs 1 and 2 go to main dishes, others to
-        // entrees, and factoryID + 4 is recorded on the plate.
+        // entrees, and dressingID + 4 (kept in factoryID) is recorded on the plate.
         int idStringStart = transform.name.IndexOfAny(digits);
         string dressingIDString = transform.name.Substring(idStringStart);
         dressingID = int.Parse(dressingIDString);
@@ -61,30 +61,30 @@ public class DressingMover_3 : MonoBehaviour
     private void checkCorrectDressingPlacement()
     {
         Debug.LogError("*1*");
-        float distance = 100;
-        int servingPosition = -1;
-        // Picks the nearest plate within 1 unit; distance stays 100 when none qualifies, which the
-        // range test below rejects.
+        float closestDistance = 100;
+        int closestPlateIndex = -1;
+        // Picks the nearest plate within 1 unit; closestDistance stays 100 when none qualifies,
+        // which the range test below rejects.
         for (int i = 0; i < serving.Length; i++)
         {
             float tempDist = Vector3.Distance(serving[i].transform.position, transform.position);
-            if (distance >= tempDist && tempDist <= 1)
+            if (closestDistance >= tempDist && tempDist <= 1)
             {
-                servingPosition = i;
-                distance = tempDist;
+                closestPlateIndex = i;
+                closestDistance = tempDist;
             }
         }
         // A distance of exactly 0 is also rejected.
-        if (distance > 0 && distance <= 1.5f)
+        if (closestDistance > 0 && closestDistance <= 1.5f)
         {
             Debug.LogError("*2*");
-            if (serving[servingPosition].GetComponent<PlateHandler_3>().isMealCooked)
+            if (serving[closestPlateIndex].GetComponent<PlateHandler_3>().isMealCooked)
             {
                 Debug.LogError("*3*");
                 if (dressingID == 1)
                 {
                     Debug.LogError("*4*");
-                    GameObject child = serving[servingPosition].transform.GetChild(0).gameObject;
+                    GameObject child = serving[closestPlateIndex].transform.GetChild(0).gameObject;
                     string path = string.Empty;
                     // Child names mark dish kind (M or A) and applied dressings (D1, D2); a
                     // dressing already present is not added again, and adding the second one swaps
@@ -101,18 +101,18 @@ public class DressingMover_3 : MonoBehaviour
                             Debug.Log("Adding Main Dressing D1");
                             path = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/MD1";
                         }
-                        serving[servingPosition].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
+                        serving[closestPlateIndex].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
                         // The dressed prefab replaces the plate's first child at the same position
                         // and under the same parent.
-                        GameObject dressing = Instantiate(Resources.Load(path), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
-                        dressing.transform.parent = child.transform.parent;
+                        GameObject newDish = Instantiate(Resources.Load(path), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                        newDish.transform.parent = child.transform.parent;
                         Destroy(child);
                     }
                 }
                 else if (dressingID == 2)
                 {
                     Debug.LogError("*5*");
-                    GameObject child = serving[servingPosition].transform.GetChild(0).gameObject;
+                    GameObject child = serving[closestPlateIndex].transform.GetChild(0).gameObject;
                     string path = string.Empty;
                     if (child.name.Contains("M") && !child.name.Contains("D2"))
                     {
@@ -126,22 +126,22 @@ public class DressingMover_3 : MonoBehaviour
                             Debug.Log("Adding Main Dressing D2");
                             path = "Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/MD2";
                         }
-                        serving[servingPosition].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
-                        GameObject dressing = Instantiate(Resources.Load(path), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
-                        dressing.transform.parent = child.transform.parent;
+                        serving[closestPlateIndex].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
+                        GameObject newDish = Instantiate(Resources.Load(path), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                        newDish.transform.parent = child.transform.parent;
                         Destroy(child);
                     }
                 }
                 else
                 {
                     Debug.LogError("*6*");
-                    GameObject child = serving[servingPosition].transform.GetChild(0).gameObject;
+                    GameObject child = serving[closestPlateIndex].transform.GetChild(0).gameObject;
                     if (child.name.Contains("A") && !child.name.Contains("D1"))
                     {
                         Debug.Log("Adding Entree Dressing D1");
-                        serving[servingPosition].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
-                        GameObject dressing = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/AD1"), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
-                        dressing.transform.parent = child.transform.parent;
+                        serving[closestPlateIndex].transform.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);
+                        GameObject newDish = Instantiate(Resources.Load("Prefabs/Restaurant-" + MapController.selectedRestaurant + "/Ingredients/AD1"), child.transform.position, Quaternion.Euler(90, 180, 0)) as GameObject;
+                        newDish.transform.parent = child.transform.parent;
                         Destroy(child);
                     }
                 }

@@ -27,28 +27,28 @@ public class MainIngredientsHandler : MonoBehaviour
     /// main part 2, 4 to appetizer part 2.
     /// </summary>
     public void UseItemIfAvailable(){
-        int l1 = DishCounter.GetMainDishPart01();
-        int l2 = DishCounter.GetMainDishPart02();
-        int l3 = DishCounter.GetAppetizerPart01();
-        int l4 = DishCounter.GetAppetizerPart02();
+        int mainIngredientPart01Count = DishCounter.GetMainDishPart01();
+        int mainIngredientPart02Count = DishCounter.GetMainDishPart02();
+        int entreeIngredientPart01Count = DishCounter.GetAppetizerPart01();
+        int entreeIngredientPart02Count = DishCounter.GetAppetizerPart02();
         
         switch(factoryID){
-                case 1:     if(l1>=1)
+                case 1:     if(mainIngredientPart01Count>=1)
                             {
                                 placeIngredient();
                             }
                             break;
-                case 2:     if(l3>=1)
+                case 2:     if(entreeIngredientPart01Count>=1)
                             {
                                 placeIngredient();
                             }
                             break;
-                case 3:     if(l2>=1)
+                case 3:     if(mainIngredientPart02Count>=1)
                             {
                                 placeIngredient();
                             }
                             break;
-                case 4:     if(l4>=1)
+                case 4:     if(entreeIngredientPart02Count>=1)
                             {
                                 placeIngredient();
                             }

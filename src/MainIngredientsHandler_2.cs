@@ -71,17 +71,17 @@ public class MainIngredientsHandler_2 : MonoBehaviour
         // Instantiate because the new dish reads it in Start.
         PlayerPrefs.SetInt(SharedPreferences.ActiveDishID, factoryID);
 
-        int idMinus = factoryID - 1;
-        int checkContent = -1;
+        int ingredientIndex = factoryID - 1;
+        int placementIndex = -1;
         if (factoryID == 1 || factoryID == 2)
         {
             // Plates take the first inactive placement, while cookware takes the first active and
-            // empty one; if none fits, checkContent stays -1 and nothing is placed.
+            // empty one; if none fits, placementIndex stays -1 and nothing is placed.
             for (int i = 0; i < ingredientsPlacement.Length; i++)
             {
                 if (ingredientsPlacement[i].activeInHierarchy == false)
                 {
-                    checkContent = i;
+                    placementIndex = i;
                     break;
                 }
             }
@@ -91,66 +91,66 @@ public class MainIngredientsHandler_2 : MonoBehaviour
             {
                 if (ingredientsPlacement[i].activeInHierarchy == true && ingredientsPlacement[i].GetComponent<CookingWareHandler_2>().isCookingWareEmpty)
                 {
-                    checkContent = i;
+                    placementIndex = i;
                     break;
                 }
             }
         }
-        if (checkContent == -1)
+        if (placementIndex == -1)
         {
             return;
         }
         // Counts the item toward its limit; the cook and plate handlers decrement it again when
         // the item is burned, served or trashed.
-        MainGameController.mainIngredientsInfo[idMinus].CurrentCount++;
-        int tmpCurrentCount = MainGameController.mainIngredientsInfo[idMinus].CurrentCount;
-        int tmpMaxCount = MainGameController.mainIngredientsInfo[idMinus].MaxCount;
+        MainGameController.mainIngredientsInfo[ingredientIndex].CurrentCount++;
+        int tmpCurrentCount = MainGameController.mainIngredientsInfo[ingredientIndex].CurrentCount;
+        int tmpMaxCount = MainGameController.mainIngredientsInfo[ingredientIndex].MaxCount;
 
         if (tmpCurrentCount >= tmpMaxCount)
         {
-            MainGameController.mainIngredientsInfo[idMinus].CanCreate = false;
+            MainGameController.mainIngredientsInfo[ingredientIndex].CanCreate = false;
         }
-        PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, checkContent);
-        ingredientsPlacement[checkContent].SetActive(true);
-        GameObject tmpGo = Instantiate(ingredientsArray[idMinus], new Vector3(0f, 0f, 0f), Quaternion.Euler(90, 180, 0));
-        tmpGo.transform.parent = ingredientsPlacement[checkContent].transform;
+        PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, placementIndex);
+        ingredientsPlacement[placementIndex].SetActive(true);
+        GameObject ingredient = Instantiate(ingredientsArray[ingredientIndex], new Vector3(0f, 0f, 0f), Quaternion.Euler(90, 180, 0));
+        ingredient.transform.parent = ingredientsPlacement[placementIndex].transform;
         // The new name starts with the placement name, which leaves the dish ID at a fixed offset,
         // so the placement names must keep their length for IngredientsCookHandler_2 to parse it.
-        tmpGo.name = tmpGo.transform.parent.name + "-" + tmpGo.name;
-        tmpGo.transform.localPosition = Vector3.zero;
+        ingredient.name = ingredient.transform.parent.name + "-" + ingredient.name;
+        ingredient.transform.localPosition = Vector3.zero;
 
         if (factoryID == 1 || factoryID == 2)
         {
             Debug.Log("MainIngredientsHandler_2 || CHECK 1 ");
-            tmpGo.transform.parent.GetComponent<PlateHandler_2>().deliveryItemsContent.Add(factoryID);
+            ingredient.transform.parent.GetComponent<PlateHandler_2>().deliveryItemsContent.Add(factoryID);
             if (factoryID == 1)
             {
                 Debug.Log("MainIngredientsHandler_2 || CHECK 2 ");
-                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x, tmpGo.transform.localPosition.y - 0.05f, tmpGo.transform.localPosition.z + 0.1f);
+                ingredient.transform.localPosition = new Vector3(ingredient.transform.localPosition.x, ingredient.transform.localPosition.y - 0.05f, ingredient.transform.localPosition.z + 0.1f);
             }
             else if(factoryID == 2){
                 Debug.Log("MainIngredientsHandler_2 || CHECK 3 ");
-                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x, tmpGo.transform.localPosition.y - 0.03f, tmpGo.transform.localPosition.z + 0.1f);
+                ingredient.transform.localPosition = new Vector3(ingredient.transform.localPosition.x, ingredient.transform.localPosition.y - 0.03f, ingredient.transform.localPosition.z + 0.1f);
             }
             AudioController.Instance.PlayEffect(placementSfx);
         }
         else
         {
             Debug.Log("MainIngredientsHandler_2 || CHECK 4 ");
-            // Marks the cookware busy until a burned dish frees it again.
-            ingredientsPlacement[checkContent].GetComponent<CookingWareHandler_2>().isCookingWareEmpty = false;
+            // Marks the cookware busy until the dish is taken off or burns.
+            ingredientsPlacement[placementIndex].GetComponent<CookingWareHandler_2>().isCookingWareEmpty = false;
 
             if (factoryID == 4)
             {
                 Debug.Log("MainIngredientsHandler_2 || CHECK 5 ");
-                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x, tmpGo.transform.localPosition.y+0.05f, tmpGo.transform.localPosition.z + 0.05f);
+                ingredient.transform.localPosition = new Vector3(ingredient.transform.localPosition.x, ingredient.transform.localPosition.y+0.05f, ingredient.transform.localPosition.z + 0.05f);
                 // The first child of an entree cookware is switched on as the dish goes in.
-                ingredientsPlacement[checkContent].transform.GetChild(0).gameObject.SetActive(true);
+                ingredientsPlacement[placementIndex].transform.GetChild(0).gameObject.SetActive(true);
             }
             else
             {
                 Debug.Log("MainIngredientsHandler_2 || CHECK 6 ");
-                tmpGo.transform.localPosition = new Vector3(tmpGo.transform.localPosition.x + 0.0625f, tmpGo.transform.localPosition.y, tmpGo.transform.localPosition.z + 0.05f);
+                ingredient.transform.localPosition = new Vector3(ingredient.transform.localPosition.x + 0.0625f, ingredient.transform.localPosition.y, ingredient.transform.localPosition.z + 0.05f);
             }
         }
 

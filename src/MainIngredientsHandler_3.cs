@@ -84,7 +84,7 @@ public class MainIngredientsHandler_3 : MonoBehaviour
         PlayerPrefs.SetInt(SharedPreferences.ActiveDishID, factoryID);
 
         int factoryIndex = factoryID - 1;
-        int stoveIndex = -1;
+        int placementIndex = -1;
         if (factoryID == 1 || factoryID == 2)
         {
             bool canPlaceFlag = false;
@@ -93,7 +93,7 @@ public class MainIngredientsHandler_3 : MonoBehaviour
             {
                 if (!ingredientsPlacement[i].activeInHierarchy)
                 {
-                    stoveIndex = i;
+                    placementIndex = i;
 
                     canPlaceFlag = true;
 
@@ -116,7 +116,7 @@ public class MainIngredientsHandler_3 : MonoBehaviour
                 if (ingredientsPlacement[i].activeInHierarchy && ingredientsPlacement[i].GetComponent<CookingWareHandler_3>().isCookingWareEmpty)
                 {
                     canPlaceFlag = true;
-                    stoveIndex = i;
+                    placementIndex = i;
                     ingredientsPlacement[i].GetComponent<CookingWareHandler_3>().isCookingWareEmpty = false;
                     break;
                 }
@@ -141,17 +141,17 @@ public class MainIngredientsHandler_3 : MonoBehaviour
 
         // Stored before the placement is activated, so an OnEnable reading it sees this placement;
         // the plate's cook handler is enabled later, in an oven, and gets its IDs from PlateHandler_3.
-        PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, stoveIndex);
+        PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, placementIndex);
 
-        ingredientsPlacement[stoveIndex].SetActive(true);
+        ingredientsPlacement[placementIndex].SetActive(true);
 
         if (factoryID == 3 || factoryID == 4)
         {
             // Cookware comes with a first child that is swapped for the new ingredient.
-            Destroy(ingredientsPlacement[stoveIndex].transform.GetChild(0).gameObject);
+            Destroy(ingredientsPlacement[placementIndex].transform.GetChild(0).gameObject);
         }
         GameObject ingredientsClone = Instantiate(ingredientsArray[factoryIndex], new Vector3(0f, 0f, 0f), Quaternion.Euler(90, 180, 0));
-        ingredientsClone.transform.parent = ingredientsPlacement[stoveIndex].transform;
+        ingredientsClone.transform.parent = ingredientsPlacement[placementIndex].transform;
         ingredientsClone.name = ingredientsClone.transform.parent.name + "-" + ingredientsClone.name;
         ingredientsClone.transform.localPosition = Vector3.zero;
         ingredientsClone.transform.parent.GetComponent<PlateHandler_3>().deliveryItemsContent.Add(factoryID);

@@ -32,11 +32,11 @@ public class MainIngredientsHandler_4 : MonoBehaviour
 
         if (Physics.Raycast(ray, out hitInfo))
         {
-            GameObject gameObject = hitInfo.transform.gameObject;
+            GameObject hitObject = hitInfo.transform.gameObject;
             // The tap has to land on this object itself, identified by matching name, and creation
             // must be allowed and movement checking enabled; this stops spawning while a plate is
             // being dragged.
-            if (gameObject.tag == "ingredient" && gameObject.name == this.gameObject.name)
+            if (hitObject.tag == "ingredient" && hitObject.name == gameObject.name)
                 if (MainGameController.mainIngredientsInfo[factoryID - 1].CanCreate && this.gameObject.GetComponent<Movmentchecking>().check)
                 {
                     Debug.Log("Place Main Ingredient Part1");
@@ -52,7 +52,7 @@ public class MainIngredientsHandler_4 : MonoBehaviour
         // written before Instantiate.
         PlayerPrefs.SetInt(SharedPreferences.ActiveDishID, factoryID);
         int selectedIngredientIndex = factoryID - 1;
-        int selectedlIngredientPlacementIndex = -1;
+        int selectedIngredientPlacementIndex = -1;
 
         //find placement space
         if (factoryID == 1 || factoryID == 2)
@@ -65,7 +65,7 @@ public class MainIngredientsHandler_4 : MonoBehaviour
             {
                 if (!ingredientsPlacement[i].activeInHierarchy)
                 {
-                    selectedlIngredientPlacementIndex = i;
+                    selectedIngredientPlacementIndex = i;
                     break;
                 }
             }
@@ -76,33 +76,33 @@ public class MainIngredientsHandler_4 : MonoBehaviour
             {
                 if (ingredientsPlacement[i].activeInHierarchy && ingredientsPlacement[i].GetComponent<CookingWareHandler_4>().isCookingWareEmpty)
                 {
-                    selectedlIngredientPlacementIndex = i;
+                    selectedIngredientPlacementIndex = i;
                     break;
                 }
             }
         }
 
-        if (selectedlIngredientPlacementIndex == -1)
+        if (selectedIngredientPlacementIndex == -1)
         {
             return;
         }
 
         //spawn main ingredient
         MainGameController.mainIngredientsInfo[selectedIngredientIndex].CurrentCount += 1;
-        var x = MainGameController.mainIngredientsInfo[selectedIngredientIndex].CurrentCount;
-        var y = MainGameController.mainIngredientsInfo[selectedIngredientIndex].MaxCount;
+        var currentCount = MainGameController.mainIngredientsInfo[selectedIngredientIndex].CurrentCount;
+        var maxCount = MainGameController.mainIngredientsInfo[selectedIngredientIndex].MaxCount;
         // Creation closes once the live count reaches MaxCount; it reopens when a dish is served,
         // discarded or burned.
-        if (x >= y)
+        if (currentCount >= maxCount)
         {
             MainGameController.mainIngredientsInfo[selectedIngredientIndex].CanCreate = false;
         }
 
-        PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, selectedlIngredientPlacementIndex);
+        PlayerPrefs.SetInt(SharedPreferences.ActiveStoveID, selectedIngredientPlacementIndex);
 
-        ingredientsPlacement[selectedlIngredientPlacementIndex].SetActive(true);
+        ingredientsPlacement[selectedIngredientPlacementIndex].SetActive(true);
         GameObject mainIngredientGameObject = Instantiate(ingredientsArray[selectedIngredientIndex], new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0f));
-        mainIngredientGameObject.transform.parent = ingredientsPlacement[selectedlIngredientPlacementIndex].transform;
+        mainIngredientGameObject.transform.parent = ingredientsPlacement[selectedIngredientPlacementIndex].transform;
         // The plate or stove name is put in front, so the child name holds the letters the plate
         // logic later checks for, and each copy gets a distinct name.
         mainIngredientGameObject.name = mainIngredientGameObject.transform.parent.name + "-" + mainIngredientGameObject.name;
@@ -128,7 +128,7 @@ public class MainIngredientsHandler_4 : MonoBehaviour
         }
         else
         {
-            ingredientsPlacement[selectedlIngredientPlacementIndex].GetComponent<CookingWareHandler_4>().isCookingWareEmpty = false;
+            ingredientsPlacement[selectedIngredientPlacementIndex].GetComponent<CookingWareHandler_4>().isCookingWareEmpty = false;
             if (factoryID == 3)
             {
                 mainIngredientGameObject.transform.localPosition = new Vector3(mainIngredientGameObject.transform.localPosition.x, mainIngredientGameObject.transform.localPosition.y, mainIngredientGameObject.transform.localPosition.z + 0.15f);
