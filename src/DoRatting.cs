@@ -13,8 +13,8 @@ public class DoRatting : MonoBehaviour {
 
 	WWW www;
 
-	Dictionary<string, string> ratingDictionary = new Dictionary<string, string>();
-	Dictionary<string, string> ratingDictionary2 = new Dictionary<string, string>();
+	Dictionary<string, string> sbrUrls = new Dictionary<string, string>();
+	Dictionary<string, string> sbrSettings = new Dictionary<string, string>();
 
 	public void Awake () {
 		// Keeps this object alive across scenes so the coroutine can finish after a scene change.
@@ -26,10 +26,10 @@ public class DoRatting : MonoBehaviour {
 		// Objects tagged "SBR" survive scene loads through DontDestroyOnLoad, so reloading a scene
 		// can create duplicates. Every match after the first is disabled. A disabled copy skips
 		// the coroutine start in StartRatting because it is no longer active in the hierarchy.
-		GameObject[] sbr_instance = GameObject.FindGameObjectsWithTag ("SBR");
-		if (sbr_instance.Length > 1) {
-			for (int i = 1; i < sbr_instance.Length; i++) {
-				sbr_instance [i].SetActive (false);
+		GameObject[] sbrInstances = GameObject.FindGameObjectsWithTag ("SBR");
+		if (sbrInstances.Length > 1) {
+			for (int i = 1; i < sbrInstances.Length; i++) {
+				sbrInstances [i].SetActive (false);
 			}
 		}
 
@@ -80,17 +80,17 @@ public class DoRatting : MonoBehaviour {
 	/// and applied.
 	/// </summary>
 	IEnumerator startRattingToSelectedSBR(WWW www) {
-		ratingDictionary = manipulateXMLString(www.text);
+		sbrUrls = parsePlist(www.text);
 
 		// "53" is the entry used when this app's SBR is not listed in the first file. If "53" is
 		// also missing, the lookup below throws KeyNotFoundException and nothing is stored.
 		string mySBR = "53";
-		if (ratingDictionary.ContainsKey (GameDataUniversalPlugin.Instance.SBR)) {
+		if (sbrUrls.ContainsKey (GameDataUniversalPlugin.Instance.SBR)) {
 			mySBR = GameDataUniversalPlugin.Instance.SBR;
 		}
 		Debug.LogError ("Your SBR# is: \t" + mySBR);
 
-		string url = ratingDictionary [mySBR];
+		string url = sbrUrls [mySBR];
 
 		WWW wwwFinal = new WWW (url);
 		yield return wwwFinal;
@@ -98,11 +98,11 @@ public class DoRatting : MonoBehaviour {
 		// stored in earlier runs, and didSBRFinish is not set by this run.
 		if (string.IsNullOrEmpty (wwwFinal.error)) {
 
-			ratingDictionary2 = manipulateXMLString (wwwFinal.text);
+			sbrSettings = parsePlist (wwwFinal.text);
 
 			Debug.Log ("--->> Ratting 2nd Success  <<---");
 			Debug.LogError ("Final PLIST IS: \t" + wwwFinal.text);
-			getAdsInformation (ratingDictionary2);
+			getAdsInformation (sbrSettings);
 		}
 	}
 
@@ -362,7 +362,7 @@ public class DoRatting : MonoBehaviour {
 	/// Parses a flat plist-style text into a key to value dictionary by plain string splitting,
 	/// with no XML parser. Nested dictionaries, arrays and escaped characters are not handled.
 	/// </summary>
-	Dictionary<string, string> manipulateXMLString(string xmlFile) {
+	Dictionary<string, string> parsePlist(string plistText) {
 		List<string> keys = new List<string>();
 		List<string> values = new List<string>();
 		Dictionary<string, string> dict = new Dictionary<string, string>();
@@ -372,45 +372,45 @@ public class DoRatting : MonoBehaviour {
 
 		// Only <key>, <string> and <integer> entries are recognised. Values of any other type
 		// produce a key with no value.
-		string[] stringSeparatorSARKImage = new string[] { "<key>", "<string>", "<integer>" };//this seprator will be used to split our given string like <key> <b> title </b> </key> stringSeparatorSARKImage has 3 elements where you can splir it uner <key> <string> <integer> tags which results into multuple KEYS and corresponding VALUES through for loop you can get according to given keys
+		string[] openingTags = new string[] { "<key>", "<string>", "<integer>" };//this seprator will be used to split our given string like <key> <b> title </b> </key> openingTags has 3 elements where you can splir it uner <key> <string> <integer> tags which results into multuple KEYS and corresponding VALUES through for loop you can get according to given keys
 		// Splitting on the opening tags leaves each piece starting with one tag's content and
 		// ending with its closing tag, for example "CB</key>\n" or "2</integer>\n". The closing
 		// tag then tells a key from a value.
-		string[] SARKImage = xmlFile.Split(stringSeparatorSARKImage, System.StringSplitOptions.None);
-		foreach (string singleXMLFile in SARKImage) {
-			if (singleXMLFile.Contains ("</key>")) {
-				key = singleXMLFile.Replace ("</key>", string.Empty);
+		string[] pieces = plistText.Split(openingTags, System.StringSplitOptions.None);
+		foreach (string piece in pieces) {
+			if (piece.Contains ("</key>")) {
+				key = piece.Replace ("</key>", string.Empty);
 				key = key.Trim ();
 				keys.Add (key);
 			}
-			if (singleXMLFile.Contains ("</string>")) {
+			if (piece.Contains ("</string>")) {
 				// The last value in the file shares its split piece with the closing "</dict>", so
 				// only the text before the first "</" is kept. If that "</" sits at index 0 the
 				// value is dropped, which misaligns the key/value pairing below.
-				if (singleXMLFile.Contains ("</dict>")) {
-					int count = singleXMLFile.IndexOf ("</");
-					string newString = singleXMLFile;
-					if (count > 0) {
-						newString = newString.Substring (0, count);
+				if (piece.Contains ("</dict>")) {
+					int closingTagIndex = piece.IndexOf ("</");
+					string newString = piece;
+					if (closingTagIndex > 0) {
+						newString = newString.Substring (0, closingTagIndex);
 						newString = newString.Trim ();
 						values.Add (newString);
 					}
 				} else {
-					value = singleXMLFile.Replace ("</string>", string.Empty);
+					value = piece.Replace ("</string>", string.Empty);
 					value = value.Trim ();
 					values.Add (value);
 				}
-			} else if (singleXMLFile.Contains ("</integer>")) {
-				if (singleXMLFile.Contains ("</dict>")) {
-					int count = singleXMLFile.IndexOf ("</");
-					string newString = singleXMLFile;
-					if (count > 0) {
-						newString = newString.Substring (0, count);
+			} else if (piece.Contains ("</integer>")) {
+				if (piece.Contains ("</dict>")) {
+					int closingTagIndex = piece.IndexOf ("</");
+					string newString = piece;
+					if (closingTagIndex > 0) {
+						newString = newString.Substring (0, closingTagIndex);
 						newString = newString.Trim ();
 						values.Add (newString);
 					}
 				} else {
-					value = singleXMLFile.Replace ("</integer>", string.Empty);
+					value = piece.Replace ("</integer>", string.Empty);
 					value = value.Trim ();
 					values.Add (value);
 				}

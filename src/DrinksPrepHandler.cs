@@ -197,9 +197,9 @@ public class DrinksPrepHandler : MonoBehaviour
         if (Input.GetMouseButton(0) && isDrinkDragged && this.gameObject.GetComponent<Movmentchecking>().check)
         {
             followInputPosition();
-            foreach (var g in Movmentchecking)
+            foreach (var script in Movmentchecking)
             {
-                g.check = false;
+                script.check = false;
             }
             this.gameObject.GetComponent<Movmentchecking>().check = true;
         }
@@ -216,37 +216,37 @@ public class DrinksPrepHandler : MonoBehaviour
 
     void checkCorrectDrinkPlacement()
     {
-        GameObject[] other = GameObject.FindGameObjectsWithTag("customer");
-        if (other.Length < 1)
+        GameObject[] customers = GameObject.FindGameObjectsWithTag("customer");
+        if (customers.Length < 1)
         {
             Debug.Log("No customer");
             resetPosition();
             isDrinkDragged = false;
-            foreach (var g in Movmentchecking)
+            foreach (var script in Movmentchecking)
             {
-                g.check = true;
+                script.check = true;
             }
             transform.tag = initialTag;
             return;
         }
-        bool _isCloseEnough = false;
-        GameObject _servedCustomer = null;
-        for (int i = 0; i < other.Length; i++)
+        bool isCustomerClose = false;
+        GameObject targetCustomer = null;
+        for (int i = 0; i < customers.Length; i++)
         {
             // If several customers are close enough, the last one in the array is served.
-            if (other[i].GetComponent<CustomerController>().isCloseEnoughToDrinkDelivery)
+            if (customers[i].GetComponent<CustomerController>().isCloseEnoughToDrinkDelivery)
             {
-                _servedCustomer = other[i];
-                _isCloseEnough = true;
+                targetCustomer = customers[i];
+                isCustomerClose = true;
             }
         }
 
-        if (_isCloseEnough)
+        if (isCustomerClose)
         {
             Debug.Log("Drink delivered to customer");
-            servedCustomer = _servedCustomer;
+            servedCustomer = targetCustomer;
             checkServeStatus = true;
-            _servedCustomer.GetComponent<CustomerController>().receiveDrinkOrder();
+            targetCustomer.GetComponent<CustomerController>().receiveDrinkOrder();
             DisableThisScript();
         }
         else
@@ -255,9 +255,9 @@ public class DrinksPrepHandler : MonoBehaviour
             resetPosition();
         }
 
-        foreach (var g in Movmentchecking)
+        foreach (var script in Movmentchecking)
         {
-            g.check = true;
+            script.check = true;
         }
         isDrinkDragged = false;
         transform.tag = initialTag;

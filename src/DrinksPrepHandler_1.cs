@@ -202,11 +202,11 @@ public class DrinksPrepHandler_1 : MonoBehaviour
 		// press begins.
 		if(Physics.Raycast(ray, out hitInfo))
 		{// raycast actually touch the collider comon 
-			GameObject tempGameObject = hitInfo.transform.gameObject;
-			if(tempGameObject.tag == "drink")
+			GameObject hitObject = hitInfo.transform.gameObject;
+			if(hitObject.tag == "drink")
 			{
 				// Matched by name, so two drinks with the same name would both start dragging.
-				if(tempGameObject.name == gameObject.name)
+				if(hitObject.name == gameObject.name)
 				{
 					isDrinkDragged = true;
 					gameObject.tag = "drinkOrder";

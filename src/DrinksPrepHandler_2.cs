@@ -217,8 +217,8 @@ public class DrinksPrepHandler_2 : MonoBehaviour
     /// </summary>
 	void checkCorrectDrinkPlacement()
 	{
-		GameObject[] customersTemp = GameObject.FindGameObjectsWithTag("customer");
-		if(customersTemp.Length<1)
+		GameObject[] customers = GameObject.FindGameObjectsWithTag("customer");
+		if(customers.Length<1)
 		{
 			Debug.Log("No customer");
 			resetPosition();
@@ -232,23 +232,23 @@ public class DrinksPrepHandler_2 : MonoBehaviour
 			this.gameObject.tag = initialTag;
 			return;
 		}
-		bool success = false;
-		GameObject tempCustomer= null;
+		bool isCustomerClose = false;
+		GameObject targetCustomer= null;
 		// If several customers are close enough, the last one in the list gets the drink.
-		for(int i=0;i<customersTemp.Length;i++)
+		for(int i=0;i<customers.Length;i++)
 		{
-			if(customersTemp[i].GetComponent<CustomerController>().isCloseEnoughToDrinkDelivery==true)
+			if(customers[i].GetComponent<CustomerController>().isCloseEnoughToDrinkDelivery==true)
 			{
-				tempCustomer= customersTemp[i];
-				success = true;
+				targetCustomer= customers[i];
+				isCustomerClose = true;
 			}
 		}
-		if(success)
+		if(isCustomerClose)
 		{
 			Debug.Log("Drink delivered to customer");
-			servedCustomer = tempCustomer;
+			servedCustomer = targetCustomer;
 			checkServeStatus=true;
-			tempCustomer.GetComponent<CustomerController>().receiveDrinkOrder();
+			targetCustomer.GetComponent<CustomerController>().receiveDrinkOrder();
             DisableThisScript();
 		}
 		else

@@ -263,12 +263,12 @@ public class DrinksPrepHandler_3 : MonoBehaviour
         }
         bool customerFound = false;
         GameObject foundCustomer = null;
-        for (int g = 0; g < customers.Length; g++)
+        for (int i = 0; i < customers.Length; i++)
         {
             // If several customers are close enough, the last one in the array receives the drink.
-            if (customers[g].GetComponent<CustomerController>().isCloseEnoughToDrinkDelivery)
+            if (customers[i].GetComponent<CustomerController>().isCloseEnoughToDrinkDelivery)
             {
-                foundCustomer = customers[g];
+                foundCustomer = customers[i];
                 customerFound = true;
             }
         }

@@ -113,7 +113,7 @@ public class DrinksPrepHandler_4 : MonoBehaviour
             AudioController.Instance.StopEffect(drinkFillSfx);
         }
 
-        // Frames play 0 to 4, then loop back to 3 so the pour alternates 3 and 4 until the drink
+        // Frames play 0 to 5, then loop back to 3 so the pour cycles 3, 4 and 5 until the drink
         // is ready; animationSprites needs at least 7 entries.
         if (!isDrinkReady && fillGlass)
         {
@@ -281,12 +281,12 @@ public class DrinksPrepHandler_4 : MonoBehaviour
 
 
         bool isDrinkDeliverableToCustomer = false;
-		GameObject closestCustomer = null;
+		GameObject targetCustomer = null;
 
 		// FInd customer which is in vicinity of the coffee/drink
 		for (int i = 0; i < customerObjects.Length; i++) {
             if (customerObjects[i].GetComponent<CustomerController>().isCloseEnoughToDrinkDelivery) {
-				closestCustomer = customerObjects [i];
+				targetCustomer = customerObjects [i];
 				isDrinkDeliverableToCustomer = true;
 			}
 		}
@@ -294,9 +294,9 @@ public class DrinksPrepHandler_4 : MonoBehaviour
 		// Deliver coffee to closeby customer
 		if (isDrinkDeliverableToCustomer) {
 			print("Drink delivered to customer");
-            servedCustomer = closestCustomer;
+            servedCustomer = targetCustomer;
 			checkServeStatus = true;
-			closestCustomer.GetComponent<CustomerController>().receiveDrinkOrder ();
+			targetCustomer.GetComponent<CustomerController>().receiveDrinkOrder ();
             DisableThisScript();
         } 
 		// Else this drink/coffee can't be delivered to any customer around it. So bring back coffee to original position.

@@ -138,22 +138,22 @@ public class SideOrderCookHandler : MonoBehaviour
             }
             return;
         }
-        bool closeCustomer = false;
-        GameObject g = null;
+        bool isCustomerClose = false;
+        GameObject targetCustomer = null;
         for (int i = 0; i < customers.Length; i++)
         {
             if (customers[i].GetComponent<CustomerController>().isCloseEnoughToSideOrderDelivery)
             {
-                g = customers[i];
-                closeCustomer = true;
+                targetCustomer = customers[i];
+                isCustomerClose = true;
             }
         }
-        if (closeCustomer)
+        if (isCustomerClose)
         {
             Debug.Log("Side Order delivered to customer");
-            servedCustomer = g;
+            servedCustomer = targetCustomer;
             checkServeStatus = true;
-            g.GetComponent<CustomerController>().receiveSideOrder();
+            targetCustomer.GetComponent<CustomerController>().receiveSideOrder();
         }
         else
         {

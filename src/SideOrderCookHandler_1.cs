@@ -138,12 +138,12 @@ public class SideOrderCookHandler_1 : MonoBehaviour {
 		}
 			
 		bool isCustomerClose=false;
-		GameObject closestCustomer = null;
+		GameObject targetCustomer = null;
 
 		// If several customers are close enough, the last one in the array receives the item.
 		for(int i=0; i<customers.Length; i++){
 			if (customers[i].GetComponent<CustomerController>().isCloseEnoughToSideOrderDelivery) {
-				closestCustomer = customers[i];
+				targetCustomer = customers[i];
 				isCustomerClose = true;
 			}			
 		}
@@ -151,9 +151,9 @@ public class SideOrderCookHandler_1 : MonoBehaviour {
 		if(isCustomerClose){
 			Debug.Log ("Side Order delivered to customer");
 			
-			servedCustomer = closestCustomer;
+			servedCustomer = targetCustomer;
 			checkServeStatus = true;
-			closestCustomer.GetComponent<CustomerController> ().receiveSideOrder();
+			targetCustomer.GetComponent<CustomerController> ().receiveSideOrder();
 
 		} else {
 			Debug.Log ("Side Order not delivered to customer");

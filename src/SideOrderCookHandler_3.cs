@@ -125,9 +125,9 @@ public class SideOrderCookHandler_3 : MonoBehaviour
     }
     void checkCorrectOrderPlacement()
     {
-        GameObject[] customer = GameObject.FindGameObjectsWithTag("customer");
+        GameObject[] customers = GameObject.FindGameObjectsWithTag("customer");
 
-        if (customer.Length < 1)
+        if (customers.Length < 1)
         {
             Debug.Log("No customer");
             resetPosition();
@@ -140,13 +140,13 @@ public class SideOrderCookHandler_3 : MonoBehaviour
         }
 
         bool isServedCheck = false;
-        GameObject servedCustomer = null;
-        for (int i = 0; i < customer.Length; i++)
+        GameObject targetCustomer = null;
+        for (int i = 0; i < customers.Length; i++)
         {
             // With several customers close enough, the last one in the array is served.
-            if (customer[i].GetComponent<CustomerController>().isCloseEnoughToSideOrderDelivery)
+            if (customers[i].GetComponent<CustomerController>().isCloseEnoughToSideOrderDelivery)
             {
-                servedCustomer = customer[i];
+                targetCustomer = customers[i];
                 isServedCheck = true;
             }
         }
@@ -154,9 +154,9 @@ public class SideOrderCookHandler_3 : MonoBehaviour
         if (isServedCheck)
         {
             Debug.Log("Side Order delivered to customer");
-            this.servedCustomer = servedCustomer;
+            servedCustomer = targetCustomer;
             checkServeStatus = true;
-            servedCustomer.GetComponent<CustomerController>().receiveSideOrder();
+            targetCustomer.GetComponent<CustomerController>().receiveSideOrder();
         }
         else
         {

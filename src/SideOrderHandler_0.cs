@@ -134,14 +134,14 @@ public class SideOrderHandler_0 : MonoBehaviour
 		}
 
         // Created hidden. SideOrderCookHandler_0 enables the renderer once cooked.
-        GameObject tempSide = Instantiate(sideOrderPrefab, new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0f));
-        tempSide.transform.parent = sideOrderPlacements[sideOrderArrayID].transform;
-        tempSide.GetComponentInParent<SideOrderPlacementHandler_0>().isSideOrderSpotEmpty = false;
-        tempSide.transform.localPosition = Vector3.zero;
-        tempSide.tag = "sideOrder";
+        GameObject sideOrderInstance = Instantiate(sideOrderPrefab, new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0f));
+        sideOrderInstance.transform.parent = sideOrderPlacements[sideOrderArrayID].transform;
+        sideOrderInstance.GetComponentInParent<SideOrderPlacementHandler_0>().isSideOrderSpotEmpty = false;
+        sideOrderInstance.transform.localPosition = Vector3.zero;
+        sideOrderInstance.tag = "sideOrder";
         // The spot index as name is what SideOrderCookHandler_0 matches taps against.
-        tempSide.name = sideOrderArrayID.ToString();
-        tempSide.GetComponent<Renderer>().enabled = false;
+        sideOrderInstance.name = sideOrderArrayID.ToString();
+        sideOrderInstance.GetComponent<Renderer>().enabled = false;
         if(LevelsController.selectedLevel == GameData.unlockSideOrderAtLevel && tutorialManager.GetComponent<TutorialControllerCook>().isTutorialActive)
         {
         }

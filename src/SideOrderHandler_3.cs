@@ -112,7 +112,7 @@ public class SideOrderHandler_3 : MonoBehaviour
     {
         Debug.Log("SideOrder placed for cooking");
 
-        int customerSideOrderIndex = 0;
+        int sideOrderID = 0;
 
         int freePlacement = -1;
         canStartTimer = true;
@@ -126,14 +126,14 @@ public class SideOrderHandler_3 : MonoBehaviour
             }
         }
 
-        MainGameController.sideOrderInfo[customerSideOrderIndex].CurrentCount += 1;
-        int currentCount = MainGameController.sideOrderInfo[customerSideOrderIndex].CurrentCount;
-        int maxCount = MainGameController.sideOrderInfo[customerSideOrderIndex].MaxCount;
+        MainGameController.sideOrderInfo[sideOrderID].CurrentCount += 1;
+        int currentCount = MainGameController.sideOrderInfo[sideOrderID].CurrentCount;
+        int maxCount = MainGameController.sideOrderInfo[sideOrderID].MaxCount;
         // Blocks further placements at the cap, e.g. with MaxCount 3 the third blocks new ones
         // until a serve re-enables it.
         if (currentCount >= maxCount)
         {
-            MainGameController.sideOrderInfo[customerSideOrderIndex].CanCreate = false;
+            MainGameController.sideOrderInfo[sideOrderID].CanCreate = false;
         }
 
         GameObject newDish = Instantiate(sideOrderPrefab, new Vector3(0f, 0f, 0f), Quaternion.Euler(90f, 180f, 0));
