@@ -6,16 +6,16 @@ public class LoadingScript : MonoBehaviour {
 	public float loadingTime;
 	public Image loadingBar; 
 	public Text percent;
-	bool called;
-	AsyncOperation oo;
+	bool sceneActivated;
+	AsyncOperation sceneLoad;
 
 	// Use this for initialization
 	void Start () 
 	{
-		called = false;
+		sceneActivated = false;
 		loadingBar.fillAmount = 0;
-		oo = Application.LoadLevelAsync (1);
-		oo.allowSceneActivation = false;
+		sceneLoad = Application.LoadLevelAsync (1);
+		sceneLoad.allowSceneActivation = false;
 	}
 	
 	// Update is called once per frame
@@ -25,9 +25,9 @@ public class LoadingScript : MonoBehaviour {
 			loadingBar.fillAmount = loadingBar.fillAmount + (1 / loadingTime) * Time.deltaTime;
 		}
 		
-		if (loadingBar.fillAmount == 1 && called == false) {
-			oo.allowSceneActivation = true;
-			called = true;
+		if (loadingBar.fillAmount == 1 && sceneActivated == false) {
+			sceneLoad.allowSceneActivation = true;
+			sceneActivated = true;
 		}
 
 		percent.text =  (loadingBar.fillAmount *100).ToString("f0") + "%";

@@ -27,40 +27,40 @@ public class MyLocalNotifications : MonoBehaviour
     string GetTextForLocalNotification()
     {
         string text;
-        string v1,v2,v3,v4,v5,v6;
-        int v7;
-        // The integer Range excludes its maximum, so v7 is 1..6. Each message is equally likely,
-        // and the default case is never reached.
-        v7 = UnityEngine.Random.Range(1, 7);
-        v1 = "Come back and serve the customer fast";
-        v2 = "Hurgery kids is waiting for you come and feed them";
-        v3 = "Come quickly Customers is shouting and getting angry";
-        v4 = "Surprise the celebrities is in your kitchen come fast and serve";
-        v5 = "Customers comes in bundles we need your help please come";
-        v6 = "Its a bouse level come quick and make money 3x";
-        switch (v7)
+        string message1,message2,message3,message4,message5,message6;
+        int messageIndex;
+        // The integer Range excludes its maximum, so messageIndex is 1..6. Each message is equally
+        // likely, and the default case is never reached.
+        messageIndex = UnityEngine.Random.Range(1, 7);
+        message1 = "Come back and serve the customer fast";
+        message2 = "Hurgery kids is waiting for you come and feed them";
+        message3 = "Come quickly Customers is shouting and getting angry";
+        message4 = "Surprise the celebrities is in your kitchen come fast and serve";
+        message5 = "Customers comes in bundles we need your help please come";
+        message6 = "Its a bouse level come quick and make money 3x";
+        switch (messageIndex)
         {
             case 1:
-                text = v1;
+                text = message1;
                 break;
             case 2:
-                text = v2;
+                text = message2;
                 break;
             case 3:
-                text = v3;
+                text = message3;
                 break;
             case 4:
-                text = v4;
+                text = message4;
                 break;
             case 5:
-                text = v5;
+                text = message5;
                 break;
             case 6:
-                text = v6;
+                text = message6;
                 break;
 
             default:
-                text = v1;
+                text = message1;
                 break;
         }
         return text;
