@@ -363,7 +363,7 @@ namespace UnityEngine
         }
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            var go = new GameObject(source.name) { tag = source.tag };
             go.activeSelf_ = source.activeSelf_;
             map[source] = go;
             map[source.transform] = go.transform;

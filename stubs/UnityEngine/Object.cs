@@ -81,7 +81,6 @@ namespace UnityEngine
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get { return tagName; } set { tagName = value; } }
-        public int layer { get; set; }
         public bool activeSelf { get { return activeSelf_; } }
         public bool activeInHierarchy
         {

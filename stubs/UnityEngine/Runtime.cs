@@ -124,22 +124,18 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static float timeScale { get; set; } = 1f;
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = timeSinceLevelLoad = 0;
+            deltaTime = time = timeSinceLevelLoad = 0;
             timeScale = 1f;
         }
         internal static void Advance(float step)
         {
-            unscaledDeltaTime = step;
             deltaTime = step * timeScale;
-            unscaledTime += step;
             time += deltaTime;
             timeSinceLevelLoad += deltaTime;
         }
@@ -149,9 +145,7 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     /// <summary>One finger, set by Host; the mouse follows it as Unity's simulateMouseWithTouches does.</summary>
@@ -178,7 +172,7 @@ namespace UnityEngine
             if (held) position = pressPosition;
             if (!held || !Host.TouchScreen) { current = new Touch[0]; return; }
             TouchPhase phase = !wasHeld ? TouchPhase.Began : position == lastPosition ? TouchPhase.Stationary : TouchPhase.Moved;
-            current = new[] { new Touch { position = position, deltaPosition = wasHeld ? position - lastPosition : Vector2.zero, phase = phase, tapCount = 1 } };
+            current = new[] { new Touch { position = position, phase = phase } };
         }
         internal static void EndFrame() { wasHeld = held; }
 
@@ -192,8 +186,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        public static int width { get; } = 1280;
+        public static int height { get; } = 720;
     }
 
     /// <summary>Kept in memory for the run.</summary>

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(5) };
 
-        public string url { get; }
         /// <summary>The body, or "" when the request failed.</summary>
         public string text { get; } = "";
         /// <summary>Null on success, else what went wrong (a status like "404 Not Found" or the failure's message).</summary>
@@ -20,7 +19,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 using (HttpResponseMessage response = client.Send(new HttpRequestMessage(HttpMethod.Get, url)))
