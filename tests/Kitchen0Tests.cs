@@ -74,8 +74,8 @@ public class Kitchen0Tests : GameTest
                 g.SetActive(false);
             }
 
-            var dish = new Vector3(15, 50, 16); // the size that the dish's scale on the stove makes 1 unit
-            GameObject[] food = { Host.Asset("bun"), Host.Asset("roll"), Prefab("3", "ingredient-main", dish), Prefab("4", "ingredient-antree", dish) };
+            var dishBox = new Vector3(15, 50, 16); // the size that the dish's scale on the stove makes 1 unit
+            GameObject[] food = { Host.Asset("bun"), Host.Asset("roll"), Prefab("3", "ingredient-main", dishBox), Prefab("4", "ingredient-antree", dishBox) };
             foreach (GameObject d in food.Skip(2))
             {
                 d.AddComponent<IngredientsCookHandler>();

@@ -132,7 +132,7 @@ public class StoveKitchenTests : GameTest
     List<int> Items(int p) { return ((dynamic)plate[p].GetComponent(T("PlateHandler"))).deliveryItemsContent; }
     Image Bar(string name) { return timers.Find(name).GetComponent<Image>(); }
     static int Coins { get { return PlayerPrefs.GetInt(SharedPreferences.coinsCount); } }
-    static MainGameController.ItemInfo Count(int factory) { return MainGameController.mainIngredientsInfo[factory - 1]; }
+    static MainGameController.ItemInfo Info(int factory) { return MainGameController.mainIngredientsInfo[factory - 1]; }
     Sprite CupSprite { get { return cup.GetComponent<SpriteRenderer>().sprite; } }
 
     [Theory, InlineData(2), InlineData(4)]
@@ -154,7 +154,7 @@ public class StoveKitchenTests : GameTest
         Assert.True(dish == null);
         Assert.Equal("M(Clone)", Top(1));
         Assert.Equal(new[] { 1, 3 }, Items(1));
-        Assert.Equal(0, Count(3).CurrentCount);
+        Assert.Equal(0, Info(3).CurrentCount);
         Assert.False(Bar("Red3_1").gameObject.activeSelf);
 
         Plate(4);
@@ -170,8 +170,8 @@ public class StoveKitchenTests : GameTest
         Assert.False(plate[1].activeSelf);
         Assert.Empty(Items(1));
         Assert.Equal(0, plate[1].transform.childCount);
-        Assert.True(Count(1).CanCreate);
-        Assert.Equal(0, Count(1).CurrentCount);
+        Assert.True(Info(1).CanCreate);
+        Assert.Equal(0, Info(1).CurrentCount);
         Serve(2);
         Assert.Equal(28, Coins);
         Assert.Empty(Host.Exceptions);
@@ -197,8 +197,8 @@ public class StoveKitchenTests : GameTest
         Assert.Equal(new[] { 1 }, Items(1));
         Drag(dish, bin.transform.position);
         Assert.True(dish == null);
-        Assert.Equal(0, Count(3).CurrentCount);
-        Assert.True(Count(3).CanCreate);
+        Assert.Equal(0, Info(3).CurrentCount);
+        Assert.True(Info(3).CanCreate);
 
         Plate(3);
         Drag(plate[1], bin.transform.position);
@@ -208,8 +208,8 @@ public class StoveKitchenTests : GameTest
         Drag(plate[1], bin.transform.position);
         Assert.False(plate[1].activeSelf);
         Assert.Equal(0, plate[1].transform.childCount);
-        Assert.Equal(0, Count(1).CurrentCount);
-        Assert.True(Count(1).CanCreate);
+        Assert.Equal(0, Info(1).CurrentCount);
+        Assert.True(Info(1).CanCreate);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -305,7 +305,7 @@ public class StoveKitchenTests : GameTest
         Tap(src[3]);
         Assert.Equal(placed, plate[1].activeSelf);
         Assert.Equal(placed, Dish(3) != null);
-        Assert.Equal(placed ? 1 : 0, Count(1).CurrentCount);
+        Assert.Equal(placed ? 1 : 0, Info(1).CurrentCount);
         counter.appetizerPart01 = 1;
         Tap(src[2]);
         Assert.True(plate[2].activeSelf);
@@ -319,8 +319,8 @@ public class StoveKitchenTests : GameTest
         Scene(restaurant, 1);
         Tap(src[2]);
         Tap(src[2]); // the only appetizer plate is taken
-        Assert.Equal(1, Count(2).CurrentCount);
-        Assert.True(Count(2).CanCreate);
+        Assert.Equal(1, Info(2).CurrentCount);
+        Assert.True(Info(2).CanCreate);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for Simple Android Notifications (Assets.SimpleAndroidNotifications.NotificationManager):
 // there is no device, so each notification sent is recorded in Scheduled (delay, title, text).
-// The icon is the game's own NotificationIcon enum, which this assembly cannot name.
+// The icon is the plugin's NotificationIcon enum, compiled with the game's scripts, which this
+// assembly cannot name.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
