@@ -56,20 +56,20 @@ public class DressingIngredientsHandler_1 : MonoBehaviour
         Vector3 temp_position = transform.position;
         // factoryID is 1-based: factoryID 1 uses ingredientsArray[0].
         int arrayID = factoryID - 1;
-        GameObject tempDressing = Instantiate(ingredientsArray[arrayID], temp_position, Quaternion.Euler(90f, 180f, 0f));
-        tempDressing.transform.parent = transform;
+        GameObject dressing = Instantiate(ingredientsArray[arrayID], temp_position, Quaternion.Euler(90f, 180f, 0f));
+        dressing.transform.parent = transform;
         // DressingMover_1 parses the digits of this name to get its dressingID.
-        tempDressing.name = factoryID.ToString();
+        dressing.name = factoryID.ToString();
         // Only one copy per source. An older child is removed.
-        if (tempDressing.transform.parent.childCount > 1)
+        if (dressing.transform.parent.childCount > 1)
         {
             // Destroy is deferred to the end of the frame, so child 0 here is still the older
             // copy.
-            Destroy(tempDressing.transform.parent.GetChild(0).gameObject);
+            Destroy(dressing.transform.parent.GetChild(0).gameObject);
         }
-        tempDressing.GetComponent<DressingMover_1>().enabled = true;
+        dressing.GetComponent<DressingMover_1>().enabled = true;
 		if(factoryID == 2) {
-			tempDressing.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+			dressing.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 		}
 	}
 }

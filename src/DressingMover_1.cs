@@ -91,7 +91,7 @@ public class DressingMover_1 : MonoBehaviour
             }
         }
         
-        // With no plate in range tempDistance stays 100, so the test fails before serving[-1] is
+        // With no plate in range closestDistance stays 100, so the test fails before serving[-1] is
         // read. A distance of exactly 0 is rejected as well.
         if (closestDistance > 0.0f && closestDistance <= 1.0f && serving[closestPlateIndex].GetComponent<PlateHandler_1>().isMealCooked)
         {

@@ -168,7 +168,7 @@ public class IngredientMover_2: MonoBehaviour
                 return;
             }
         }
-        float closestServing = 100;
+        float closestDistance = 100;
         int closestServingID = -1;
         // The plates are looked up again on drop, so plates created after Init are found too. An
         // ingredient with any other tag keeps the list from Init, which may be null.
@@ -183,14 +183,14 @@ public class IngredientMover_2: MonoBehaviour
         for (int i = 0; i < plates.Length; i++)
         {
             float currDist = Vector3.Distance(plates[i].transform.position, transform.position);
-            if (closestServing >= currDist && currDist <= 1)
+            if (closestDistance >= currDist && currDist <= 1)
             {
                 closestServingID = i;
-                closestServing = currDist;
+                closestDistance = currDist;
 
             }
         }
-        if (closestServing > 0 && closestServing <= 1)
+        if (closestDistance > 0 && closestDistance <= 1)
         {
             // A burned dish always goes back to the cookware, even over a plate.
             if (GetComponent<IngredientsCookHandler_2>().isDishBurned == false)

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class LoadingScreen : MonoBehaviour
 {
     public Sprite[] LoadingImage;
-    private AsyncOperation oo;
+    private AsyncOperation sceneLoad;
     private int index;
     public string SceneName;
     public GameObject Anim;

@@ -22,7 +22,7 @@ public class PlateHandler_3 : MonoBehaviour
     /// binned.
     /// </summary>
     public List<int> deliveryItemsContent = new List<int>();
-    private Vector3 currentPosition;
+    private Vector3 initialPosition;
     private Vector3 ovenPosition;
     private GameObject servedCustomer;
     private GameObject trashbin;
@@ -50,7 +50,7 @@ public class PlateHandler_3 : MonoBehaviour
 
         // Home position: resetPosition and the "dropped back home" distance checks all measure
         // from this point.
-        currentPosition = transform.position;
+        initialPosition = transform.position;
         // Both lookups run once; a scene without these tags leaves the fields null and later drops
         // throw.
         trashbin = GameObject.FindGameObjectWithTag("trashbin");
@@ -327,7 +327,7 @@ public class PlateHandler_3 : MonoBehaviour
 
                     // A drop within 1 unit of home counts as taking the dish out: the oven is
                     // freed, its sound stopped and the cook timer halted.
-                    float distanceToHome = Vector3.Distance(transform.position, currentPosition);
+                    float distanceToHome = Vector3.Distance(transform.position, initialPosition);
 
                     if (distanceToHome <= 1f)
                     {
@@ -421,7 +421,7 @@ public class PlateHandler_3 : MonoBehaviour
             {
                 gameObject.tag = initialTag;
                 // Burned dish: it can only go home, which frees the oven, or back to its oven.
-                float distanceToHome = Vector3.Distance(transform.position, currentPosition);
+                float distanceToHome = Vector3.Distance(transform.position, initialPosition);
                 float distanceToOven = Vector3.Distance(transform.position, ovenPosition);
                 if (distanceToHome <= 1f)
                 {
@@ -507,7 +507,7 @@ public class PlateHandler_3 : MonoBehaviour
     }
     void resetPosition()
     {
-        transform.position = currentPosition;
+        transform.position = initialPosition;
     }
 
     void followInputPosition()
